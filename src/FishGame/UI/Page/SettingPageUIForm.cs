@@ -1,0 +1,118 @@
+using CommonLibrary.Http;
+using CommonLibrary.Utils;
+using FishGame.Entity;
+using FishGame.Manager;
+using SUIFW;
+using SUIFW.MessageCenter;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace FishGame.UI.Page
+{
+    public class SettingPageUIForm : BaseUIForm
+    {
+        private string androidVersionStr = "v0.1.4";
+        private string iosVersionStr = "v0.1.3";
+        public Toggle audioSwitch;
+        public Toggle boomSwitch;
+        public GameObject btnLogout;
+        public ScrollRect scrollParent;
+        public Text versionText;
+
+        private BindStateEntity _bindStateEntity;
+        /// <summary>
+        /// Skips audio playback on the first toggle change, which comes from OnEnable setting isOn
+        /// from saved prefs.
+        /// </summary>
+        private bool inited=true;
+        private void Awake()
+        {
+            audioSwitch.onValueChanged.AddListener((value) => { OnAudioToggleClick(audioSwitch, value); });
+            // The audio toggle is passed here, but the handler only uses the value.
+            boomSwitch.onValueChanged.AddListener((value) => { OnBoomToggleClick(audioSwitch, value); });
+            btnLogout.SetActive(true);
+            versionText.text = androidVersionStr;
+        }
+
+        private void OnAudioToggleClick(Toggle toggle, bool value)
+        {
+            PlayerPrefsUtils.SetAudioEnable(value);
+            // The pref is always saved, but play or pause only happens after the first change.
+            if(inited)
+            inited=false;
+            else
+            {
+            if (value)
+                Camera.main.gameObject.GetComponent<AudioSource>().Play();
+            else
+                Camera.main.gameObject.GetComponent<AudioSource>().Pause();
+
+            }
+
+
+        }
+
+        private void OnBoomToggleClick(Toggle toggle, bool value)
+        {
+            PlayerPrefsUtils.SetBoomEnable(value);
+            
+        }
+
+        private void OnEnable()
+        {
+            // Returns early on a fast repeat activation, so the reset and the request below are
+            // skipped.
+            if(checkFastDouble())
+            return;
+            scrollParent.verticalNormalizedPosition = 1f;
+            audioSwitch.isOn = PlayerPrefsUtils.GetAudioEnable();
+            boomSwitch.isOn = PlayerPrefsUtils.GetBoomEnable();
+
+            // Re-reads bind state whenever the bind form reports a change.
+            ReceiveMessage("RefreshWithdrawLimit", p => { RequestBindState(); });
+
+            RequestBindState();
+        }
+
+        private void RequestBindState()
+        {
+            // Set to null while a request is in flight; a failed request leaves it null, so the
+            // bind button does nothing.
+            _bindStateEntity = null;
+            var apiService = ApiRepository.Instance;
+            apiService.BindingState(data => { _bindStateEntity = data; }, (c, m) => { });
+        }
+
+        private void ClosePage()
+        {
+            CloseUIForm();
+        }
+
+
+
+        public  void OnCloseBtnClickEvent()
+        {
+            ClosePage();
+        }
+
+        public  void OnBindAccountBtnClickEvent()
+        {
+            if (_bindStateEntity == null)
+            {
+                return; 
+            }
+            // 绑定账号
+            OpenUIForm("BindAccountPageUIForm");
+        }
+
+        public  void OnLogOutBtnClickEvent()
+        {
+            AccountManager.LogOut();
+        }
+
+        public void OnQABtnClickEvent()
+        {
+            OpenUIForm("QAPageUIForm");
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+public class Flicker : MonoBehaviour
+{
+    private Text text;
+    public Color color1;
+    public float time1;
+    public Color color2;
+    public float time2;
+
+    private void Awake()
+    {
+        text = GetComponent<Text>();
+        // The color values are read in Awake, so they must be set beforehand. SetLoops(-1) repeats
+        // color1 then color2 forever.
+        Sequence mySquence = DOTween.Sequence();
+        mySquence.Append(text.DOColor(color1, time1));
+        mySquence.Append(text.DOColor(color2, time2));
+        mySquence.SetLoops(-1);
+    }
+}

@@ -1,0 +1,10 @@
+using CommonLibrary.Utils;
+using UnityEngine;
+
+
+/// <summary>
+/// Declares no members and sits in the global namespace, outside Scenes.
+/// </summary>
+public class PlayerDataManager {
+     
+}

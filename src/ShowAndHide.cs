@@ -1,0 +1,18 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ShowAndHide : MonoBehaviour
+{
+    void OnEnable()
+    {
+        // Hides this object one second after every enable.
+        StartCoroutine(C());
+    }
+
+    IEnumerator C()
+    {
+        yield return new WaitForSeconds(1);
+        gameObject.SetActive(false);
+    }
+}
