@@ -4,6 +4,8 @@ using DG.Tweening;
 using Scenes;
 using Scenes.Constant;
 using Scenes.Data;
+using Scenes.Map;
+using Scenes.Utils;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CocosJson;
 using CommonLibrary.Http;
 
 /// <summary>

@@ -37,6 +37,10 @@ namespace Constant
         /// 投资房
         /// </summary>
         InverstmentReward,
+        /// <summary>
+        /// 游戏任务的鱼币奖励：值与主页刷新货币消息的 awardType 1（鱼币）相同
+        /// </summary>
+        Coin = 1,
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Constant;
-using Controller.Controller;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

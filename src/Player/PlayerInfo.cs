@@ -4,6 +4,8 @@ using System;
 using DefaultNamespace.EatFishGame.Award;
 using Scenes;
 using Scenes.Fish;
+using Scenes.Map;
+using Scenes.Utils;
 using Base;
 using DG.Tweening;
 using CommonLibrary.Utils;

@@ -15,7 +15,6 @@ using EatFishGame.UI.Dialog;
 using EatFishGame.Utils;
 using FishGame.Utils;
 using FishGame.Utils.Ad;
-using FishGame.Utils.LocalData;
 using Player;
 using Scenes.Data;
 using Scenes.Fish;

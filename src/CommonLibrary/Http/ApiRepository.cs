@@ -24,6 +24,16 @@ namespace CommonLibrary.Http
             get { return Nested.instance; }
         }
 
+        /// <summary>
+        /// The "type" codes ClaimDiamondsReward sends for the pit box (财神礼盒) diamonds, single
+        /// and doubled by an ad, beside the fixed codes of the other rewards on the same endpoint.
+        /// </summary>
+        public enum DiamondsRewardType
+        {
+            PitBox = 29,
+            PitBoxDouble = 30,
+        }
+
         #region common
 
         /// <summary>
@@ -62,7 +72,7 @@ namespace CommonLibrary.Http
             WebManager._instance.SendPostRequest(ApiService.LOCAL_CONFIG, null, successCallBack, failedCallBack);
         }
 
-        public void MainPageAggregation(Action<MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
+        public void MainPageAggregation(Action<CommonLibrary.Entity.MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
         {
             WebManager._instance.SendPostRequest(ApiService.MAIN_PAGE_INFO, null, successCallBack, failedCallBack);
         }
@@ -112,7 +122,7 @@ namespace CommonLibrary.Http
             WebManager._instance.SendPostRequest(ApiService.GRADE_CAR_REWARD, param, successCallBack, failedCallBack);
         }
 
-        public void UpgradeLevel(Action<MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
+        public void UpgradeLevel(Action<CommonLibrary.Entity.MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
         {
             WebManager._instance.SendPostRequest(ApiService.UPGRADE_LEVEL, null, successCallBack, failedCallBack);
         }
@@ -490,7 +500,7 @@ namespace CommonLibrary.Http
             WebManager._instance.SendPostRequest(ApiService.AddDiamondsReward, param, successCallBack, failedCallBack);
         }
 
-        public void MainPageInfo(Action<MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
+        public void MainPageInfo(Action<FishGame.Entity.MainPageInfoEntity> successCallBack, Action<int, string> failedCallBack)
         {
             WebManager._instance.SendPostRequest(ApiService.MainPageInfo, null, successCallBack, failedCallBack);
         }

@@ -1,6 +1,8 @@
 using System;
 using Scenes.Constant;
 using Scenes.Data;
+using Scenes.Map;
+using Scenes.Utils;
 using UnityEngine;
 using Random = System.Random;
 

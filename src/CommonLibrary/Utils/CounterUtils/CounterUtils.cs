@@ -130,6 +130,35 @@ namespace CommonLibrary.Utils.CounterUtils
         }
 
         /// <summary>
+        /// Ad locations by name: the ActionADSceneId codes.
+        /// </summary>
+        public enum AdID
+        {
+            OPEN_BOX = ActionADSceneId.fly_box,
+        }
+
+        /// <summary>
+        /// Feature locations by name: the FeatureClickSceneId codes (the same numbers in
+        /// ActionADSceneId, so they also serve as ad locations).
+        /// </summary>
+        public enum FeatureClickType
+        {
+            InvestmentLimit = FeatureClickSceneId.join_investment,
+            PitReward = FeatureClickSceneId.pit_box_award,
+            UnLockPit = FeatureClickSceneId.unlock_pit_box,
+        }
+
+        /// <summary>
+        /// watched_ad values by the action the ad pays for. Both are sent just before the ad
+        /// shows, so both are WatchedAdFlag.watched_ad_yes.
+        /// </summary>
+        public enum AdActionType
+        {
+            AdAwardCoin = WatchedAdFlag.watched_ad_yes,
+            AdStartFreeTime = WatchedAdFlag.watched_ad_yes,
+        }
+
+        /// <summary>
         /// record is the number of online reports already sent. It is 0 for the report at launch.
         /// </summary>
         public static void SendOnlineCounter(int record)
@@ -259,9 +288,10 @@ namespace CommonLibrary.Utils.CounterUtils
         }
 
         /// <summary>
-        /// type and watched_ad are sent as decimal strings. watched_ad takes a WatchedAdFlag value.
+        /// type and watched_ad are sent as decimal strings. watched_ad takes a WatchedAdFlag value;
+        /// left out (a dialog's close button) it is watched_ad_no.
         /// </summary>
-        public static void SendFuncClickCounter(int type, int watched_ad)
+        public static void SendFuncClickCounter(int type, int watched_ad = WatchedAdFlag.watched_ad_no)
         {
             if (!AppConst.CounterSwitch)
             {

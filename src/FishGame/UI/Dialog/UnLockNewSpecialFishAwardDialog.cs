@@ -1,6 +1,7 @@
 using CommonLibrary.Utils.CounterUtils;
 using DG.Tweening;
 using FishGame.Manager;
+using FishGame.Utils.Ad;
 using UnityEngine;
 using UnityEngine.UI;
 

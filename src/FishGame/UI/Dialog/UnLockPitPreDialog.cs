@@ -1,5 +1,6 @@
 using FishGame.Manager;
 using FishGame.Utils;
+using FishGame.Utils.Ad;
 using UnityEngine;
 using UnityEngine.UI;
 using CommonLibrary.Utils;

@@ -9,7 +9,6 @@ using CommonLibrary.Utils;
 using System.Linq;
 using System.Timers;
 using FishGame.Manager;
-using SimpleJson;
 using DG.Tweening;
 using GameUtils;
 

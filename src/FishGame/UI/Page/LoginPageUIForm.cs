@@ -1,5 +1,4 @@
 using SUIFW;
-using FishGame.Constant;
 using CommonLibrary.Http;
 using UnityEngine;
 using CommonLibrary.Entity;

@@ -5,6 +5,7 @@ using System.Linq;
 using CarGame.Utils.Toast;
 using CommonLibrary.Http;
 using CommonLibrary.Utils;
+using CounterUtils = CommonLibrary.Utils.CounterUtils;
 using DefaultNamespace;
 using DG.Tweening;
 using System.Data;

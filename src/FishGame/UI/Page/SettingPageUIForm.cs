@@ -3,7 +3,6 @@ using CommonLibrary.Utils;
 using FishGame.Entity;
 using FishGame.Manager;
 using SUIFW;
-using SUIFW.MessageCenter;
 using UnityEngine;
 using UnityEngine.UI;
 

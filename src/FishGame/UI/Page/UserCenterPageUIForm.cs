@@ -7,7 +7,6 @@ using FishGame.Message;
 using FishGame.UI.Dialog;
 using FishGame.Utils;
 using SUIFW;
-using SUIFW.MessageCenter;
 using UnityEngine;
 using UnityEngine.UI;
 

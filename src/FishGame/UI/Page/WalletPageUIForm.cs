@@ -5,7 +5,6 @@ using FishGame.Message;
 using FishGame.UI.Dialog;
 using FishGame.Utils;
 using SUIFW;
-using SUIFW.MessageCenter;
 using UnityEngine;
 using UnityEngine.UI;
 
