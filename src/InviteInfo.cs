@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Two tabs, records and earnings, each a ScrollRect list whose rows are reused children of the

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Profile panel: avatar, name, diamond balance, real-name state and the music and vibration

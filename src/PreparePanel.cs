@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Lobby screen. It shows coins, diamonds, map and depth, and opens the feature panels. Its numeric

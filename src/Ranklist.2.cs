@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Paged leaderboard with 10 rows per page, plus a fixed row for the player's own rank.

@@ -106,7 +106,7 @@ public class Submarine : MonoBehaviour
             }
         }
 
-        else if (SingletonTemplate<GameManager>.Instance._State == GameState.Prepare)
+        else if (SingletonTemplate<GameManager>.Instance._State == GameState.Perpare)
         {
             //上下摇晃
             if (shakeTimer >= shakeTimeval)

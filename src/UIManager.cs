@@ -2,6 +2,7 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Fills the prepare panel from the cached main-page JSON and copies the same values into

@@ -58,7 +58,7 @@ public class WithdrawPanel : MonoBehaviour
                 txt2.text = string.Format("{0}元", data.limitAndCountList[i].limit);
                 txt2.transform.Find("Info_txt").GetComponent<Text>().text = string.Format("消耗{0}钻石", data.limitAndCountList[i].limit);
 
-                toggleGroup_tf.GetChild(i).GetComponent<WithdrawItem>().count = data.limitAndCountList[i].limit;
+                toggleGroup_tf.GetChild(i).GetComponent<WithdrawItem>().count = (float)data.limitAndCountList[i].limit;
                 toggleGroup_tf.GetChild(i).GetComponent<WithdrawItem>().type = data.limitAndCountList[i].type;
                 // Type 3 turns on the tooltip. For the unlock label, state "0" means locked, "1"
                 // means available tomorrow, and anything else hides it.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CarGame.Entity;
+using CommonLibrary.Http;
 
 /// <summary>
 /// Thin wrapper: each method builds form fields and passes both callbacks straight to WebManager.
@@ -114,28 +115,28 @@ public class ApiRepository
     /// <summary>
     /// 游客登录
     /// </summary>
-    public void GuestLogin(System.Action<GuestData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void GuestLogin(System.Action<GuestData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
-        WebManager._instance.SendPostRequest(ApiService.guestLogin, null, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.guestLogin, null, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>
     /// 获取钱包余额 登录后加载
     /// </summary>
-    public void FishInfo(System.Action<FishData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void FishInfo(System.Action<FishData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
-        WebManager._instance.SendPostRequest(ApiService.FishInfo, null, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.FishInfo, null, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>
     /// 通过页面id值来对应页面上显示
     /// </summary>
-    public void MainPageInfo(System.Action<MainPageData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void MainPageInfo(System.Action<MainPageData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
-        WebManager._instance.SendPostRequest(ApiService.MainPageInfo, null, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.MainPageInfo, null, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>
@@ -164,34 +165,34 @@ public class ApiRepository
     /// <summary>
     /// 邀请页
     /// </summary>
-    public void Invite(System.Action<InviteData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void Invite(System.Action<InviteData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
-        WebManager._instance.SendGetRquest(ApiService.Invite, null, successCallBack, failedCallBack);
+        WebManager._instance.SendGetRquest(ApiService.Invite, null, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>
     /// 邀请记录
     /// </summary>
-    public void InviteRecord(int page, int pageSize, System.Action<InviteRecordData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void InviteRecord(int page, int pageSize, System.Action<InviteRecordData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
         var data = new Dictionary<string, string>();
         data["page"] = page.ToString();
         data["size"] = pageSize.ToString();
-        WebManager._instance.SendPostRequest(ApiService.InviteRecord, data, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.InviteRecord, data, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>
     /// 邀请赚钱
     /// </summary>
-    public void InviteEarn(int page, int pageSize, System.Action<InviteEarnData> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void InviteEarn(int page, int pageSize, System.Action<InviteEarnData> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
         var data = new Dictionary<string, string>();
         data["page"] = page.ToString();
         data["size"] = pageSize.ToString();
-        WebManager._instance.SendPostRequest(ApiService.InviteEarn, data, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.InviteEarn, data, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
     #endregion
 
@@ -276,12 +277,12 @@ public class ApiRepository
     /// <summary>
     /// 点击亦或者 解锁新场景时，选择当前场景提交
     /// </summary>
-    public void SendMapIDToServer(int mapID, System.Action<string> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void SendMapIDToServer(int mapID, System.Action<string> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
         Dictionary<string, string> data = new Dictionary<string, string>();
         data["mapId"] = mapID.ToString();
-        WebManager._instance.SendPostRequest(ApiService.SendMapIDToServer, data, successCallBack, failedCallBack);
+        WebManager._instance.SendPostRequest(ApiService.SendMapIDToServer, data, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     public void IncreaseDepth(System.Action<IncreaseDepthData> successCallBack,
@@ -438,10 +439,10 @@ public class ApiRepository
     /// <summary>
     /// 检查是否可以播放广告
     /// </summary>
-    public void CheckCanShowAd(System.Action<bool> successCallBack,
-        System.Action<int, string> failedCallBack)
+    public void CheckCanShowAd(System.Action<bool> onRequestCompleteCallBack,
+        System.Action<int, string> onRequestFailedCallBack)
     {
-        WebManager._instance.SendGetRquest(ApiService.CheckCanShowAd, null, successCallBack, failedCallBack);
+        WebManager._instance.SendGetRquest(ApiService.CheckCanShowAd, null, onRequestCompleteCallBack, onRequestFailedCallBack);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
-// Stand-in for DOTween's static DOTween class (DG.Tweening): creating tweens, the list of live tweens, the
-// per-frame update and killing by id or target.
+// Stand-in for DOTween's static DOTween class (DG.Tweening): tween creation, live tweens, update, Kill.
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using DG.Tweening.Core.Enums;

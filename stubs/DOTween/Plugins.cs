@@ -1,5 +1,4 @@
-// Stand-in for DOTween's value plugins and their options (DG.Tweening.Plugins.*): how floats, vectors,
-// colours, rotations and punch/shake paths are interpolated.
+// Stand-in for DOTween's value plugins, their options and eases (DG.Tweening.Plugins.*, Core.Easing).
 using System;
 using DG.Tweening.Core;
 using DG.Tweening.Core.Easing;

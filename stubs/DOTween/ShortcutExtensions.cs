@@ -1,5 +1,4 @@
-// Stand-in for DOTween's shortcut extensions (DG.Tweening.ShortcutExtensions and the UI/Sprite modules):
-// the DO* methods on engine objects that the game's scripts call. Each tween's target is the object itself.
+// Stand-in for DOTween's DO* shortcut extensions (ShortcutExtensions and the UI/Sprite modules).
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
@@ -7,6 +6,8 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
+    /// <summary>The DO* methods on engine objects that the game's scripts call. Each tween's target is the
+    /// object itself, so DOTween.Kill(obj) / obj.DOKill() find it.</summary>
     public static class ShortcutExtensions
     {
         #region Camera

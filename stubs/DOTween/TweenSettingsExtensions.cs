@@ -1,8 +1,8 @@
-// Stand-in for DOTween's TweenSettingsExtensions and TweenExtensions (DG.Tweening): chained settings,
-// callbacks, sequence building and play/pause/kill. Settings are ignored once the tween has started
-// updating, as in DOTween.
+// Stand-in for DOTween's TweenSettingsExtensions and TweenExtensions (DG.Tweening): settings, callbacks, play/kill.
 namespace DG.Tweening
 {
+    /// <summary>Chained settings and callbacks. As in DOTween, settings are ignored once the tween has started
+    /// updating.</summary>
     public static class TweenSettingsExtensions
     {
         /// <summary>Kill the tween when it completes (the default).</summary>

@@ -18,7 +18,7 @@ namespace GameServer
             using (var server = new Server(port))
             {
                 server.Start();
-                Console.WriteLine("GameServer listening on " + server.BaseUrl);
+                Console.WriteLine(server.BaseUrl);
                 // Runs until standard input closes (or the process is killed).
                 while (Console.In.ReadLine() != null)
                 {

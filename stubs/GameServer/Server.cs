@@ -10,9 +10,9 @@
 //   401  path needs a user and the token is missing or unknown            (this stand-in's choice)
 //   42   /user/checkLogin: no account for that third-party id             (LoginPageUIForm then registers)
 //   4    /user/bindThirdParty: that WeChat account is bound to another user
-//   44   /user/fillInviteCode: no user has that invite code               (ERROR_TYPE.INVITE_CODE_INVALID)
-//   45   /user/fillInviteCode: own code, or a code is already filled      (ERROR_TYPE.INVITE_CODE_WRONG)
-//   46   /user/fillInviteCode: guest without a bound WeChat account       (ERROR_TYPE.NO_BIND_ACCOUNT)
+//   44   /user/fillInviteCode (and /user/login): not an invite code ("F" + digits)   (ERROR_TYPE.INVITE_CODE_INVALID)
+//   45   /user/fillInviteCode: no such code, own code, or one is filled already          (ERROR_TYPE.INVITE_CODE_WRONG)
+//   46   /user/fillInviteCode: guest without a bound WeChat account                      (ERROR_TYPE.NO_BIND_ACCOUNT)
 //   71   buyingFish type 1: too few coins; 72: too few diamonds; 73: today's diamond purchases of that level used up
 //   82   /award/lucky/nineCaseLuckyDraw: the wheel is cooling down
 //   47   withdraw: too few diamonds; 49: the novice amount was withdrawn already; 66: Alipay not bound;
@@ -20,6 +20,7 @@
 //   68/69/5  /bindingPay/binding: bad phone number / phone bound to another user / wrong verification code
 //   1    /user/syntheticFishLevel/upgrade: that level is unlocked already (FishMoveCombine still merges)
 //   2    other refusals of this stand-in (already claimed, nothing to claim, nothing left today, ...)
+//   500  a handler failed (the exception goes to standard error)
 // The phone verification code this stand-in "sends" is always 123456.
 using System;
 using System.Collections.Generic;
@@ -38,6 +39,7 @@ namespace GameServer
     {
         private const int CodeNoLogin = 401;
         private const int CodeRefused = 2;
+        private const int CodeServerError = 500;
 
         private readonly int _port;
         private readonly object _lock = new object();
@@ -192,6 +194,11 @@ namespace GameServer
             catch (ApiError e)
             {
                 return Envelope(e.Code, e.Message, null);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("GameServer " + path + ": " + e);
+                return Envelope(CodeServerError, e.Message, null);
             }
         }
 

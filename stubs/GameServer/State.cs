@@ -10,6 +10,7 @@ namespace GameServer
         private const int EnergyRefillSeconds = 600;
         private const int LuckDrawCooldownSeconds = 300;
         private const string PhoneCode = "123456";
+        private const int PitBoxRewardType = 29;
 
         private readonly Dictionary<string, User> _usersByToken = new Dictionary<string, User>();
         private readonly List<User> _users = new List<User>();
@@ -27,6 +28,7 @@ namespace GameServer
             public string Avatar;
             public string InviteCode;        // this user's own code
             public string FilledInviteCode;  // the code this user entered
+            public DateTime InviteTime;
             public string Phone;
             public string AliPay;
             public bool Authenticated;
@@ -35,6 +37,7 @@ namespace GameServer
             public double Coin;
             public int Diamond;
             public int MaxFishLevel = 1;
+            public int FishLabel;            // the last level-50 special type handed out
             public int FishLabelCount;
             public object FishPool;          // as last synced by /user/sync/fishPool, else empty
             public int LockPitCount = 4;
@@ -158,7 +161,7 @@ namespace GameServer
             new PanDef { NiceId = 2, Name = "鱼币", Type = 2, Amount = 300, Probability = 0.25 },
             new PanDef { NiceId = 3, Name = "钻石", Type = 3, Amount = 100, Probability = 0.1 },
             new PanDef { NiceId = 4, Name = "谢谢参与", Type = 4, Amount = 0, Probability = 0.15 },
-            new PanDef { NiceId = 5, Name = "手机碎片", Type = 1, Amount = 0.5, Probability = 0.1 },
+            new PanDef { NiceId = 5, Name = "手机碎片x2", Type = 1, Amount = 2, Probability = 0.1 },
             new PanDef { NiceId = 6, Name = "鱼币", Type = 2, Amount = 600, Probability = 0.15 },
             new PanDef { NiceId = 7, Name = "钻石", Type = 3, Amount = 50, Probability = 0.1 },
             new PanDef { NiceId = 8, Name = "谢谢参与", Type = 4, Amount = 0, Probability = 0.1 },

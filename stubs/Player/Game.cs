@@ -127,7 +127,7 @@ namespace Player
 
         private static void ShowTree(Transform t, int depth, StringBuilder sb)
         {
-            if (!t.gameObject.activeInHierarchy) return;
+            if (!t.gameObject.activeInHierarchy || t.gameObject.hideFlags != HideFlags.None) return;
             sb.Append(' ', depth * 2).Append(t.name);
             var text = t.GetComponents<Text>().FirstOrDefault();
             if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(": ").Append(text.text);

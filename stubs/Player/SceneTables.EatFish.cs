@@ -37,14 +37,14 @@ namespace Player
             manager.enemyPanel = Engine.SceneObject("EnemyPanel", map.transform).transform;
             manager.awardPanel = Engine.SceneObject("AwardPanel", map.transform).transform;
 
-            var food = Prefab("EatFishGame/Prefabs/FoodFish", TagConst.foodFishTag, 1f);
+            var food = EatFishPrefab("EatFishGame/Prefabs/FoodFish", TagConst.foodFishTag, 1f);
             food.GetComponent<FoodFish>().foodFishData = Resources.Load<FoodFishData>("EatFishGame/Data/FoodFishData");
             manager.foodFishObj = food;
-            var enemy = Prefab("EatFishGame/Prefabs/EnemyFish", TagConst.enemyFishTag, 1f);
+            var enemy = EatFishPrefab("EatFishGame/Prefabs/EnemyFish", TagConst.enemyFishTag, 1f);
             enemy.GetComponent<EnemyFish>().enemyData = Resources.Load<EnemyData>("EatFishGame/Data/EnemyData");
             manager.enemyFishObj = enemy;
-            manager.awardCoinsObj = Prefab("EatFishGame/Prefabs/AwardCoins", TagConst.eatFishAwardCoin, 0.5f);
-            manager.awardDiamondsObj = Prefab("EatFishGame/Prefabs/AwardDiamond", TagConst.eatFishAwardDiamond, 0.5f);
+            manager.awardCoinsObj = EatFishPrefab("EatFishGame/Prefabs/AwardCoins", TagConst.eatFishAwardCoin, 0.5f);
+            manager.awardDiamondsObj = EatFishPrefab("EatFishGame/Prefabs/AwardDiamond", TagConst.eatFishAwardDiamond, 0.5f);
 
             var canvas = Obj<Canvas>("Canvas").gameObject;
             manager.txtLevel = Obj<Text>("TxtLevel", canvas);
@@ -75,7 +75,7 @@ namespace Player
 
         /// <summary>A prefab of the map (its script named by the file name) with its tag, sprite and trigger circle;
         /// set up once, as the asset stays loaded across scene loads.</summary>
-        private static GameObject Prefab(string path, string tag, float radius)
+        private static GameObject EatFishPrefab(string path, string tag, float radius)
         {
             var prefab = Resources.Load<GameObject>(path);
             if (!prefab.TryGetComponent(out SpriteRenderer _))

@@ -124,6 +124,11 @@ namespace UnityEngine
             Wake(b);
         }
 
+        internal static void RegisterBehaviour(MonoBehaviour b)
+        {
+            behaviours.Add(b);
+        }
+
         private static void Wake(MonoBehaviour b)
         {
             if (!b.awoken)
@@ -361,7 +366,9 @@ namespace UnityEngine
             {
                 buildingScene = false;
             }
-            foreach (var r in roots.Except(kept).ToList()) Activate(r);
+            var built = roots.Except(kept).ToList();
+            foreach (var r in built) FillTree(r);
+            foreach (var r in built) Activate(r);
         }
 
         /// <summary>Forgets every object and all state: a fresh start, as a new process would have.</summary>
@@ -413,6 +420,16 @@ namespace UnityEngine
                 if (t != null) return t;
             }
             return null;
+        }
+
+        /// <summary>A placeholder's scripts hold their serialized fields from the start, active or not.</summary>
+        internal static void FillTree(GameObject go)
+        {
+            foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
+            {
+                if (go.isPlaceholder && !b.awoken) FillPlaceholderFields(b);
+            }
+            foreach (var c in go.transform.children.ToList()) FillTree(c.gameObject);
         }
 
         internal static Transform MakeBlankChild(Transform parent, string name)
@@ -510,6 +527,7 @@ namespace UnityEngine
                     if (f.IsInitOnly || f.IsLiteral) continue;
                     if (!engineState && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (engineState && (f.Name == "gameObjectRef" || f.Name == "_id" || f.Name == "destroyed" || f.Name == "awoken" || f.Name == "started")) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
             }

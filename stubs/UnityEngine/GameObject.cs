@@ -1,5 +1,6 @@
 // Stand-in for Unity's GameObject: components, active state, tags, Find, and the placeholder rule
-// (on a placeholder, GetComponent<T> answers with a blank component made on first ask).
+// (on a placeholder, GetComponent<T> of an engine component answers with a blank one made on first ask;
+// the game's own scripts are those the scene table or the prefab carries).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,6 +94,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform) && !(_transform is RectTransform)) ReplaceTransform(new RectTransform());
             if (typeof(Transform).IsAssignableFrom(type)) return _transform;
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -105,6 +107,20 @@ namespace UnityEngine
             AttachComponent(c);
             Engine.ComponentAdded(c);
             return c;
+        }
+
+        /// <summary>Adding a RectTransform swaps the Transform for one, as Unity does.</summary>
+        private void ReplaceTransform(Transform t)
+        {
+            _transform.CopyLocalTo(t);
+            t.parentRef = _transform.parentRef;
+            if (t.parentRef != null) t.parentRef.children[t.parentRef.children.IndexOf(_transform)] = t;
+            t.children.AddRange(_transform.children);
+            foreach (var c in t.children) c.parentRef = t;
+            components[components.IndexOf(_transform)] = t;
+            t.gameObjectRef = this;
+            _transform.destroyed = true;
+            _transform = t;
         }
 
         internal Component GetComponentNoCreate(Type type)
@@ -120,7 +136,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var c = GetComponentNoCreate(type);
-            if (c == null && isPlaceholder && typeof(Component).IsAssignableFrom(type))
+            if (c == null && isPlaceholder && typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly)
             {
                 var concrete = Engine.ConcreteType(type);
                 if (concrete != null) c = AddComponent(concrete);
@@ -238,6 +254,7 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 var cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.AttachComponent(cc);
+                if (cc is MonoBehaviour mb) Engine.RegisterBehaviour(mb);
                 map[c] = cc;
             }
             foreach (var child in _transform.children.ToList())

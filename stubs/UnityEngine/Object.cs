@@ -37,6 +37,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
+            if (other != null && !(other is Object)) return false;
             return this == (other as Object);
         }
 
@@ -176,6 +177,7 @@ namespace UnityEngine
                 if (pair.Key is Component src) Engine.CopyFields(src, (Component)pair.Value, map);
             }
             copy.transform.SetParent(parent, worldPositionStays);
+            Engine.FillTree(copy);
             Engine.Activate(copy);
             return original is GameObject ? copy : map[original];
         }

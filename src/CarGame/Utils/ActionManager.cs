@@ -6,6 +6,7 @@ using System;
 using CarGame.Entity;
 
 using CarGame.Utils;
+using CommonLibrary.Http;
 
 namespace CarGame.Utils{
 	/// <summary>

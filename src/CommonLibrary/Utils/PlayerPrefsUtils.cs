@@ -61,9 +61,9 @@ namespace CommonLibrary.Utils
             PlayerPrefs.SetInt("isGuest", isGuest ? 1 : 0);
         }
 
-        public static void SaveGuestId(int guestId)
+        public static void SaveGuestId(string guestId)
         {
-            PlayerPrefs.SetInt("guestId", guestId);
+            PlayerPrefs.SetString("guestId", guestId);
         }
 
         /// <summary>

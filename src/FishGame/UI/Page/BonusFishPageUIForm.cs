@@ -11,6 +11,7 @@ using System.Timers;
 using FishGame.Manager;
 using DG.Tweening;
 using GameUtils;
+using CarGame.Utils;
 
 namespace FishGame.UI.Page
 {
@@ -179,7 +180,7 @@ namespace FishGame.UI.Page
                 {
                     return;
                 }
-                int currentDate = data.current;
+                CurrentRank currentDate = data.current;
                 if ((data.rankList != null) && data.rankList.Count > 0)
                 {
                     // The cache is replaced only by a non-empty ranking, so an empty reply keeps
