@@ -23,6 +23,7 @@ namespace Player
             Engine.SceneNames.Clear();
             Engine.SceneNames.AddRange(new[] { FirstScene, "Scenes/MainScene", "Scenes/EatFishScene" });
             Engine.SceneBuilder = SceneTables.Build;
+            Engine.PrefabBuilder = PrefabTables.Build;
             Engine.BuildScene(FirstScene);
             Engine.Frame();
         }

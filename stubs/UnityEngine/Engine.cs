@@ -30,6 +30,8 @@ namespace UnityEngine
         private static string pendingScene;
         private static bool buildingScene;
 
+        /// <summary>Gives a prefab placeholder the parts its scripts find in it (by path); set by the player.</summary>
+        public static Action<string, GameObject> PrefabBuilder;
         /// <summary>Builds a scene's root objects by name; set by the player.</summary>
         public static Action<string> SceneBuilder;
         /// <summary>The scenes in build order, for LoadScene(int).</summary>
@@ -406,6 +408,7 @@ namespace UnityEngine
             roots.Remove(go);
             var type = FindScriptType(file);
             if (type != null) go.AddComponent(type);
+            PrefabBuilder?.Invoke(path, go);
             return go;
         }
 
@@ -464,7 +467,7 @@ namespace UnityEngine
         }
 
         /// <summary>The placeholder rule: each null serialized field of an engine-object type gets a blank object
-        /// (a GameObject field an inactive blank child, a component field a blank child carrying it, an asset a blank
+        /// (a GameObject field an inactive blank child, whose copies are active as a prefab's are; a component field a blank child carrying it, an asset a blank
         /// asset); arrays and lists start empty, strings empty, serializable classes new.</summary>
         internal static void FillPlaceholderFields(Component owner)
         {
@@ -477,6 +480,7 @@ namespace UnityEngine
                 {
                     var child = MakeBlankChild(owner.transform, f.Name).gameObject;
                     child.activeSelfFlag = false;
+                    child.isBlankField = true;
                     value = child;
                 }
                 else if (typeof(Component).IsAssignableFrom(ft))

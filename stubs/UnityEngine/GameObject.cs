@@ -16,6 +16,8 @@ namespace UnityEngine
         internal bool isPlaceholder;
         /// <summary>A prefab asset from Resources: not in the scene, its scripts don't run.</summary>
         internal bool isAsset;
+        /// <summary>A blank made for a null GameObject field: inactive in place, but a copy of it is active, as a prefab's is.</summary>
+        internal bool isBlankField;
         private Transform _transform;
 
         public GameObject() : this("New Game Object") { }
@@ -56,10 +58,10 @@ namespace UnityEngine
         {
             get
             {
-                if (destroyed || isAsset) return false;
+                if (destroyed) return false;
                 for (var t = _transform; t != null; t = t.parent)
                 {
-                    if (!t.gameObject.activeSelfFlag) return false;
+                    if (!t.gameObject.activeSelfFlag || t.gameObject.isAsset) return false;
                 }
                 return true;
             }
@@ -244,7 +246,7 @@ namespace UnityEngine
             var copy = new GameObject(name, _transform is RectTransform);
             copy.tag = tag;
             copy.layer = layer;
-            copy.activeSelfFlag = activeSelfFlag;
+            copy.activeSelfFlag = activeSelfFlag || isBlankField;
             copy.isPlaceholder = isPlaceholder || isAsset;
             map[this] = copy;
             map[_transform] = copy._transform;
