@@ -34,34 +34,34 @@ public class CoinsConvertUtils : MonoBehaviour
                 var newvalue = value * 1.0 / 1e+39;
                 return newvalue.ToString("0.00") + "D";
             }
-            else if (value >= 1e+36f)
+            else if (value >= 1e+36)
             {
-                var newvalue = value * 1.0 / 1e+36f;
+                var newvalue = value * 1.0 / 1e+36;
                 return newvalue.ToString("0.00") + "U";
             }
-            else if (value >= 1e+33f)
+            else if (value >= 1e+33)
             {
-                var newvalue = value * 1.0 / 1e+33f;
+                var newvalue = value * 1.0 / 1e+33;
                 return newvalue.ToString("0.00") + "d";
             }
-            else if (value >= 1e+30f)
+            else if (value >= 1e+30)
             {
-                var newvalue = value * 1.0 / 1e+30f;
+                var newvalue = value * 1.0 / 1e+30;
                 return newvalue.ToString("0.00") + "n";
             }
-            else if (value >= 1e+27f)
+            else if (value >= 1e+27)
             {
-                var newvalue = value * 1.0 / 1e+27f;
+                var newvalue = value * 1.0 / 1e+27;
                 return newvalue.ToString("0.00") + "o";
             }
-            else if (value >= 1e+24f)
+            else if (value >= 1e+24)
             {
-                var newvalue = value * 1.0 / 1e+24f;
+                var newvalue = value * 1.0 / 1e+24;
                 return newvalue.ToString("0.00") + "S";
             }
-            else if (value >= 1e+21f)
+            else if (value >= 1e+21)
             {
-                var newvalue = value * 1.0 / 1e+21f;
+                var newvalue = value * 1.0 / 1e+21;
                 return newvalue.ToString("0.00") + "s";
             }
             else if (value >= 1.0e+18)

@@ -853,13 +853,14 @@ namespace GameServer
             };
         }
 
+        /// <summary>Here alone the diamonds come times 100 (both clients divide them by 100 to show them).</summary>
         private object UserInfo(Call c)
         {
             User user = c.User;
             return new
             {
                 userId = user.UserId, name = user.Nickname, avatar = user.Avatar, level = user.MaxFishLevel,
-                coin = (int)Math.Min(int.MaxValue, user.Coin), diamond = user.Diamond, locked = false, inviteCode = user.InviteCode,
+                coin = (int)Math.Min(int.MaxValue, user.Coin), diamond = user.Diamond * 100, locked = false, inviteCode = user.InviteCode,
                 authenticated = user.Authenticated, fillInviteCode = user.FilledInviteCode != null, guestId = user.GuestId,
                 isGuest = user.IsGuest ? 1 : 0,
             };
@@ -1038,13 +1039,25 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>The back office settles every order still in review (state 0): 5 paid, another state (e.g. 3) failed.</summary>
+        public void SettleWithdrawOrders(int state)
+        {
+            lock (_lock)
+            {
+                foreach (WithdrawOrder order in _users.SelectMany(u => u.Orders).Where(o => o.State == 0))
+                {
+                    order.State = state;
+                }
+            }
+        }
+
         private object WithdrawHistory(Call c)
         {
             User user = c.User;
             var sort = new { sorted = "true", unsorted = "false" };
             var content = Enumerable.Reverse(user.Orders).Take(30).Select(o => new
             {
-                id = o.Id, withdrawId = "W" + o.Id, userId = user.UserId, state = 0, amount = o.Amount, withdrawType = o.WithdrawType,
+                id = o.Id, withdrawId = "W" + o.Id, userId = user.UserId, state = o.State, amount = o.Amount, withdrawType = o.WithdrawType,
                 createTime = Time(o.Time), updateTime = Time(o.Time), subMsg = "",
             }).ToList();
             return new

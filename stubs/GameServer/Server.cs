@@ -46,6 +46,7 @@ namespace GameServer
         private readonly Dictionary<string, Route> _routes = new Dictionary<string, Route>();
         private readonly Dictionary<string, (int Code, string Message)> _failNext = new Dictionary<string, (int, string)>();
         private readonly List<(string Path, Dictionary<string, string> Fields)> _requests = new List<(string, Dictionary<string, string>)>();
+        private TimeSpan _clockOffset;
         private HttpListener _listener;
         private Thread _thread;
 
@@ -79,6 +80,15 @@ namespace GameServer
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
+        }
+
+        /// <summary>Moves this server's clock on, as if that much time had passed (online time, investments, cooldowns).</summary>
+        public void Advance(TimeSpan time)
+        {
+            lock (_lock)
+            {
+                _clockOffset += time;
+            }
         }
 
         /// <summary>The next request to path (e.g. "/user/guestLogin") answers this error.</summary>
@@ -177,7 +187,7 @@ namespace GameServer
                 _failNext.Remove(path);
                 return Envelope(failure.Code, failure.Message, null);
             }
-            var call = new Call(path, fields, DateTime.Now);
+            var call = new Call(path, fields, DateTime.Now + _clockOffset);
             if (!string.IsNullOrEmpty(token) && _usersByToken.TryGetValue(token, out User user))
             {
                 call.User = user;

@@ -78,6 +78,7 @@ namespace GameServer
             public double Amount;
             public int WithdrawType;
             public DateTime Time;
+            public int State;                // 0 in review, then as the back office settles it (5 paid)
         }
 
         private class DiamondRecord

@@ -33,6 +33,36 @@ namespace Player
                         SceneTables.Obj<InputInviteCodeDialog>("InputInviteCodeDialog", go, false).gameObject;
                 }
             },
+            {
+                "UI/Prefabs/page/LuckDrawPanPageUIForm", go =>
+                {
+                    // The eight cards of the wheel, each with its prize icons hidden until the list names its type,
+                    // and the result panel hidden until a prize is shown.
+                    var form = go.GetComponent<LuckDrawPanPageUIForm>();
+                    var cards = new GameObject[8];
+                    for (int i = 0; i < cards.Length; i++)
+                    {
+                        cards[i] = SceneTables.Obj("Card" + (i + 1), go);
+                        foreach (var icon in new[] { "ImgPhone", "ImgCoin", "ImgDiamond", "ImgThank" }) SceneTables.Obj(icon, cards[i], false);
+                    }
+                    form.card1 = cards[0];
+                    form.card2 = cards[1];
+                    form.card3 = cards[2];
+                    form.card4 = cards[3];
+                    form.card5 = cards[4];
+                    form.card6 = cards[5];
+                    form.card7 = cards[6];
+                    form.card8 = cards[7];
+                    form.awardDialog = SceneTables.Obj("AwardDialog", go, false);
+                    form.txtAward = SceneTables.Obj<UnityEngine.UI.Text>("TxtAward", form.awardDialog);
+                    form.imgAwardPhone = SceneTables.Obj("ImgAwardPhone", form.awardDialog, false);
+                    form.imgAwardCoin = SceneTables.Obj("ImgAwardCoin", form.awardDialog, false);
+                    form.imgAwardDiamond = SceneTables.Obj("ImgAwardDiamond", form.awardDialog, false);
+                }
+            },
+            // Dialogs whose script is named otherwise than the prefab file.
+            { "UI/Prefabs/dialog/UnLockNewFishDialog", go => go.AddComponent<UnLockNewFishAwardDialog>() },
+            { "UI/Prefabs/dialog/UnLockNewSpecialFishDialog", go => go.AddComponent<UnLockNewSpecialFishAwardDialog>() },
         };
 
         public static void Build(string path, GameObject prefab)

@@ -17,7 +17,8 @@ namespace Player
         /// page back to the main scene.</summary>
         private static void EatFishScene()
         {
-            MainCamera();
+            // The 2D camera looks at the map from in front of it, its view 2 × orthographicSize high.
+            MainCamera().transform.position = new Vector3(0, 0, -10);
 
             var map = Engine.SceneObject("Map").AddComponent<MapManager>();
             map.mapData = Resources.Load<MapData>("EatFishGame/Data/MapData");
@@ -54,12 +55,15 @@ namespace Player
 
             // PlayerInfo reads its direction: drag it from its place at the bottom of the screen.
             var joystick = Obj<VirtualJoyStickManager>("Joystick", canvas);
-            joystick.transform.position = new Vector3(540, 400, 0);
+            joystick.transform.position = new Vector3(540, 600, 0);
             joystick.maxDragDis = 100;
 
-            Btn("QuitBtn", canvas, manager.OnQuiteBtnClickEvent);
-            Btn("RankBtn", canvas, manager.OnRankBtnClickEvent);
-            manager.rankObj = Obj<UI_Rank>("Rank", canvas, false).gameObject;
+            Btn("QuitBtn", canvas, manager.OnQuiteBtnClickEvent).transform.position = new Vector3(200, 100, 0);
+            Btn("RankBtn", canvas, manager.OnRankBtnClickEvent).transform.position = new Vector3(880, 100, 0);
+            var rank = Obj<UI_Rank>("Rank", canvas, false);
+            // The medals of the first three rows.
+            rank.rankImage = new[] { new Sprite { name = "rank1" }, new Sprite { name = "rank2" }, new Sprite { name = "rank3" } };
+            manager.rankObj = rank.gameObject;
 
             manager.startDialog = Obj("StartDialog", canvas);
             manager.startGameBtn = Btn("StartGameBtn", manager.startDialog, manager.OnStartGameBtnClickEvent).gameObject;

@@ -36,7 +36,7 @@ namespace Player
 
         private static void MainScene()
         {
-            MainCamera();
+            MainCamera().AddComponent<cn.sharesdk.unity3d.ShareSDK>();
             Obj<StartProject>("StartProject");
             Obj<TimeManager>("TimeManager");
             Obj<CombinePanelBoxAwardManager>("CombinePanelBoxAwardManager");
@@ -48,7 +48,7 @@ namespace Player
             Rect(root, 0, 0, Screen.width, Screen.height);
 
             page.bgView = Obj<Image>("Bg", root);
-            page.fishPrefab = Resources.Load<GameObject>("UI/Prefabs/Fish");
+            page.fishPrefab = Resources.Load<GameObject>("UI/Prefabs/SwimFish");
             page.fishBubblePrefab = Resources.Load<GameObject>("UI/Prefabs/DiamondsBubble");
             page.coinFlyPrefabs = Resources.Load<GameObject>("UI/Prefabs/CoinFly");
             page.diamondFlyPrefabs = Resources.Load<GameObject>("UI/Prefabs/DiamondFly");
@@ -104,7 +104,9 @@ namespace Player
             page.bonusEarningYesterdayText = Obj<Text>("BonusEarningYesterdayText", root);
             page.txtEatFishGameEngine = Obj<Text>("TxtEatFishGameEngine", root);
 
-            page.fastAddBtn = Btn("FastAddBtn", root, page.OnFastAddFishClickEvent);
+            // The quick-buy handler is wired on the area around the price button: a tap still answers
+            // ("当前鱼币不够") while the code has switched that Button off.
+            page.fastAddBtn = Obj<Button>("FastAddPriceBtn", Btn("FastAddBtn", root, page.OnFastAddFishClickEvent).gameObject);
             Btn("FishStoreBtn", root, page.OnFishStoreBtnClickEvent);
             Btn("SignBtn", root, page.OnSignBtnClickEvent);
             Btn("TaskBtn", root, page.OnTaskBtnClickEvent);

@@ -374,8 +374,17 @@ namespace UnityEngine
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public Color backgroundColor { get; set; }
 
-        /// <summary>The stand-in's screen and world coordinates are the same (1 unit = 1 pixel).</summary>
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+        /// <summary>As Unity's orthographic camera: the screen spans 2 × orthographicSize world units high around the
+        /// camera's position, z is the distance in front of it. (Only the eat-fish scene's world asks; UI stays in
+        /// screen pixels.)</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float unitsPerPixel = 2f * orthographicSize / Screen.height;
+            var local = new Vector3((position.x - Screen.width / 2f) * unitsPerPixel, (position.y - Screen.height / 2f) * unitsPerPixel, position.z);
+            return transform.rotation * local + transform.position;
+        }
+
+        /// <summary>The stand-in's screen and world coordinates are the same here (1 unit = 1 pixel).</summary>
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 

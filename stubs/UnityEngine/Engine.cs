@@ -414,7 +414,8 @@ namespace UnityEngine
 
         private static Type FindScriptType(string name)
         {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            // The game's own assembly first, as Unity's Assembly-CSharp; then the others.
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name != "Assembly-CSharp"))
             {
                 Type[] types;
                 try { types = asm.GetTypes(); }

@@ -68,7 +68,7 @@ namespace CarGame.Utils{
 		/// <param name="data">Data.</param>
 		public static double FormatDouble2(double data){
 			// Truncates toward zero, e.g. 1.239 gives 1.23 and -1.239 gives -1.23.
-			return Math.Truncate(data * 100) / 100;
+			return (double)(Math.Truncate((decimal)data * 100) / 100);
 		}
 
 		/// <summary>

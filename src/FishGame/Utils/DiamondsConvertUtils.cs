@@ -13,10 +13,10 @@ namespace FishGame.Utils
         {
             if (value > 100)
             {
-                return FormatDouble2(value * 1.0f / 10000).ToString();
+                return FormatDouble2(value * 1.0 / 10000).ToString();
             }
 
-            return FormatDouble3(value * 1.0f / 10000).ToString();
+            return FormatDouble3(value * 1.0 / 10000).ToString();
         }
 
         /// <summary>
@@ -24,12 +24,12 @@ namespace FishGame.Utils
         /// </summary>
         public static double FormatDouble2(double data)
         {
-            return Math.Truncate(data * 100) / 100;
+            return (double) (Math.Truncate((decimal) data * 100) / 100);
         }
 
         public static double FormatDouble3(double data)
         {
-            return Math.Truncate(data * 1000) / 1000;
+            return (double) (Math.Truncate((decimal) data * 1000) / 1000);
         }
     }
 }

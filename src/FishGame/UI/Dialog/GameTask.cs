@@ -220,7 +220,7 @@ namespace FishGame.UI.Dialog
             ApiRepository.Instance.ClaimGameTaskReward(taskId, isDouble ? 1 : 0,
                 data =>
                 {
-                    MessageManager.SendRefreshMainPageCurrencyMsg(rewardType, data);
+                    MessageManager.SendRefreshMainPageCurrencyMsg(rewardType == (int) RewardChannel.Coin ? 1 : 2, data);
                     // 发送检查任务红点消息
                     MessageManager.SendCheckTaskState();
                     dialog.GetComponent<CoinsAwardDialog>()?.ResetRequestingTag();

@@ -362,7 +362,7 @@ namespace FishGame.UI.Page
             }
             PlayerPrefsUtils.UpdateMaxUnLockFishLevel(_unlockFishMaxLevel);
 
-            Constant.AppConst.lockPitCount = 0;
+            Constant.AppConst.lockPitCount = mainPageInfoEntity.lockPitCount;
             for (int i = 0; i < fixedCombinePitPanel.childCount; i++)
             {
                 CombinePanelIndex index = fixedCombinePitPanel.GetChild(i).GetComponent<CombinePanelIndex>();

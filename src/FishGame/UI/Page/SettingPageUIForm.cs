@@ -20,8 +20,8 @@ namespace FishGame.UI.Page
 
         private BindStateEntity _bindStateEntity;
         /// <summary>
-        /// Skips audio playback on the first toggle change, which comes from OnEnable setting isOn
-        /// from saved prefs.
+        /// Skips audio playback for the toggle change that OnEnable makes when it sets isOn from
+        /// saved prefs (that set fires no change when the switch already shows the saved value).
         /// </summary>
         private bool inited=true;
         private void Awake()
@@ -36,7 +36,7 @@ namespace FishGame.UI.Page
         private void OnAudioToggleClick(Toggle toggle, bool value)
         {
             PlayerPrefsUtils.SetAudioEnable(value);
-            // The pref is always saved, but play or pause only happens after the first change.
+            // The pref is always saved, but play or pause only happens for the user's changes.
             if(inited)
             inited=false;
             else
@@ -65,6 +65,7 @@ namespace FishGame.UI.Page
             return;
             scrollParent.verticalNormalizedPosition = 1f;
             audioSwitch.isOn = PlayerPrefsUtils.GetAudioEnable();
+            inited=false;
             boomSwitch.isOn = PlayerPrefsUtils.GetBoomEnable();
 
             // Re-reads bind state whenever the bind form reports a change.

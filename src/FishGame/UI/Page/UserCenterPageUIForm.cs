@@ -117,12 +117,12 @@ namespace FishGame.UI.Page
             {
                 var dialog = DialogFactory.CreateDialog(DialogFactory.DialogName.CommonTipsDialog,transform);
                 dialog.GetComponent<CommonTipsDialog>()?.InitInfo( "提示","请先绑定账号", "去绑定",
+                    () => { DialogHelper.Dismiss(dialog, false); },
                     () =>
                     {
                         OpenUIForm("BindAccountPageUIForm");
                         DialogHelper.Dismiss(dialog, false);
-                    },
-                    () => { DialogHelper.Dismiss(dialog, false); }, true);
+                    }, true);
             });
             inputInviteCodeDialog.SetActive(true);
         }
