@@ -63,6 +63,14 @@ namespace Player
             // Dialogs whose script is named otherwise than the prefab file.
             { "UI/Prefabs/dialog/UnLockNewFishDialog", go => go.AddComponent<UnLockNewFishAwardDialog>() },
             { "UI/Prefabs/dialog/UnLockNewSpecialFishDialog", go => go.AddComponent<UnLockNewSpecialFishAwardDialog>() },
+            {
+                "UI/Prefabs/dialog/EatFishGameEngineDialog", go =>
+                {
+                    var dialog = go.GetComponent<EatFishGameEngineDialog>();
+                    dialog.btnOk = SceneTables.Obj("BtnOk", go);
+                    dialog.btnClose = SceneTables.Obj("BtnClose", go);
+                }
+            },
         };
 
         public static void Build(string path, GameObject prefab)

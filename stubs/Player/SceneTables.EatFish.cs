@@ -53,7 +53,8 @@ namespace Player
             manager.txtEngine = Obj<Text>("TxtEngine", canvas);
             manager.txtEngine.transform.position = new Vector3(900, 1800, 0);
 
-            // PlayerInfo reads its direction: drag it from its place at the bottom of the screen.
+            // PlayerInfo reads its direction: drag it from its place in the lower screen toward a label above it or
+            // a button below it (screen pixels; the joystick only gives a direction).
             var joystick = Obj<VirtualJoyStickManager>("Joystick", canvas);
             joystick.transform.position = new Vector3(540, 600, 0);
             joystick.maxDragDis = 100;

@@ -4,7 +4,6 @@ using DefaultNamespace.EatFishGame.Award;
 using Scenes;
 using Scenes.Data;
 using Scenes.Map;
-using Scenes.Utils;
 using UnityEngine;
 using Xunit;
 
@@ -94,7 +93,7 @@ namespace FishGame.Tests
             Assert.True(Shows("TxtEngine: 3/3"));
             Assert.False(Shows("StartGameBtnWithAd (button)"));
 
-            Run("tap StartGameBtn");
+            Run("tap StartGameBtn", "wait 0.1");
 
             Assert.True(ServerSaw("/user/deductionGame"));
             Assert.Contains(Server.Requests, r => r.Path.EndsWith("/task/dailyTaskPlusOne") && r.Fields["taskId"] == "11");
@@ -127,6 +126,28 @@ namespace FishGame.Tests
             Assert.False(Shows("StartDialog"));
             Assert.True(Shows("PlayerFish"));
             Assert.Equal(2, ShownUnder("EnemyPanel", "EnemyFish(Clone)"));
+        }
+
+        [Fact]
+        public void OutOfEnergy_OnTheMainPage_TheEnergyDialogsAdRefillsIt()
+        {
+            EnterEatFishGame();
+            for (int round = 0; round < 3; round++)
+            {
+                Run("tap StartGameBtn");
+                WaitUntil(() => Shows("GameRebornDialog(Clone)"), 60);
+                Run("tap GameRebornDialog.OnCloseBtnClickEvent", "tap GameEndAwardDialog.OnCloseBtnClickEvent");
+            }
+            Run("tap QuitBtn", "wait 5", "tap EatFishGameBtn");
+            Assert.Equal("Scenes/MainScene", Game.Scene);
+            Assert.True(Shows("txtEngine: 当前体力值0/3"));
+
+            Run("tap BtnOk", "wait 0.5");
+
+            Assert.True(ServerSaw("/user/deductionGameAas"));
+            Assert.False(Shows("EatFishGameEngineDialog(Clone)"));
+            Run("tap EatFishGameBtn", "wait 1");
+            Assert.Equal("Scenes/EatFishScene", Game.Scene);
         }
 
         [Fact]
@@ -210,7 +231,10 @@ namespace FishGame.Tests
             Assert.True(Shows("txtCoins: " + coins * 400));
             Assert.True(Shows("txtDiamonds: " + diamonds));
 
+            double coinsBefore = CommonLibrary.Utils.PlayerPrefsUtils.GetTotalCoins();
             Run("tap GameEndAwardDialog.OnOKBtnClickEvent");
+
+            Assert.Equal(coinsBefore + coins * 400, CommonLibrary.Utils.PlayerPrefsUtils.GetTotalCoins());
 
             Assert.Contains(Server.Requests, r => r.Path.EndsWith("/award/addAwardRecordExternal") && r.Fields["type"] == "28"
                 && r.Fields["coin"] == (coins * 400).ToString() && r.Fields["diamond"] == diamonds.ToString());
@@ -242,7 +266,7 @@ namespace FishGame.Tests
         [Fact]
         public void Quit_BackToTheMainPageWithoutTheOfflineAward()
         {
-            // The player was last away an hour ago: the main page offers that offline award on its own start.
+            // The player was last away an hour ago: the main page started on its own would offer an offline award.
             PlayerPrefs.SetString("offlineTime", DateTime.Now.AddHours(-1).ToBinary().ToString());
             EnterEatFishGame();
             int pageInfos = Server.Requests.Count(r => r.Path.EndsWith("/user/synthesisFishFrontPageAggregation"));
@@ -258,13 +282,14 @@ namespace FishGame.Tests
         /// <summary>
         /// Food meeting the player's fish (level 3, 14 experience to the next level): a smaller fish is eaten for
         /// 2^(level-1) experience, so seven of level 2 or fourteen of level 1 level it up; one of its own level is not
-        /// eaten. (Group 3 food, as former enemies become, is not replaced when eaten.)
+        /// eaten. (Group 3 food, as former enemies become, is not replaced when eaten; at level 4 the enemy of level
+        /// 4 becomes one.)
         /// </summary>
         [Theory]
         [InlineData(2, 6, 0, "Lv.3")]
-        [InlineData(2, 7, 0, "Lv.4")]
+        [InlineData(2, 7, 1, "Lv.4")]
         [InlineData(1, 13, 0, "Lv.3")]
-        [InlineData(1, 14, 0, "Lv.4")]
+        [InlineData(1, 14, 1, "Lv.4")]
         [InlineData(3, 7, 7, "Lv.3")]
         public void FoodOnThePlayersFish_IsEatenIfSmallerAndLevelsItUpAtItsThreshold(int foodLevel, int count, int left, string level)
         {

@@ -200,7 +200,7 @@ namespace FishGame.Tests
             Assert.Equal("鱼币 x1.80K", TextOf("TextAward"));
             Assert.False(Shows("BtnOneClaim"));
             Run("wait 2");
-            double coins = PlayerPrefsUtils.GetTotalCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
+            double coins = ShownCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
 
             Run("tap " + button, "wait 0.5");
 
@@ -319,7 +319,7 @@ namespace FishGame.Tests
 
             Server.Advance(TimeSpan.FromMinutes(10));
             Run("tap InvestmentDialogUIForm.CloseDialog", "wait 1", "tap InvestmentBtn", "wait 0.5");
-            double coins = PlayerPrefsUtils.GetTotalCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
+            double coins = ShownCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
             Run("tap BtnInvestmentClaim", "wait 0.5");
 
             Assert.Equal("1", Request("/user/invest/award").Fields["investId"]);
@@ -353,14 +353,15 @@ namespace FishGame.Tests
             Run("tap AccelerateBtn");
             Assert.True(Shows("AccelerateDialog"));
 
-            Run("tap AccelerateOKBtn", "wait 5.5");
-
+            Run("tap AccelerateOKBtn", "wait 0.5");
             Assert.True(Toasted("开始加速"));
+            Run("wait 5");
+
             Assert.False(Shows("AccelerateDialog"));
             Assert.Equal("175s", TextOf("accelerateBuffText"));
             Assert.Equal("1.5/秒", TextOf("CurrentCoinSecText"));
 
-            Run("wait 176");
+            Run("wait 182");
             Assert.Null(TextOf("accelerateBuffText"));
             Assert.Equal("1/秒", TextOf("CurrentCoinSecText"));
         }

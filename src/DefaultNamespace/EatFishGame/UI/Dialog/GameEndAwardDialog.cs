@@ -1,6 +1,7 @@
 using System;
 using CarGame.Utils.Toast;
 using CommonLibrary.Http;
+using CommonLibrary.Utils;
 using EatFishGame.Utils;
 using UnityEngine;
 using UnityEngine.UI;
@@ -58,6 +59,8 @@ namespace DefaultNamespace.EatFishGame.UI.Dialog
             ApiRepository.Instance.ClaimEatFishGameReward(coins, diamonds,
                 s =>
                 {
+                    // 主页面的鱼币从本地读取
+                    PlayerPrefsUtils.UpdateTotalCoins(PlayerPrefsUtils.GetTotalCoins() + coins);
                     onCloseAction?.Invoke();
                     DismissDialog();
                 },
