@@ -19,48 +19,6 @@ namespace FishGame.Tests
     {
         // ---------- helpers: what the screen shows ----------
 
-        private string[] Lines()
-        {
-            return Screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-        }
-
-        private static int Indent(string line)
-        {
-            return line.Length - line.TrimStart().Length;
-        }
-
-        /// <summary>The levels shown on the pool's fish, in screen order.</summary>
-        private List<string> PoolLevels()
-        {
-            var lines = Lines();
-            int i = Array.FindIndex(lines, l => l.Trim() == "FishTiles");
-            int depth = Indent(lines[i]);
-            var levels = new List<string>();
-            for (i++; i < lines.Length && lines[i].Length > 0 && Indent(lines[i]) > depth; i++)
-            {
-                if (lines[i].Trim().StartsWith("TextLevel: ")) levels.Add(lines[i].Trim().Substring("TextLevel: ".Length));
-            }
-            return levels;
-        }
-
-        /// <summary>The text an object shows, null when it is not on the screen.</summary>
-        private string TextOf(string name)
-        {
-            var line = Lines().FirstOrDefault(l => l.Trim().StartsWith(name + ": "));
-            return line == null ? null : line.Trim().Substring(name.Length + 2);
-        }
-
-        private bool Shows(string name)
-        {
-            return Lines().Any(l => l.Trim() == name || l.Trim().StartsWith(name + ":") || l.Trim().StartsWith(name + " ("));
-        }
-
-        /// <summary>A toast on the screen with this message.</summary>
-        private bool Toasted(string message)
-        {
-            return Screen.Replace("\r", "").Contains("text: " + message);
-        }
-
         /// <summary>A later start with the stored login: the loading page, up to the main scene's first frames.</summary>
         private void Restart()
         {

@@ -14,13 +14,6 @@ namespace FishGame.Tests
     {
         private const string NetError = "网络异常，请稍后重试";
 
-        /// <summary>A reward the game books with the server (as the bubble fish does, type 20).</summary>
-        private void GiveDiamonds(int diamonds, int type = 20)
-        {
-            CommonLibrary.Http.ApiRepository.Instance.ClaimDiamondsReward(type, diamonds, s => { }, (c, m) => { });
-            Run("wait 0.1");
-        }
-
         private string[] Lines
         {
             get { return Screen.Split('\n').Select(l => l.Trim()).ToArray(); }

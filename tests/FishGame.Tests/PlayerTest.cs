@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -45,6 +46,50 @@ namespace FishGame.Tests
             Start();
             Run("tap GuestLoginBtn", "wait 5");
             Assert.Equal("Scenes/MainScene", Game.Scene);
+        }
+
+        protected string[] Lines()
+        {
+            return Screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+        }
+
+        /// <summary>The text an object shows, null when it is not on the screen.</summary>
+        protected string TextOf(string name)
+        {
+            var line = Lines().FirstOrDefault(l => l.Trim().StartsWith(name + ": "));
+            return line == null ? null : line.Trim().Substring(name.Length + 2);
+        }
+
+        protected bool Shows(string name)
+        {
+            return Lines().Any(l => l.Trim() == name || l.Trim().StartsWith(name + ":") || l.Trim().StartsWith(name + " ("));
+        }
+
+        /// <summary>A toast on the screen with this message.</summary>
+        protected bool Toasted(string message)
+        {
+            return Screen.Replace("\r", "").Contains("text: " + message);
+        }
+
+        /// <summary>The levels shown on the pool's fish, in screen order.</summary>
+        protected List<string> PoolLevels()
+        {
+            var lines = Lines();
+            int i = Array.FindIndex(lines, l => l.Trim() == "FishTiles");
+            int depth = lines[i].Length - lines[i].TrimStart().Length;
+            var levels = new List<string>();
+            for (i++; i < lines.Length && lines[i].Length - lines[i].TrimStart().Length > depth; i++)
+            {
+                if (lines[i].Trim().StartsWith("TextLevel: ")) levels.Add(lines[i].Trim().Substring("TextLevel: ".Length));
+            }
+            return levels;
+        }
+
+        /// <summary>A reward the game books with the server (as the bubble fish does, type 20).</summary>
+        protected void GiveDiamonds(int diamonds, int type = 20)
+        {
+            CommonLibrary.Http.ApiRepository.Instance.ClaimDiamondsReward(type, diamonds, s => { }, (c, m) => { });
+            Run("wait 0.1");
         }
 
         protected bool ServerSaw(string path)

@@ -26,42 +26,6 @@ namespace FishGame.Tests
 
         // ---------- helpers ----------
 
-        private string[] Lines()
-        {
-            return Screen.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-        }
-
-        /// <summary>The text an object shows, null when it is not on the screen.</summary>
-        private string TextOf(string name)
-        {
-            var line = Lines().FirstOrDefault(l => l.Trim().StartsWith(name + ": "));
-            return line == null ? null : line.Trim().Substring(name.Length + 2);
-        }
-
-        private bool Shows(string name)
-        {
-            return Lines().Any(l => l.Trim() == name || l.Trim().StartsWith(name + ":") || l.Trim().StartsWith(name + " ("));
-        }
-
-        private bool Toasted(string message)
-        {
-            return Screen.Replace("\r", "").Contains("text: " + message);
-        }
-
-        /// <summary>The levels of the fish in the pool.</summary>
-        private List<string> PoolLevels()
-        {
-            var lines = Lines();
-            int i = Array.FindIndex(lines, l => l.Trim() == "FishTiles");
-            int depth = lines[i].Length - lines[i].TrimStart().Length;
-            var levels = new List<string>();
-            for (i++; i < lines.Length && lines[i].Length - lines[i].TrimStart().Length > depth; i++)
-            {
-                if (lines[i].Trim().StartsWith("TextLevel: ")) levels.Add(lines[i].Trim().Substring("TextLevel: ".Length));
-            }
-            return levels;
-        }
-
         private int Diamonds()
         {
             return int.Parse(TextOf("CurrentDiamondsText"));
@@ -98,13 +62,6 @@ namespace FishGame.Tests
             for (int i = 0; i < 100 && Game.Scene != "Scenes/MainScene"; i++) Run("wait 0.1");
             Run("wait 1");
             if (Shows("OfflineAwardDialog(Clone)")) Run("tap OfflineAwardDialog.OnCloseBtnClickEvent");
-        }
-
-        /// <summary>A reward the game books with the server (as the bubble does, type 20).</summary>
-        private void GiveDiamonds(int diamonds)
-        {
-            ApiRepository.Instance.ClaimDiamondsReward(20, diamonds, s => { }, (c, m) => { });
-            Run("wait 0.1");
         }
 
         /// <summary>The rewarded ad now showing is closed before its end (the player skips it).</summary>
