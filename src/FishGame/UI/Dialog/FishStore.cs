@@ -267,7 +267,7 @@ namespace FishGame.UI.Dialog
                 // clicks. The lambdas capture this iteration's level and diamond price.
                 EventTriggerListener.Get(btnBuyWithCoin.gameObject).onClick = m =>
                 {
-                    OnBuyBtnClickEvent(FishAddType.FreeAdd, currentLevel);
+                    OnBuyBtnClickEvent(FishAddType.StoreCoinsBuy, currentLevel);
                 };
                 EventTriggerListener.Get(btnBuyWithDiamond.gameObject).onClick = m =>
                 {

@@ -882,7 +882,7 @@ namespace FishGame.UI.Page
                 addFishLevel = 1;
             }
             var pointNeedCoin = GetPointLevelFishProduceWithCount(addFishLevel);
-            if (fishAddType == Constant.FishAddType.FreeAdd || fishAddType == Constant.FishAddType.FastAdd)
+            if (fishAddType == Constant.FishAddType.StoreCoinsBuy || fishAddType == Constant.FishAddType.FastAdd)
             {
                 if (_currentCoins < pointNeedCoin)
                 {
@@ -891,7 +891,7 @@ namespace FishGame.UI.Page
                 }
                 _currentCoins -= pointNeedCoin;
 
-                if (fishAddType == Constant.FishAddType.FreeAdd)
+                if (fishAddType == Constant.FishAddType.StoreCoinsBuy)
                 {
                     ToastManager.GetInstance().CreatToast("购买成功");
                 }
@@ -901,7 +901,7 @@ namespace FishGame.UI.Page
                     listFastAddFish.Add(addFishLevel);
                     PlayerPrefsUtils.UpdateFastAddFishInfo(listFastAddFish);
                 }
-                else if (fishAddType == Constant.FishAddType.FreeAdd)
+                else if (fishAddType == Constant.FishAddType.StoreCoinsBuy)
                 {
                     ApiRepository.Instance.BuyFish(addFishLevel, 1, s =>
                     {
@@ -928,7 +928,7 @@ namespace FishGame.UI.Page
             CreateFish(fishModel);
             CounterUtils.CounterUtils.SendFishBuyCounter(fishAddType);
 
-            if (fishAddType == Constant.FishAddType.FreeAdd || fishAddType == Constant.FishAddType.StoreDiamondsBuy || fishAddType == Constant.FishAddType.AdAdd)
+            if (fishAddType == Constant.FishAddType.StoreCoinsBuy || fishAddType == Constant.FishAddType.StoreDiamondsBuy || fishAddType == Constant.FishAddType.AdAdd)
             {
                 fishStoreDialog.GetComponent<FishStore>()?.InitFishList(addFishLevel - 1);
                 ApiRepository.Instance.SendDailyTaskAction(2);
