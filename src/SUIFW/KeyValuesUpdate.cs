@@ -5,13 +5,7 @@ namespace SUIFW
     /// </summary>
     public class KeyValuesUpdate
     {
-        private string _Key;
         private object _Values;
-
-        public string Key
-        {
-            get { return _Key; }
-        }
 
         public object Values
         {
@@ -20,7 +14,6 @@ namespace SUIFW
 
         public KeyValuesUpdate(string key, object valueObj)
         {
-            _Key = key;
             _Values = valueObj;
         }
     }

@@ -20,8 +20,7 @@ namespace DG.Tweening
         InBack, OutBack, InOutBack,
         InBounce, OutBounce, InOutBounce,
         Flash, InFlash, OutFlash, InOutFlash,
-        INTERNAL_Zero,
-        INTERNAL_Custom
+        INTERNAL_Zero
     }
 
     public enum LoopType
@@ -41,7 +40,6 @@ namespace DG.Tweening
 
     public enum AxisConstraint
     {
-        None = 0,
         X = 2,
         Y = 4,
         Z = 8

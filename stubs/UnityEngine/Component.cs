@@ -39,16 +39,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return gameObject.TryGetComponent(out component);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
@@ -57,36 +47,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return gameObject.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return gameObject.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObject.SendMessage(methodName, value);
         }
     }
 
@@ -145,14 +105,6 @@ namespace UnityEngine
             if (routine != null) routine.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in coroutines.ToArray())
-            {
-                if (co.root == routine) co.Stop();
-            }
-        }
-
         public void StopCoroutine(string methodName)
         {
             foreach (var co in coroutines.ToArray())
@@ -186,16 +138,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.method == methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return invokes.Exists(i => i.method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return invokes.Count > 0;
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -216,23 +158,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            _until = Time.unscaledTime + time;
-        }
-
-        public override bool keepWaiting { get { return Time.unscaledTime < _until; } }
-    }
-
     public partial class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public partial class WaitForFixedUpdate : YieldInstruction
     {
     }
 
@@ -251,25 +177,15 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !_predicate(); } }
     }
 
-    public sealed partial class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting { get { return _predicate(); } }
-    }
-
     public partial class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get { return true; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>A running coroutine: a stack of enumerators, resumed by Engine once a frame.</summary>
     public sealed partial class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingOn;
         internal float waitUntil;
@@ -279,7 +195,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
 

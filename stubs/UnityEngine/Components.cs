@@ -3,24 +3,13 @@ namespace UnityEngine
 {
     public partial class Renderer : Component
     {
-        private bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingOrder { get; set; }
     }
 
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     /// <summary>Plays nothing; keeps what is playing. A PlayOneShot does not change isPlaying, as in Unity.</summary>
@@ -29,10 +18,6 @@ namespace UnityEngine
         private float m_Volume = 1f;
         private bool m_Playing;
         private bool m_Paused;
-
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public bool mute { get; set; }
 
         public float volume
         {
@@ -56,17 +41,6 @@ namespace UnityEngine
             m_Paused = true;
         }
 
-        public void UnPause()
-        {
-            m_Paused = false;
-        }
-
-        public void Stop()
-        {
-            m_Playing = false;
-            m_Paused = false;
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
         }
@@ -74,37 +48,11 @@ namespace UnityEngine
 
     public partial class ParticleSystem : Component
     {
-        private bool m_Playing;
-        private bool m_Paused;
-
-        public bool isPlaying
-        {
-            get { return m_Playing && !m_Paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
         public void Play()
         {
-            m_Playing = true;
-            m_Paused = false;
-        }
-
-        public void Pause()
-        {
-            if (m_Playing) m_Paused = true;
         }
 
         public void Stop()
-        {
-            m_Playing = false;
-            m_Paused = false;
-        }
-
-        public void Clear()
         {
         }
     }
@@ -128,21 +76,10 @@ namespace UnityEngine
     public partial class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
-    }
-
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
     }
 
     public partial class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
-        public bool overrideSorting { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public partial class CanvasGroup : Behaviour

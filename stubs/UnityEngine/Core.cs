@@ -14,15 +14,9 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
     public static partial class Time
@@ -30,18 +24,14 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - sceneStartTime; } }
-        internal static float sceneStartTime;
 
         internal static void Advance(float step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
             unscaledTime += step;
             deltaTime = step * timeScale;
             time += deltaTime;
@@ -49,15 +39,13 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = sceneStartTime = 0f;
+            time = deltaTime = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static partial class Application
     {
@@ -73,40 +61,20 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return Resources.Root; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static string version { get { return "1.0.0"; } }
-        public static string identifier { get { return "com.fishgame"; } }
         public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static bool isQuitting { get; private set; }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL " + url);
-        }
-
-        public static void Quit()
-        {
-            isQuitting = true;
-        }
     }
 
     public static partial class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get { return 440f; } }
         public static int sleepTimeout { get; set; }
     }
 
     public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static partial class PlayerPrefs
@@ -167,8 +135,6 @@ namespace UnityEngine
             object v;
             return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
         }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
@@ -307,8 +273,6 @@ namespace UnityEngine
             cache[key] = asset;
             return asset;
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -320,27 +284,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public partial class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public partial class SpaceAttribute : Attribute
-    {
-        public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public partial class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public partial class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip) { }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -348,7 +292,6 @@ namespace UnityEngine
     {
         public readonly Type[] types;
         public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -356,7 +299,6 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     public partial class Camera : Behaviour
@@ -370,8 +312,6 @@ namespace UnityEngine
         }
 
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public Color backgroundColor { get; set; }
 
         /// <summary>As Unity's orthographic camera: the screen spans 2 × orthographicSize world units high around the
@@ -388,15 +328,13 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { A = 97, D = 100 }
+    public enum TouchPhase { Began, Moved }
 
     public partial struct Touch
     {
-        public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int fingerId { get; set; }
     }
 
     /// <summary>The device's input: no touches or keys unless the player sets them.</summary>
@@ -408,10 +346,8 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
     }
 
     public static partial class ColorUtility
@@ -434,21 +370,11 @@ namespace UnityEngine
         public static string systemCopyBuffer { get; set; } = "";
     }
 
-    public static partial class Handheld
-    {
-        public static void Vibrate() { }
-    }
-
     /// <summary>The Android bridge; this machine is no Android device, so calls do nothing.</summary>
     public partial class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
         public void Dispose() { }
     }
 
@@ -469,14 +395,6 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.SceneManagement
 {
-    public partial struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public static partial class SceneManager
     {
         /// <summary>The load happens at the end of the current frame, as in Unity.</summary>
@@ -488,11 +406,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine.RequestScene(Engine.SceneNames[sceneBuildIndex]);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.ActiveScene, buildIndex = Engine.SceneNames.IndexOf(Engine.ActiveScene) };
         }
     }
 }

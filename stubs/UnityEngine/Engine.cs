@@ -357,7 +357,6 @@ namespace UnityEngine
             }
             destroyQueue.RemoveAll(d => d.obj.destroyed);
             ActiveScene = name;
-            Time.sceneStartTime = Time.time;
             var kept = roots.ToList();
             buildingScene = true;
             try

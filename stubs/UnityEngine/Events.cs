@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             if (call != null) _calls.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            _calls.RemoveAll(c => c.Equals(call));
-        }
-
         protected Delegate[] Calls()
         {
             return _calls.ToArray();
@@ -32,18 +27,12 @@ namespace UnityEngine.Events
         {
             _calls.Clear();
         }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
     }
 
     [Serializable]
     public partial class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -55,7 +44,6 @@ namespace UnityEngine.Events
     public partial class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -45,11 +45,6 @@ namespace UnityEngine
             types.Add("text/plain; charset=\"utf-8\"");
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
-
         /// <summary>As in Unity: without a file name, the field name plus ".png" (PNG bytes) or ".dat".</summary>
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
@@ -157,16 +152,11 @@ namespace UnityEngine.Networking
             InProgress,
             Success,
             ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            ProtocolError
         }
 
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
-        public const string kHttpVerbDELETE = "DELETE";
 
         /// <summary>Seconds a request may take when its own timeout is 0.</summary>
         public const int DefaultTimeout = 10;
@@ -174,7 +164,6 @@ namespace UnityEngine.Networking
         private static readonly HttpClient Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
         private readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private Dictionary<string, string> responseHeaders;
         private Task<Response> task;
         private CancellationTokenSource cancel;
         private bool done;
@@ -210,7 +199,6 @@ namespace UnityEngine.Networking
         /// <summary>Seconds; 0 means the stand-in's default of 10 s.</summary>
         public int timeout { get; set; }
 
-        public long responseCode { get; private set; } = -1;
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public bool isNetworkError { get { return result == Result.ConnectionError; } }
@@ -241,50 +229,11 @@ namespace UnityEngine.Networking
             return request;
         }
 
-        /// <summary>As in Unity, the string is form-encoded and sent as application/x-www-form-urlencoded.</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var request = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), null);
-            if (!string.IsNullOrEmpty(postData))
-            {
-                request.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(WWWTranscoder.DataEncode(postData)));
-                request.uploadHandler.contentType = "application/x-www-form-urlencoded";
-            }
-            return request;
-        }
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData)
-        {
-            return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        }
-
-        public static UnityWebRequest Put(string uri, string bodyData)
-        {
-            return Put(uri, Encoding.UTF8.GetBytes(bodyData));
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return WWWTranscoder.DataEncode(s);
-        }
-
         public void SetRequestHeader(string name, string value)
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentException("Cannot set a Request Header with a null or empty name");
             if (value == null) throw new ArgumentException("Cannot set a Request header with a null");
             requestHeaders[name] = value;
-        }
-
-        public string GetRequestHeader(string name)
-        {
-            string v;
-            return requestHeaders.TryGetValue(name, out v) ? v : "";
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string v;
-            return responseHeaders != null && responseHeaders.TryGetValue(name, out v) ? v : null;
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -336,7 +285,6 @@ namespace UnityEngine.Networking
             public long code;
             public byte[] body;
             public string networkError;
-            public Dictionary<string, string> headers;
         }
 
         private static async Task<Response> Execute(HttpRequestMessage message, CancellationToken token)
@@ -345,11 +293,8 @@ namespace UnityEngine.Networking
             {
                 using (var reply = await Client.SendAsync(message, HttpCompletionOption.ResponseContentRead, token).ConfigureAwait(false))
                 {
-                    var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    foreach (var h in reply.Headers) headers[h.Key] = string.Join(", ", h.Value);
-                    foreach (var h in reply.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
                     var body = await reply.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
-                    return new Response { code = (long)reply.StatusCode, body = body, headers = headers };
+                    return new Response { code = (long)reply.StatusCode, body = body };
                 }
             }
             catch (OperationCanceledException)
@@ -380,13 +325,10 @@ namespace UnityEngine.Networking
             done = true;
             if (response.networkError != null)
             {
-                responseCode = 0;
                 error = aborted ? "Request aborted" : response.networkError;
                 result = Result.ConnectionError;
                 return;
             }
-            responseCode = response.code;
-            responseHeaders = response.headers;
             if (downloadHandler != null) downloadHandler.ReceiveData(response.body);
             if (response.code >= 400)
             {
@@ -410,13 +352,6 @@ namespace UnityEngine.Networking
     {
         private byte[] received;
 
-        public bool isDone { get; private set; }
-
-        public byte[] data
-        {
-            get { return GetData(); }
-        }
-
         public string text
         {
             get { return GetText(); }
@@ -436,7 +371,6 @@ namespace UnityEngine.Networking
         internal virtual void ReceiveData(byte[] bytes)
         {
             received = bytes;
-            isDone = true;
         }
 
         public virtual void Dispose()

@@ -186,29 +186,19 @@ namespace UnityEngine
     /// <summary>Assets loaded from Resources or made as placeholders: sprites, clips, textures, materials.</summary>
     public partial class Sprite : Object
     {
-        public Texture2D texture { get; set; }
-        public Rect rect { get; set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
-        }
     }
 
     public partial class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
     public partial class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
 
-        public Texture2D() : this(2, 2) { }
+        public Texture2D() { }
 
         public bool LoadImage(byte[] data)
         {
@@ -223,7 +213,6 @@ namespace UnityEngine
 
     public partial class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     public partial class TextAsset : Object
@@ -231,14 +220,9 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; internal set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
     }
 
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new()
-        {
-            return new T();
-        }
     }
 }

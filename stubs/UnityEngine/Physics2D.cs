@@ -10,17 +10,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
 
-        /// <summary>The world-space, axis-aligned box around the collider.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Vector2 c = WorldCenter();
-                Vector2 h = WorldHalfSize();
-                return new Bounds(new Vector3(c.x, c.y, transform.position.z), new Vector3(h.x * 2f, h.y * 2f, 0f));
-            }
-        }
-
         internal Vector2 WorldCenter()
         {
             Vector3 p = transform.position;
@@ -91,7 +80,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         /// <summary>Every enabled collider on an active object, triggers included, whose shape meets the circle
         /// and whose layer is in the mask; in hierarchy order.</summary>

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI: the UI components as state holders whose events fire
 // (a click on a Button invokes onClick, a Toggle flips, a Slider clamps its value, …). Nothing is drawn.
-using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -9,18 +8,11 @@ namespace UnityEngine.UI
     public abstract partial class Graphic : UIBehaviour
     {
         private Color m_Color = Color.white;
-        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform
@@ -35,28 +27,8 @@ namespace UnityEngine.UI
 
     public partial class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
-        public enum FillMethod
-        {
-            Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
-            Radial360
-        }
-
         private Sprite m_Sprite;
-        private Type m_Type = Type.Simple;
-        private FillMethod m_FillMethod = FillMethod.Radial360;
         private float m_FillAmount = 1f;
-        private bool m_PreserveAspect;
 
         public Sprite sprite
         {
@@ -64,36 +36,11 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
-        public Type type
-        {
-            get { return m_Type; }
-            set { m_Type = value; }
-        }
-
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set { m_FillMethod = value; }
-        }
-
         /// <summary>Clamped to [0, 1], as in Unity.</summary>
         public float fillAmount
         {
             get { return m_FillAmount; }
             set { m_FillAmount = Mathf.Clamp01(value); }
-        }
-
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
-        }
-
-        /// <summary>Sizes the rect to the sprite's pixel size.</summary>
-        public void SetNativeSize()
-        {
-            if (m_Sprite == null || rectTransform == null) return;
-            rectTransform.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
         }
     }
 
@@ -182,7 +129,6 @@ namespace UnityEngine.UI
         }
 
         private readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
-        private ToggleGroup m_Group;
         private bool m_IsOn;
 
         public ToggleEvent onValueChanged
@@ -190,56 +136,16 @@ namespace UnityEngine.UI
             get { return m_OnValueChanged; }
         }
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); }
-        }
-
-        /// <summary>Setting it fires onValueChanged when the value changes; in a group, turning one on turns
-        /// the others off, and the last one cannot go off unless the group allows it.</summary>
+        /// <summary>Setting it fires onValueChanged when the value changes.</summary>
         public bool isOn
         {
             get { return m_IsOn; }
-            set { Set(value, true); }
-        }
-
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
-        }
-
-        private void Set(bool value, bool sendCallback)
-        {
-            if (m_IsOn == value) return;
-            m_IsOn = value;
-            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
+            set
             {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
-                }
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                m_OnValueChanged.Invoke(m_IsOn);
             }
-            if (sendCallback) m_OnValueChanged.Invoke(m_IsOn);
-        }
-
-        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
-        {
-            if (m_Group != null) m_Group.UnregisterToggle(this);
-            if (setMemberValue) m_Group = newGroup;
-            if (newGroup != null && IsActive()) newGroup.RegisterToggle(this);
-            if (newGroup != null && m_IsOn && IsActive()) newGroup.NotifyToggleOn(this);
-        }
-
-        private void OnEnable()
-        {
-            SetToggleGroup(m_Group, false);
-        }
-
-        private void OnDisable()
-        {
-            SetToggleGroup(null, false);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -250,58 +156,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class ToggleGroup : UIBehaviour
-    {
-        private bool m_AllowSwitchOff;
-        private readonly List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
-
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
-        {
-            foreach (var t in m_Toggles.ToArray())
-            {
-                if (t == toggle) continue;
-                if (sendCallback) t.isOn = false;
-                else t.SetIsOnWithoutNotify(false);
-            }
-        }
-
-        public void UnregisterToggle(Toggle toggle)
-        {
-            m_Toggles.Remove(toggle);
-        }
-
-        public void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle);
-        }
-
-        public bool AnyTogglesOn()
-        {
-            return m_Toggles.Exists(t => t.isOn);
-        }
-    }
-
     public partial class Slider : Selectable
     {
-        public partial class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        private readonly SliderEvent m_OnValueChanged = new SliderEvent();
         private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
-
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-        }
 
         public float minValue
         {
@@ -310,52 +169,27 @@ namespace UnityEngine.UI
             {
                 if (m_MinValue == value) return;
                 m_MinValue = value;
-                Set(m_Value, true);
+                Set(m_Value);
             }
         }
 
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                if (m_MaxValue == value) return;
-                m_MaxValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        /// <summary>Clamped to [minValue, maxValue]; a change fires onValueChanged.</summary>
+        /// <summary>Clamped to [minValue, 1].</summary>
         public virtual float value
         {
             get { return m_Value; }
-            set { Set(value, true); }
+            set { Set(value); }
         }
 
-        public virtual void SetValueWithoutNotify(float input)
+        private void Set(float input)
         {
-            Set(input, false);
-        }
-
-        private void Set(float input, bool sendCallback)
-        {
-            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_Value == newValue) return;
-            m_Value = newValue;
-            if (sendCallback) m_OnValueChanged.Invoke(newValue);
+            m_Value = Mathf.Clamp(input, m_MinValue, m_MaxValue);
         }
     }
 
     public partial class ScrollRect : UIBehaviour
     {
-        public partial class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
-        private readonly ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private RectTransform m_Content;
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-        private Vector2 m_Velocity;
 
         public RectTransform content
         {
@@ -363,33 +197,11 @@ namespace UnityEngine.UI
             set { m_Content = value; }
         }
 
-        public ScrollRectEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-        }
-
-        public Vector2 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
-        }
-
-        /// <summary>The scroll position, (0, 1) at the top left; a change fires onValueChanged.</summary>
+        /// <summary>The scroll position, (0, 1) at the top left.</summary>
         public Vector2 normalizedPosition
         {
             get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition.x == value.x && m_NormalizedPosition.y == value.y) return;
-                m_NormalizedPosition = value;
-                m_OnValueChanged.Invoke(value);
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
+            set { m_NormalizedPosition = value; }
         }
 
         public float verticalNormalizedPosition
@@ -397,77 +209,33 @@ namespace UnityEngine.UI
             get { return m_NormalizedPosition.y; }
             set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
-
-        public virtual void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
-        }
     }
 
     public partial class InputField : Selectable
     {
-        public partial class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         public partial class SubmitEvent : UnityEvent<string>
         {
         }
 
-        private readonly OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         private readonly SubmitEvent m_OnEndEdit = new SubmitEvent();
         private string m_Text = "";
-        private int m_CharacterLimit;
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-        }
 
         public SubmitEvent onEndEdit
         {
             get { return m_OnEndEdit; }
         }
 
-        /// <summary>0 means no limit; a longer text set afterwards is cut.</summary>
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Mathf.Max(0, value); }
-        }
-
-        /// <summary>Setting it fires onValueChanged when the text changes; null becomes "".</summary>
+        /// <summary>null becomes "".</summary>
         public string text
         {
             get { return m_Text; }
-            set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
-        private void SetText(string value, bool sendCallback)
-        {
-            if (value == null) value = "";
-            if (m_CharacterLimit > 0 && value.Length > m_CharacterLimit) value = value.Substring(0, m_CharacterLimit);
-            if (m_Text == value) return;
-            m_Text = value;
-            if (sendCallback) m_OnValueChanged.Invoke(m_Text);
+            set { m_Text = value ?? ""; }
         }
     }
 
     public partial class CanvasScaler : UIBehaviour
     {
-        private Vector2 m_ReferenceResolution = new Vector2(800, 600);
         private float m_MatchWidthOrHeight;
-
-        public Vector2 referenceResolution
-        {
-            get { return m_ReferenceResolution; }
-            set { m_ReferenceResolution = value; }
-        }
 
         public float matchWidthOrHeight
         {

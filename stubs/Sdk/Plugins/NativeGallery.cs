@@ -9,9 +9,7 @@ public static class NativeGallery
 {
     public enum Permission
     {
-        Denied = 0,
-        Granted = 1,
-        ShouldAsk = 2
+        Granted = 1
     }
 
     public delegate void MediaPickCallback(string path);

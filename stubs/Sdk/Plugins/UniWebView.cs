@@ -22,11 +22,6 @@ public class UniWebView : MonoBehaviour
     public Rect Frame { get; set; }
 
     /// <summary>
-    /// The last URL loaded.
-    /// </summary>
-    public string Url { get; private set; }
-
-    /// <summary>
     /// Only one page is ever loaded, so there is no history to go back in.
     /// </summary>
     public bool CanGoBack
@@ -39,7 +34,6 @@ public class UniWebView : MonoBehaviour
     /// </summary>
     public void Load(string url, bool skipEncoding = false, string readAccessURL = null)
     {
-        Url = url;
         SdkCallbacks.Post(() =>
         {
             if (this != null)
@@ -77,17 +71,5 @@ public class UniWebView : MonoBehaviour
 /// </summary>
 public struct UniWebViewMessage
 {
-    public string RawMessage { get; private set; }
-    public string Scheme { get; private set; }
     public string Path { get; private set; }
-
-    public UniWebViewMessage(string rawMessage) : this()
-    {
-        RawMessage = rawMessage;
-        var schemeEnd = rawMessage.IndexOf("://", StringComparison.Ordinal);
-        Scheme = schemeEnd < 0 ? "" : rawMessage.Substring(0, schemeEnd);
-        var rest = schemeEnd < 0 ? rawMessage : rawMessage.Substring(schemeEnd + 3);
-        var query = rest.IndexOf('?');
-        Path = Uri.UnescapeDataString(query < 0 ? rest : rest.Substring(0, query));
-    }
 }

@@ -112,10 +112,6 @@ namespace FishGame.Utils.Ad
                 _owner.OnFeedAdLoad(_requestId, ads);
             }
 
-            public void OnAdClicked(ExpressAd ad)
-            {
-            }
-
             public void OnAdShow(ExpressAd ad)
             {
                 LogUtils.Log("XAD->feed show");
@@ -123,20 +119,6 @@ namespace FishGame.Utils.Ad
 
             public void OnAdViewRenderSucc(ExpressAd ad, float width, float height)
             {
-            }
-
-            public void OnAdViewRenderError(ExpressAd ad, int code, string message)
-            {
-                LogUtils.Log("XAD->feed render error->" + code + "->" + message);
-            }
-
-            // 用户在广告上点了关闭
-            public void OnAdClose(ExpressAd ad)
-            {
-                if (_requestId == _owner._requestId)
-                {
-                    _owner.DestroyFeedAd();
-                }
             }
         }
     }

@@ -3,32 +3,22 @@ namespace ByteDance.Union
 {
     public sealed class AdSlot
     {
-        internal string CodeId;
         internal int AdCount = 1;
         internal float ExpressViewWidth;
         internal float ExpressViewHeight;
-        internal string RewardName;
-        internal int RewardAmount;
 
         private AdSlot()
         {
         }
 
         /// <summary>
-        /// Image size, deep link, native type and orientation only matter to a real ad server; they are accepted
-        /// and dropped.
+        /// Code id, deep link and orientation only matter to a real ad server; they are accepted and dropped.
         /// </summary>
         public sealed class Builder
         {
             private readonly AdSlot _slot = new AdSlot();
 
             public Builder SetCodeId(string codeId)
-            {
-                _slot.CodeId = codeId;
-                return this;
-            }
-
-            public Builder SetImageAcceptedSize(int width, int height)
             {
                 return this;
             }
@@ -51,25 +41,8 @@ namespace ByteDance.Union
                 return this;
             }
 
-            public Builder SetNativeAdType(AdSlotType type)
-            {
-                return this;
-            }
-
             public Builder SetOrientation(AdOrientation orientation)
             {
-                return this;
-            }
-
-            public Builder SetRewardName(string name)
-            {
-                _slot.RewardName = name;
-                return this;
-            }
-
-            public Builder SetRewardAmount(int amount)
-            {
-                _slot.RewardAmount = amount;
                 return this;
             }
 
