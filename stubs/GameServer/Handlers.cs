@@ -276,12 +276,8 @@ namespace GameServer
             int type = c.Int("type");
             if (type == 1)
             {
-                double coin = c.Dbl("coin");
-                if (user.Coin < coin)
-                {
-                    throw new ApiError(71, "鱼币不足");
-                }
-                user.Coin -= coin;
+                // The client pays the coins itself and posts its balance after paying.
+                user.Coin = c.Dbl("coin");
             }
             else if (type == 2)
             {

@@ -73,6 +73,7 @@ namespace Player
             var loading = Obj<LoadingPageBackToMainUIForm>("LoadingBackToMain", canvas, false);
             loading.mainBg = Obj<Image>("Bg", loading.gameObject);
             loading.progressBar = Obj<Image>("ProgressBar", loading.gameObject);
+            loading.progressBar.fillAmount = 0;
             loading.HttpErrorDialog = Obj("HttpErrorDialog", loading.gameObject, false);
             Btn("RetryBtn", loading.HttpErrorDialog, loading.RequestMainPageInfo);
             manager.loading = loading.gameObject;

@@ -70,6 +70,7 @@ namespace Player
 
             var loading = Obj<LoadingPageUIForm>("LoadingPage", canvas, false);
             loading.progressBar = Obj<Image>("ProgressBar", loading.gameObject);
+            loading.progressBar.fillAmount = 0;
             loading.HttpErrorDialog = Obj("HttpErrorDialog", loading.gameObject, false);
             Btn("RetryBtn", loading.HttpErrorDialog, loading.RequestLocalConfigInfo);
 

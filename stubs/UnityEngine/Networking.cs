@@ -158,9 +158,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbPOST = "POST";
 
-        /// <summary>Seconds a request may take when its own timeout is 0.</summary>
-        public const int DefaultTimeout = 10;
-
         private static readonly HttpClient Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
         private readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -240,7 +237,8 @@ namespace UnityEngine.Networking
         {
             if (task != null) throw new InvalidOperationException("UnityWebRequest has already been sent; cannot begin sending the request again");
             var message = BuildMessage();
-            cancel = new CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : DefaultTimeout));
+            // As in Unity, a timeout of 0 means the request waits as long as it takes.
+            cancel = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
             var token = cancel.Token;
             task = Task.Run(() => Execute(message, token));
             return new UnityWebRequestAsyncOperation { webRequest = this };

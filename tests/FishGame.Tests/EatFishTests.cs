@@ -205,8 +205,10 @@ namespace FishGame.Tests
             Assert.True(Shows("txtDiamonds: 0"));
         }
 
-        [Fact]
-        public void AwardsPickedUp_AreClaimedAtTheEndOfTheRound()
+        [Theory]
+        [InlineData("OnOKBtnClickEvent", 1)]
+        [InlineData("OnDoubleAwardBtnClickEvent", 2)]
+        public void AwardsPickedUp_AreClaimedAtTheEndOfTheRound(string button, int times)
         {
             EnterEatFishGame();
             Run("tap StartGameBtn");
@@ -232,12 +234,12 @@ namespace FishGame.Tests
             Assert.True(Shows("txtDiamonds: " + diamonds));
 
             double coinsBefore = CommonLibrary.Utils.PlayerPrefsUtils.GetTotalCoins();
-            Run("tap GameEndAwardDialog.OnOKBtnClickEvent");
+            Run("tap GameEndAwardDialog." + button, "wait 0.5");
 
-            Assert.Equal(coinsBefore + coins * 400, CommonLibrary.Utils.PlayerPrefsUtils.GetTotalCoins());
+            Assert.Equal(coinsBefore + coins * 400 * times, CommonLibrary.Utils.PlayerPrefsUtils.GetTotalCoins());
 
             Assert.Contains(Server.Requests, r => r.Path.EndsWith("/award/addAwardRecordExternal") && r.Fields["type"] == "28"
-                && r.Fields["coin"] == (coins * 400).ToString() && r.Fields["diamond"] == diamonds.ToString());
+                && r.Fields["coin"] == (coins * 400 * times).ToString() && r.Fields["diamond"] == (diamonds * times).ToString());
             Assert.False(Shows("GameEndAwardDialog(Clone)"));
             Assert.True(Shows("StartGameBtn (button)"));
         }

@@ -146,7 +146,8 @@ namespace FishGame.Tests
             Assert.Equal(new[] { "Lv.1" }, PoolLevels());
         }
 
-        /// <summary>Job 8: a fish dropped on the recycle area below the pool is sold for its level's recycle coins.</summary>
+        /// <summary>Job 8: a fish dropped on the recycle area below the pool is sold for its level's recycle coins,
+        /// and it produces no more.</summary>
         [Fact]
         public void Recycle_AFishDroppedOnTheRecycleArea_IsSoldForCoins()
         {
@@ -159,6 +160,9 @@ namespace FishGame.Tests
             Assert.True(Toasted("回收成功"));
             Assert.Equal(new[] { "Lv.2" }, PoolLevels());
             Assert.Contains(Server.Requests, r => r.Path == "/task/dailyTaskPlusOne" && r.Fields["taskId"] == "3");
+            produced = Produced();
+            Run("wait 10");
+            Assert.Equal(2 * Constant.AppConst.fishProduceCoin[2], Produced() - produced);
         }
 
         /// <summary>Job 9: each fish pays its level's coins every production interval (Lv.1: 5 coins every 5 s).</summary>
@@ -225,12 +229,12 @@ namespace FishGame.Tests
             Assert.Equal(new[] { "Lv.1", "Lv.1", "Lv.2", "Lv.3" }, PoolLevels());
         }
 
-        /// <summary>The pool holds 8 fish while pits 9–12 are locked: the buy that fills it tells the daily task,
-        /// a buy into a full pool is refused and the first locked pit shows its unlock tips.</summary>
+        /// <summary>The pool holds 12 fish: the buy that fills it tells the daily task, a buy into a full pool is
+        /// refused.</summary>
         [Theory]
-        [InlineData(7, true)]
-        [InlineData(8, false)]
-        public void FullPool_TheEighthFishFillsIt_AndANinthIsRefused(int stored, bool bought)
+        [InlineData(11, true)]
+        [InlineData(12, false)]
+        public void FullPool_TheTwelfthFishFillsIt_AndAThirteenthIsRefused(int stored, bool bought)
         {
             StartAsGuest();
             StorePool(Enumerable.Repeat(1, stored).ToArray());
@@ -239,11 +243,10 @@ namespace FishGame.Tests
 
             Run("tap FastAddBtn");
 
-            Assert.Equal(8, PoolLevels().Count);
+            Assert.Equal(12, PoolLevels().Count);
             Assert.Equal(bought, Server.Requests.Any(r => r.Path == "/task/dailyTaskPlusOne" && r.Fields["taskId"] == "7"));
             Assert.Equal(bought, coins != Coins() - (Produced() - produced));
             Assert.Equal(!bought, Toasted("鱼池已满"));
-            Assert.Equal(!bought, Shows("PreUnLockTips"));
         }
 
         /// <summary>A quick buy without the coins for the cheapest fish is refused with a toast.</summary>

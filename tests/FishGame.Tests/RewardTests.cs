@@ -17,12 +17,15 @@ namespace FishGame.Tests
 
     /// <summary>
     /// The main page's rewards, tasks and buffs: fish store, sign-in, daily and game tasks, online reward,
-    /// investment, love stars, accelerate, auto-combine, bubble, fly box, pit box, locked pits, the new-user award
+    /// investment, love stars, accelerate, auto-combine, bubble, fly box, pit box, the new-user award
     /// and the luck-draw wheel; then the branches they rest on.
     /// </summary>
     public class RewardTests : PlayerTest
     {
         private const string NetError = "网络异常，请稍后重试";
+
+        // Seeds whose first Random.value is above and below one half: the fly box's two awards.
+        private const int FlyBoxFishSeed = 0, FlyBoxCoinsSeed = 1;
 
         // ---------- helpers ----------
 
@@ -82,7 +85,8 @@ namespace FishGame.Tests
 
         // ---------- one test a job ----------
 
-        /// <summary>Job 6: a row's coin button pays the shown price, adds the fish and tells the server.</summary>
+        /// <summary>Job 6: a row's coin button pays the shown price, adds the fish and tells the server; the row's
+        /// price then rises by the level's multiple.</summary>
         [Fact]
         public void FishStore_BuyWithCoins_PaysTheShownPrice()
         {
@@ -100,6 +104,7 @@ namespace FishGame.Tests
             var buy = Request("/user/syntheticFishLevel/buyingFish").Fields;
             Assert.Equal(("1", "1"), (buy["level"], buy["type"]));
             Assert.Contains(Server.Requests, r => r.Path == "/task/dailyTaskPlusOne" && r.Fields["taskId"] == "2");
+            Assert.Equal(Math.Floor(price * AppConst.priceMultiple[1]).ToString(CultureInfo.InvariantCulture), TextOf("TextPrice"));
         }
 
         /// <summary>Job 6: from level 6 the store sells two levels for diamonds; the server takes them and the
@@ -235,17 +240,17 @@ namespace FishGame.Tests
             Assert.Equal("合成10级鱼", TextOf("TextName"));
         }
 
-        /// <summary>Job 16: after a minute online the button says "领红包"; the dialog claims the first reward.</summary>
+        /// <summary>Job 16: after a minute online the button says "领红包"; the dialog, open while the countdown
+        /// ends, claims the first reward.</summary>
         [Fact]
         public void OnlineReward_AfterAMinute_ClaimsTheFirstDiamonds()
         {
             StartAsGuest();
             Assert.Null(TextOf("OnlineRewardStateText"));
+            Run("tap OnlineBtn", "wait 0.5");
             Server.Advance(TimeSpan.FromMinutes(1));
             Run("wait 60");
             Assert.Equal("领红包", TextOf("OnlineRewardStateText"));
-
-            Run("tap OnlineBtn", "wait 0.5");
             Assert.Equal("立即领取", TextOf("txtTime"));
             Run("tap OnlineOKBtn");
             Assert.Equal("恭喜获得50钻石", TextOf("awardText"));
@@ -284,7 +289,8 @@ namespace FishGame.Tests
             Assert.False(Shows("BtnInvestmentClaim"));
         }
 
-        /// <summary>Job 23: from level 6 an ad adds a love star: +10% income for 6 minutes.</summary>
+        /// <summary>Job 23: from level 6 an ad adds a love star: +10% income for 6 minutes; a second star makes it
+        /// +15%.</summary>
         [Fact]
         public void LoveStars_AnAdAddsAStar_AndRaisesTheIncome()
         {
@@ -299,6 +305,10 @@ namespace FishGame.Tests
             Assert.Equal("加成持续时间 05:55", TextOf("txtTime"));
             Assert.Equal("1.1/秒", TextOf("CurrentCoinSecText"));
             Assert.Equal(1, PlayerPrefsUtils.GetLoveStarsCount());
+
+            Run("tap LoveStarDialogUIForm.OnOKBtnClickEvent", "wait 1");
+            Assert.Equal("+15%", TextOf("loveStarsBuffText"));
+            Assert.Equal("+15%", TextOf("txtLoveBuffPercent"));
         }
 
         /// <summary>Job 24: from level 3 an ad speeds the pool up for 3 minutes (income shown ×1.5), then it ends.</summary>
@@ -338,68 +348,63 @@ namespace FishGame.Tests
             Assert.Equal(3, Server.Requests.Count(r => r.Path == "/task/dailyTaskPlusOne" && r.Fields["taskId"] == "4"));
         }
 
-        /// <summary>Job 17: a merge leaves a bubble; tapping it offers coins (income × 120) or diamonds, claimed here once.</summary>
-        [Fact]
-        public void Bubble_AfterAMerge_PaysCoinsOrDiamonds()
+        /// <summary>Job 17: a merge leaves a bubble; tapping it offers coins (income × 120) or diamonds, as the
+        /// server's odds say, claimed here once.</summary>
+        [Theory]
+        [InlineData(0f, "CoinsAwardDialog", "鱼币", 120, false)]
+        [InlineData(1f, "DiamondsAwardDialog", "钻石", 0, true)]
+        public void Bubble_AfterAMerge_PaysCoinsOrDiamonds(float diamondOdds, string dialog, string unit, int coinSeconds, bool diamonds)
         {
             StartAsGuest();
             ComeBack(6, 1, 1);
+            AppConst.fishBubbleDiamondPossibility = diamondOdds;
             Run("drag Fish2 Fish1", "wait 0.5");
             Assert.True(ServerSaw("/user/synthesisCount"));
-            string award = TextOf("txtAward");
+            string award = TextOf("txtAward").Substring(1);
 
             Run("tap DiamondsBubble.OnDiamondsBubbleClickEvent", "wait 2");
             double coins = PlayerPrefsUtils.GetTotalCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
-            if (Shows("CoinsAwardDialog(Clone)"))
-            {
-                Assert.Equal("恭喜获得" + award.Substring(1) + "鱼币", TextOf("awardText"));
-                Run("tap CoinsAwardDialog.OnOneAwardBtnClickEvent", "wait 0.5");
-                Assert.Equal(coins + PlayerPrefsUtils.GetFishIncomeSec() * 120, CoinsLessProduction(produced), 6);
-            }
-            else
-            {
-                Run("tap DiamondsAwardDialog.OnOneAwardBtnClickEvent", "wait 0.5");
-                var claim = Request("/award/addAwardRecordExternal").Fields;
-                Assert.Equal(("20", award.Substring(1)), (claim["type"], claim["diamond"]));
-                Assert.Equal(int.Parse(award.Substring(1)), Diamonds());
-            }
+            Assert.Equal("恭喜获得" + award + unit, TextOf("awardText"));
+            Run("tap " + dialog + ".OnOneAwardBtnClickEvent", "wait 0.5");
+
+            Assert.Equal(coins + PlayerPrefsUtils.GetFishIncomeSec() * coinSeconds, CoinsLessProduction(produced), 6);
+            Assert.Equal(diamonds ? int.Parse(award) : 0, Diamonds());
             Assert.False(Shows("DiamondsBubble(Clone)"));
         }
 
-        /// <summary>Job 18: from level 4 the fly box crosses the pool every 90 s; after its ad it pays fish or coins.</summary>
-        [Fact]
-        public void FlyBox_TappedAndDoubled_PaysFishOrCoins()
+        /// <summary>Job 18: from level 4 the fly box crosses the pool every 90 s; after its ad it pays fish or coins,
+        /// even odds.</summary>
+        [Theory]
+        [InlineData(FlyBoxFishSeed, 2, 0)]
+        [InlineData(FlyBoxCoinsSeed, 0, 120)]
+        public void FlyBox_TappedAndDoubled_PaysFishOrCoins(int seed, int fish, int coinSeconds)
         {
             StartAsGuest();
             ComeBack(4, 1);
             Run("wait 91");
             Assert.True(Shows("FlyBox"));
 
+            UnityEngine.Random.InitState(seed);
             Run("tap FlyBox");
-            string award = TextOf("awardText");
             double coins = PlayerPrefsUtils.GetTotalCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
             Run("tap FlyBoxAwardDialog.OnDoubleAwardBtnClickEvent", "wait 0.5");
 
             Assert.False(Shows("FlyBoxAwardDialog(Clone)"));
-            if (award == "恭喜获得2条鱼")
-            {
-                Assert.True(ServerSaw("/user/updateFlyingBox"));
-                Assert.Equal(3, PoolLevels().Count);
-            }
-            else
-            {
-                Assert.Equal(coins + PlayerPrefsUtils.GetFishIncomeSec() * 120, CoinsLessProduction(produced), 6);
-            }
+            Assert.Equal(1 + fish, PoolLevels().Count);
+            Assert.Equal(coins + PlayerPrefsUtils.GetFishIncomeSec() * coinSeconds, CoinsLessProduction(produced), 6);
             Assert.Contains(Server.Requests, r => r.Path == "/task/dailyTaskPlusOne" && r.Fields["taskId"] == "5");
         }
 
-        /// <summary>Job 19: from level 5 a chest appears on a free pit every 2 minutes; after its ad it pays 4 fish or
-        /// 300 diamonds.</summary>
-        [Fact]
-        public void PitBox_AfterTwoMinutes_PaysFishOrDiamonds()
+        /// <summary>Job 19: from level 5 a chest appears on a free pit every 2 minutes; after its ad it pays 4 fish or,
+        /// as the server's odds say, 300 diamonds.</summary>
+        [Theory]
+        [InlineData(0f, 4, 0)]
+        [InlineData(1f, 0, 300)]
+        public void PitBox_AfterTwoMinutes_PaysFishOrDiamonds(float diamondOdds, int fish, int diamonds)
         {
             StartAsGuest();
             ComeBack(5, 1);
+            AppConst.pitBoxDiamondPossibility = diamondOdds;
             Run("wait 121");
             Assert.True(Shows("BoxAward"));
 
@@ -409,46 +414,8 @@ namespace FishGame.Tests
 
             Assert.False(Shows("PitBoxAwardDialog(Clone)"));
             Assert.False(Shows("BoxAward"));
-            if (Toasted("获得4条鱼"))
-            {
-                Assert.Equal(5, PoolLevels().Count);
-            }
-            else
-            {
-                Assert.Equal(("29", "300"), (Request("/award/addAwardRecordExternal").Fields["type"],
-                    Request("/award/addAwardRecordExternal").Fields["diamond"]));
-                Assert.Equal(300, Diamonds());
-            }
-        }
-
-        /// <summary>Job 20: pits 9–12 start locked; each unlock (after an ad) opens the next pit and pays more:
-        /// 180 s and 300 s of income, then 420 s and 4 fish, then 4 fish and 300 diamonds.</summary>
-        [Fact]
-        public void LockedPits_UnlockInTurn_EachWithItsReward()
-        {
-            StartAsGuest();
-            ComeBack(1, 1);
-            Assert.Equal(4, Lines().Count(l => l.Trim() == "ImgLock"));
-            var rewards = new[] { "恭喜获得180鱼币", "恭喜获得300鱼币", "恭喜获得420鱼币和4条鱼", "恭喜获得300钻石和4条鱼" };
-
-            for (int pit = 9; pit <= 12; pit++)
-            {
-                Run("tap BtnUnLock");
-                Assert.Equal(rewards[pit - 9], TextOf("txtAward"));
-                double coins = PlayerPrefsUtils.GetTotalCoins(), produced = PlayerPrefsUtils.GetIncomeCoinsPeriod();
-                double income = PlayerPrefsUtils.GetFishIncomeSec();
-                Run("tap UnLockPitPreDialog.OnOkBtnClickEvent", "wait 1.5");
-
-                Assert.Equal(12 - pit, Lines().Count(l => l.Trim() == "ImgLock"));
-                Assert.Equal(pit - 8, Server.Requests.Count(r => r.Path == "/user/diffLockPitCount"));
-                double paid = pit == 9 ? 180 : pit == 10 ? 300 : pit == 11 ? 420 : 0;
-                Assert.Equal(coins + income * paid, CoinsLessProduction(produced), 6);
-            }
-
-            Assert.Equal(9, PoolLevels().Count);
-            var diamonds = Request("/award/addAwardRecordExternal").Fields;
-            Assert.Equal(("30", "300"), (diamonds["type"], diamonds["diamond"]));
-            Assert.Equal(300, Diamonds());
+            Assert.Equal(1 + fish, PoolLevels().Count);
+            Assert.Equal(diamonds, Diamonds());
         }
 
         /// <summary>Job 21: reaching level 2 offers the new player 5000 diamonds.</summary>

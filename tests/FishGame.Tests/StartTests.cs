@@ -129,7 +129,7 @@ namespace FishGame.Tests
             Assert.Equal(2, Count("/user/global/config"));
         }
 
-        /// <summary>Whichever loading request fails, the error dialog shows; its retry starts the chain again and it ends in the main scene.</summary>
+        /// <summary>Whichever loading request fails, the error dialog shows over the bar stopped at 60%; its retry starts the chain again and it ends in the main scene.</summary>
         [Theory]
         [InlineData("/user/global/config")]
         [InlineData("/user/syntheticFishLevel/findAll")]
@@ -143,6 +143,8 @@ namespace FishGame.Tests
 
             Assert.Equal(Player.Game.FirstScene, Game.Scene);
             Assert.Contains("HttpErrorDialog", Screen);
+            // The progress bar waits at 60% for the requests.
+            Assert.InRange(GameObject.Find("ProgressBar").GetComponent<UnityEngine.UI.Image>().fillAmount, 0.6f, 0.65f);
 
             Run("tap RetryBtn");
             Assert.DoesNotContain("HttpErrorDialog", Screen);

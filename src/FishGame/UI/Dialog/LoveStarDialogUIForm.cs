@@ -66,7 +66,7 @@ namespace FishGame.UI.Dialog
                 // count.
                 var percent = count > 0 ? AppConst.loveStarsBuffData[count] : 0;
                 // The value is a fraction: 0.05 shows "+5%".
-                txtLoveBuffPercent.text = "+" + percent * 100 + "%";
+                txtLoveBuffPercent.text = "+" + (percent * 100).ToString("G7") + "%";
                 // The ten progress slots are rebuilt only when the star count changes, so per-tick
                 // calls with the same count skip the resource loads and Find calls.
                 if (lastLoveCount != count)

@@ -282,6 +282,11 @@ namespace FishGame.UI.Dialog
                     txtTime.text = "立即领取";
                     okBtn.GetComponent<Image>().sprite = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/btn_dialog_ok_1");
                     okBtn.enabled = true;
+                    // The list loaded when the dialog opened has no slot due yet, so an open dialog reloads it.
+                    if (gameObject.activeSelf)
+                    {
+                        RequestInfo();
+                    }
                 }
                 else
                 {

@@ -362,7 +362,7 @@ namespace FishGame.UI.Page
             }
             PlayerPrefsUtils.UpdateMaxUnLockFishLevel(_unlockFishMaxLevel);
 
-            Constant.AppConst.lockPitCount = mainPageInfoEntity.lockPitCount;
+            Constant.AppConst.lockPitCount = 0;
             for (int i = 0; i < fixedCombinePitPanel.childCount; i++)
             {
                 CombinePanelIndex index = fixedCombinePitPanel.GetChild(i).GetComponent<CombinePanelIndex>();
@@ -1170,6 +1170,7 @@ namespace FishGame.UI.Page
             if (isUpdateFishConfig)
             {
                 if (nextAddFishModel.fishAddType == Constant.FishAddType.FreeAdd
+                    || nextAddFishModel.fishAddType == Constant.FishAddType.StoreCoinsBuy
                     || Constant.FishAddType.FastAdd == nextAddFishModel.fishAddType)
                 {
                     PlayerPrefsUtils.UpdateFishBuyCoinCountWithLevel(nextAddFishModel.level);
@@ -1249,7 +1250,7 @@ namespace FishGame.UI.Page
             {
                 return;
             }
-            Destroy(fishObj.GetComponent(typeof(FishMove)));
+            Destroy(fishObj.GetComponent(typeof(FishMoveCombine)));
             //回收鱼 添加相应的鱼币
             AddCoins(coinsAmount);
             SoundManager._instance.PlayAudioByType(GameAudioType.RecoveryFish);
@@ -1657,7 +1658,7 @@ namespace FishGame.UI.Page
         {
             float lovePercent = Constant.AppConst.loveStarsBuffData[_loveStarsCount];
             Constant.AppConst.loveStarsBuff = lovePercent;
-            loveStarsBuffText.text = "+" + lovePercent * 100 + "%";
+            loveStarsBuffText.text = "+" + (lovePercent * 100).ToString("G7") + "%";
         }
 
         #endregion

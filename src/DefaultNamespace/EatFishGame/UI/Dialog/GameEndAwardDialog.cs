@@ -2,15 +2,18 @@ using System;
 using CarGame.Utils.Toast;
 using CommonLibrary.Http;
 using CommonLibrary.Utils;
+using Constant;
 using EatFishGame.Utils;
+using FishGame.Utils.Ad;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace DefaultNamespace.EatFishGame.UI.Dialog
 {
     /// <summary>
-    /// End-of-round reward dialog. OK claims the round's coins and diamonds on the server, close gives
-    /// them up; either way the registered action runs and the dialog dismisses itself.
+    /// End-of-round reward dialog. OK claims the round's coins and diamonds on the server, the double button
+    /// claims twice as much after an ad, close gives them up; either way the registered action runs and the
+    /// dialog dismisses itself.
     /// </summary>
     public class GameEndAwardDialog : MonoBehaviour
     {
@@ -56,11 +59,30 @@ namespace DefaultNamespace.EatFishGame.UI.Dialog
                 return;
             }
             isRequesting = true;
-            ApiRepository.Instance.ClaimEatFishGameReward(coins, diamonds,
+            ClaimReward(1);
+        }
+
+        /// <summary>
+        /// 双倍领取：看完广告后领取两倍的鱼币和钻石，广告没看完可以再点
+        /// </summary>
+        public void OnDoubleAwardBtnClickEvent()
+        {
+            if (isRequesting)
+            {
+                return;
+            }
+            isRequesting = true;
+            ADShowUtils.Instance.ShowAD(AppConst.GetEatFishDoubleAwardADSceneID(), () => ClaimReward(2),
+                () => isRequesting = false, "");
+        }
+
+        private void ClaimReward(int multiple)
+        {
+            ApiRepository.Instance.ClaimEatFishGameReward(coins * multiple, diamonds * multiple,
                 s =>
                 {
                     // 主页面的鱼币从本地读取
-                    PlayerPrefsUtils.UpdateTotalCoins(PlayerPrefsUtils.GetTotalCoins() + coins);
+                    PlayerPrefsUtils.UpdateTotalCoins(PlayerPrefsUtils.GetTotalCoins() + coins * multiple);
                     onCloseAction?.Invoke();
                     DismissDialog();
                 },
