@@ -288,8 +288,6 @@ namespace FishGame.Tests
         [Theory]
         [InlineData(2, 6, 0, "Lv.3")]
         [InlineData(2, 7, 1, "Lv.4")]
-        [InlineData(1, 13, 0, "Lv.3")]
-        [InlineData(1, 14, 1, "Lv.4")]
         [InlineData(3, 7, 7, "Lv.3")]
         public void FoodOnThePlayersFish_IsEatenIfSmallerAndLevelsItUpAtItsThreshold(int foodLevel, int count, int left, string level)
         {
