@@ -1,3 +1,4 @@
+using Base;
 using UnityEngine;
 
 namespace CommonLibrary.Utils
@@ -6,22 +7,8 @@ namespace CommonLibrary.Utils
     /// Converts sizes given in UI units (the Canvas's own units, such as RectTransform sizes)
     /// into world units, for physics radii and Translate speeds.
     /// </summary>
-    public class SizeConvertUtils
+    public class SizeConvertUtils : SingletonTemplateObj<SizeConvertUtils>
     {
-        private static SizeConvertUtils _instance;
-
-        public static SizeConvertUtils Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = new SizeConvertUtils();
-                }
-                return _instance;
-            }
-        }
-
         /// <summary>
         /// The Canvas is looked up on each call, because every scene has its own.
         /// </summary>

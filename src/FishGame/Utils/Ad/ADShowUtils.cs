@@ -1,4 +1,5 @@
 using System;
+using Base;
 using CarGame.Utils.Toast;
 using CommonLibrary.Utils;
 using Together;
@@ -10,23 +11,8 @@ namespace FishGame.Utils.Ad
     /// 广告没准备好、播放失败或没看完就关闭时调用 onFailed，调用方用它恢复按钮或关闭加载框。
     /// TGSDK 的回调是静态字段，每次播放都重新赋值，所以只有最后一次 ShowAD 的回调会被调用。
     /// </summary>
-    public class ADShowUtils
+    public class ADShowUtils : SingletonTemplateObj<ADShowUtils>
     {
-        private static ADShowUtils _instance;
-
-        public static ADShowUtils Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = new ADShowUtils();
-                }
-
-                return _instance;
-            }
-        }
-
         public void ShowAD(string adSceneId, Action onRewarded, string trackEvent = "")
         {
             ShowAD(adSceneId, onRewarded, null, trackEvent);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Base;
 using ByteDance.Union;
 using CommonLibrary.Utils;
 using UnityEngine;
@@ -10,7 +11,7 @@ namespace FishGame.Utils.Ad
     /// 同一时间只有一条信息流广告：新的 ShowFeedAd 和 DestroyFeedAd 都会释放当前的广告，
     /// 还在加载中的请求回来后直接释放，不再显示。
     /// </summary>
-    public class XADShowUtils
+    public class XADShowUtils : SingletonTemplateObj<XADShowUtils>
     {
         // 没有指定时使用的信息流广告位 id
         private const string FeedAdCodeId = "FEED_AD_CODE_ID_PLACEHOLDER";
@@ -19,26 +20,11 @@ namespace FishGame.Utils.Ad
         private const float FeedAdWidth = 350f;
         private const float FeedAdHeight = 0f;
 
-        private static XADShowUtils _instance;
-
         private AdNative _adNative;
         private ExpressAd _feedAd;
 
         // 每次显示或释放加一，加载回来时不一致说明这次请求已经作废
         private int _requestId;
-
-        public static XADShowUtils Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = new XADShowUtils();
-                }
-
-                return _instance;
-            }
-        }
 
         public void ShowFeedAd(string codeId = "")
         {
