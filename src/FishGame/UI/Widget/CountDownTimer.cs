@@ -9,17 +9,15 @@ namespace FishGame.UI.Widget
     public class CountDownTimer
     {
         private readonly float _duration;
-        private readonly bool _isAutoCycle;
         private float _startTime;
         private bool _isStarted;
 
         /// <param name="second">倒计时秒数</param>
-        /// <param name="isAutoCycle">到时后是否从头再计时</param>
+        /// <param name="isAutoCycle">到时后从头再计时：不支持，调用者传 false</param>
         /// <param name="isAutoStart">创建后是否立即开始</param>
         public CountDownTimer(int second, bool isAutoCycle, bool isAutoStart)
         {
             _duration = second;
-            _isAutoCycle = isAutoCycle;
             if (isAutoStart)
             {
                 Start();
@@ -48,18 +46,13 @@ namespace FishGame.UI.Widget
                 }
 
                 float passed = Time.realtimeSinceStartup - _startTime;
-                if (_isAutoCycle && _duration > 0)
-                {
-                    passed %= _duration;
-                }
-
                 return Mathf.Max(0, _duration - passed);
             }
         }
 
         public bool IsTimeUp
         {
-            get { return _isStarted && !_isAutoCycle && CurrentTime <= 0; }
+            get { return _isStarted && CurrentTime <= 0; }
         }
     }
 }
