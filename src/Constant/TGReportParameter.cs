@@ -38,9 +38,9 @@ namespace Constant
         /// </summary>
         InverstmentReward,
         /// <summary>
-        /// 游戏任务的鱼币奖励：值与主页刷新货币消息的 awardType 1（鱼币）相同
+        /// 游戏任务的鱼币奖励：GameTask 领取后按它刷新主页的鱼币（awardType 1）
         /// </summary>
-        Coin = 1,
+        Coin,
     }
 
     /// <summary>
