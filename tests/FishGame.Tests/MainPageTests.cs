@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using CommonLibrary.Utils;
 using DefaultNamespace;
 using UnityEngine;
 using Xunit;
 
 namespace FishGame.Tests
 {
-    // Inside the namespace, so that it wins over the submarine version's global PlayerPrefsUtils.
-    using PlayerPrefsUtils = CommonLibrary.Utils.PlayerPrefsUtils;
-
     /// <summary>
     /// The main page's fish pool: what it opens with, quick buy, merge, moving a fish, recycling, the coins the
     /// fish produce and the offline award of the next start; then the rules those rest on.

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using CommonLibrary.Http;
+using CommonLibrary.Utils;
 using Constant;
 using DefaultNamespace;
 using Together;
@@ -10,11 +12,6 @@ using Xunit;
 
 namespace FishGame.Tests
 {
-    // Inside the namespace, so that they win over the submarine version's global classes.
-    using ApiRepository = CommonLibrary.Http.ApiRepository;
-    using AppConst = Constant.AppConst;
-    using PlayerPrefsUtils = CommonLibrary.Utils.PlayerPrefsUtils;
-
     /// <summary>
     /// The main page's rewards, tasks and buffs: fish store, sign-in, daily and game tasks, online reward,
     /// investment, love stars, accelerate, auto-combine, bubble, fly box, pit box, the new-user award

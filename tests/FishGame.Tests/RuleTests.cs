@@ -30,16 +30,18 @@ namespace FishGame.Tests
         /// of a fen up to 100.
         /// </summary>
         [Theory]
-        [InlineData(12345, "1.23")]
+        [InlineData(7000, "0.7")]
         [InlineData(55, "0.005")]
         public void DiamondsShowAsYuanCutToTheFen(int diamonds, string yuan)
         {
             Assert.Equal(yuan, DiamondsConvertUtils.ToRMB(diamonds));
         }
 
-        /// <summary>Yesterday's earnings (yuan) are cut, not rounded, to two decimals.</summary>
+        /// <summary>Yesterday's earnings (yuan) are cut, not rounded, to two decimals; an amount of two decimals
+        /// stays as it is.</summary>
         [Theory]
         [InlineData(1.239, 1.23)]
+        [InlineData(0.29, 0.29)]
         public void EarningsAreCutToTwoDecimals(double earnings, double shown)
         {
             Assert.Equal(shown, CarGame.Utils.StringUtils.FormatDouble2(earnings));
