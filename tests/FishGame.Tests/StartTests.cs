@@ -92,6 +92,21 @@ namespace FishGame.Tests
             Assert.Equal(toast, Screen.Contains("网络异常，请稍后重试"));
         }
 
+        /// <summary>A server that does not answer: the guest login toasts the network error and stays on the login page.</summary>
+        [Fact]
+        public void GuestLogin_ServerNotAnswering_ToastsAndStaysOnTheLoginPage()
+        {
+            Start();
+            CommonLibrary.Http.ApiService.BaseUrl = "http://127.0.0.1:" + GameServer.Server.FreePort() + "/api";
+
+            Run("tap GuestLoginBtn", "wait 0.1");
+
+            Assert.Equal("", PlayerPrefs.GetString("token", ""));
+            Assert.Contains("GuestLoginBtn", Screen);
+            Assert.DoesNotContain("LoadingDialog", Screen);
+            Assert.Contains("网络异常，请稍后重试", Screen);
+        }
+
         [Fact]
         public void Loading_FillsTheTablesAndOpensTheMainScene()
         {
