@@ -82,6 +82,8 @@ public class SettingPanel : MonoBehaviour
         }
 
         //发送昵称
+        // The panel stays open until the server answers: the success callback hides it and
+        // refreshes the panel, the personal center and the main page data; a failure keeps it open.
         ApiRepository.Instance.SaveInfo(PlayerPrefs.GetString("headiconURL", ""), name_if.text, delegate (string s)
         {
             gameObject.SetActive(false);
@@ -90,11 +92,8 @@ public class SettingPanel : MonoBehaviour
             RequestMainPageInfo();
         }, delegate (int code, string msg)
         {
+            SingletonTemplate<PopupsManager>.Instance.ShowSignPopups("昵称保存失败～", 1f);
         });
-
-        // The panel hides at once, before the server answers; the success callback hides it again
-        // and refreshes the panel, the personal center and the main page data.
-        gameObject.SetActive(false);
 
         SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
         MultHaptic.HapticMedium();
