@@ -73,6 +73,9 @@ public class Signin_ : MonoBehaviour
 
                     adGo3.SetActive(false);
                     adGo2.SetActive(false);
+                    // Handlers from an earlier refresh are cleared, since the slots are reused.
+                    signin_btn.onClick.RemoveAllListeners();
+                    reSignin_btn.onClick.RemoveAllListeners();
 
                     // Status 1 is a normal check-in, 3 a make-up check-in, 2 shows the mask, and 4
                     // hides every control. Any other value leaves the slot as it was.
