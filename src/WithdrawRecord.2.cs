@@ -43,7 +43,7 @@ public class WithdrawRecord : MonoBehaviour
             }
 
             // Existing children are reused by index. Extra children left over from a longer
-            // earlier list are neither hidden nor removed.
+            // earlier list are hidden, not removed.
             int needCount = data.content.Count;                                                                                                                               //需要生成的对象数
             int nowCount = panel.childCount;                                                                                                                                  //已有存在的对象数
 
@@ -53,6 +53,7 @@ public class WithdrawRecord : MonoBehaviour
                 if (i <= nowCount - 1)
                 {
                     go = panel.GetChild(i).gameObject;
+                    go.SetActive(true);
                 }
                 else
                 {
@@ -96,6 +97,11 @@ public class WithdrawRecord : MonoBehaviour
                 {
                     sign.SetActive(false);
                 }
+            }
+
+            for (int i = needCount; i < nowCount; i++)
+            {
+                panel.GetChild(i).gameObject.SetActive(false);
             }
         }, (int c, string m) => {  });
     }
