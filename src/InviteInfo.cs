@@ -14,6 +14,10 @@ public class InviteInfo : MonoBehaviour
     public GameObject inviteRecordInfoItem;
     public GameObject inviteEarnInfoItem;
 
+    // Counts each tab's refreshes, so an avatar that arrives after a newer refresh is dropped.
+    private int recordRefreshCount;
+    private int earnRefreshCount;
+
     void Awake()
     {
         transform.Find("TopPanel").transform.Find("Close_btn").GetComponent<Button>().onClick.AddListener(OnCloseButtonDown);
@@ -33,7 +37,13 @@ public class InviteInfo : MonoBehaviour
         ApiRepository.Instance.InviteRecord(1, 50, onRequestCompleteCallBack : (data) =>
         {
             if (data == null) return;
-            // An empty list shows the empty panel and leaves the existing rows as they were.
+            var refreshCount = ++recordRefreshCount;
+            // The old rows are hidden first; the rows of the new list are shown again below.
+            for (var i = 0; i < inviteRecord_content.transform.childCount; ++i)
+            {
+                inviteRecord_content.transform.GetChild(i).gameObject.SetActive(false);
+            }
+            // An empty list shows the empty panel and no rows.
             if (data.list.Count == 0)
             {
                 transform.Find("DownPanel").transform.Find("InviteRecordPanel").transform.Find("EmptyPanel").gameObject.SetActive(true);
@@ -75,10 +85,11 @@ public class InviteInfo : MonoBehaviour
                 GameObject inviteState_img = null;
 
                 // Existing children are reused by index and only the shortfall is instantiated.
-                // The content therefore never loses rows between refreshes.
+                // The content therefore never loses row objects; those beyond the list stay hidden.
                 if (i <= systemCount - 1)
                 {
                     GameObject infoItem = inviteRecord_content.transform.GetChild(i).gameObject;
+                    infoItem.SetActive(true);
                     headIcon_img = infoItem.GetComponentInChildren<RawImage>();
                     name_txt = infoItem.transform.Find("Name_txt").GetComponent<Text>();
                     inviteTime_txt = infoItem.transform.Find("InviteTime_txt").GetComponent<Text>();
@@ -96,9 +107,9 @@ public class InviteInfo : MonoBehaviour
                     inviteState_img = inviteState_txt.transform.GetChild(0).gameObject;
                 }
 
-                // The avatar loads asynchronously. The callback captures this row's image, so a
-                // late texture still lands on the right row.
-                WebManager._instance.RequestTexture(data.list[i].avatar, texture => {headIcon_img.texture = texture;});
+                // The avatar loads asynchronously. The callback captures this row's image, and a
+                // texture that arrives after a newer refresh is dropped.
+                WebManager._instance.RequestTexture(data.list[i].avatar, texture => {if (refreshCount == recordRefreshCount) headIcon_img.texture = texture;});
                 name_txt.text = Utility.AddEllipsis(data.list[i].name);
                 inviteTime_txt.text = data.list[i].inviteTime;
                 // Only statuses 0 to 3 are handled. A reused row with any other status keeps the
@@ -126,6 +137,9 @@ public class InviteInfo : MonoBehaviour
                     inviteState_txt.text = "邀请成功";
                     inviteState_img.SetActive(false);
                 }
+
+                // Only the last row keeps the Sign marker, set after the loop.
+                inviteRecord_content.transform.GetChild(i).transform.Find("Sign").gameObject.SetActive(false);
             }
 
             // _dataCount is at least 1 here, because an empty list returned above.
@@ -146,6 +160,11 @@ public class InviteInfo : MonoBehaviour
         ApiRepository.Instance.InviteEarn(1, 50, onRequestCompleteCallBack : (data) =>
         {
             if (data == null) return;
+            var refreshCount = ++earnRefreshCount;
+            for (var i = 0; i < inviteEarn_content.transform.childCount; ++i)
+            {
+                inviteEarn_content.transform.GetChild(i).gameObject.SetActive(false);
+            }
             if (data.list.Count == 0)
             {
                 transform.Find("DownPanel").transform.Find("InviteEarnPanel").transform.Find("EmptyPanel").gameObject.SetActive(true);
@@ -179,6 +198,7 @@ public class InviteInfo : MonoBehaviour
                 if (i <= systemCount - 1)
                 {
                     GameObject infoItem = inviteEarn_content.transform.GetChild(i).gameObject;
+                    infoItem.SetActive(true);
                     headIcon_img = infoItem.GetComponentInChildren<RawImage>();
                     name_txt = infoItem.transform.Find("Name_txt").GetComponent<Text>();
                     grade_txt = infoItem.transform.Find("Grade_txt").GetComponent<Text>();
@@ -193,11 +213,12 @@ public class InviteInfo : MonoBehaviour
                     earn_txt = infoItem.transform.Find("Earn_txt").GetComponent<Text>();
                 }
 
-                WebManager._instance.RequestTexture(data.list[i].avatar, texture => {headIcon_img.texture = texture;});
+                WebManager._instance.RequestTexture(data.list[i].avatar, texture => {if (refreshCount == earnRefreshCount) headIcon_img.texture = texture;});
                 name_txt.text = Utility.AddEllipsis(data.list[i].name);
                 grade_txt.text = string.Format("Lv.{0}", data.list[i].levelNum);
                 // An awardTotal of 30 shows as "+30" followed by the currency label.
                 earn_txt.text = string.Format("+{0} 钻石", data.list[i].awardTotal);
+                inviteEarn_content.transform.GetChild(i).transform.Find("Sign").gameObject.SetActive(false);
             }
 
             inviteEarn_content.transform.GetChild(_dataCount - 1).transform.Find("Sign").gameObject.SetActive(true);
