@@ -136,7 +136,9 @@ public class Ranklist : MonoBehaviour
             name_txt.text = Utility.AddEllipsis(rankData.rankList[nowIndex - 1].name);
             grade_txt.text = string.Format("Lv.{0} {1}", rankData.rankList[nowIndex - 1].level, Utility.GradeToFishName(rankData.rankList[nowIndex - 1].level));
 
-            WebManager._instance.RequestTexture(rankData.rankList[nowIndex - 1].avatar, (Texture2D texture) => { headIcon_img.texture = texture; });
+            // An avatar that arrives after the page changed is dropped, so the reused row keeps
+            // the face of the page now shown.
+            WebManager._instance.RequestTexture(rankData.rankList[nowIndex - 1].avatar, (Texture2D texture) => { if (page == nowPage) headIcon_img.texture = texture; });
         }
     }
 
