@@ -53,8 +53,9 @@ public class BindPanel : MonoBehaviour
         name_if.text = "";
         sign1_txt.text = "";
         sign2_txt.text = "";
-        cutdown_txt.gameObject.SetActive(false);
-        getCode_btn.SetActive(true);
+        // A countdown still running from an earlier opening keeps the get-code button hidden.
+        cutdown_txt.gameObject.SetActive(startTimer);
+        getCode_btn.SetActive(!startTimer);
         inviteCodePopups.SetActive(false);
         if (phoneNumber_if != null)
             phoneNumber_if.text = "";
