@@ -82,8 +82,6 @@ public class SettingPanel : MonoBehaviour
         }
 
         //发送昵称
-        // The panel stays open until the server answers: the success callback hides it and
-        // refreshes the panel, the personal center and the main page data; a failure keeps it open.
         ApiRepository.Instance.SaveInfo(PlayerPrefs.GetString("headiconURL", ""), name_if.text, delegate (string s)
         {
             gameObject.SetActive(false);
@@ -94,6 +92,10 @@ public class SettingPanel : MonoBehaviour
         {
             SingletonTemplate<PopupsManager>.Instance.ShowSignPopups("昵称保存失败～", 1f);
         });
+
+        // The panel hides at once, before the server answers; the success callback hides it again
+        // and refreshes the panel, the personal center and the main page data; a failure is toasted.
+        gameObject.SetActive(false);
 
         SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
         MultHaptic.HapticMedium();
