@@ -90,10 +90,11 @@ public class SettingPanel : MonoBehaviour
             RequestMainPageInfo();
         }, delegate (int code, string msg)
         {
+            SingletonTemplate<PopupsManager>.Instance.ShowSignPopups("昵称保存失败～", 1f);
         });
 
         // The panel hides at once, before the server answers; the success callback hides it again
-        // and refreshes the panel, the personal center and the main page data.
+        // and refreshes the panel, the personal center and the main page data; a failure is toasted.
         gameObject.SetActive(false);
 
         SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
