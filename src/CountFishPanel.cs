@@ -41,13 +41,13 @@ public class CountFishPanel : MonoBehaviour
 
     void OnClaimButtonDown()
     {
-        // The diamond amount is cleared before the server answers, so a failed claim loses it
-        // locally while the gold stays stored.
-        PlayerPrefs.SetFloat("claimDiamond", 0);
+        // The diamond amount is cleared only once the server has taken the claim, so a failed
+        // claim keeps it stored with the gold.
+        float diamond = PlayerPrefs.GetFloat("claimDiamond", 0f);
         int coin = PlayerPrefs.GetInt("claimGold", 0);
-        // Only the gold is sent; the diamond argument is always 0.
-        ApiRepository.Instance.SendClaimToServer(coin, 0, data =>
+        ApiRepository.Instance.SendClaimToServer(coin, diamond, data =>
         {
+            PlayerPrefs.SetFloat("claimDiamond", 0);
             PlayerPrefs.SetInt("PlayGame", 1);
             RequestMainPageInfo();
         }, (code, msg) => { });

@@ -263,14 +263,14 @@ public class ApiRepository
     /// <param name="diamond"></param>
     /// <param name="successCallBack"></param>
     /// <param name="failedCallBack"></param>
-    public void SendClaimToServer(int coin, int diamond, System.Action<string> successCallBack,
+    public void SendClaimToServer(int coin, float diamond, System.Action<string> successCallBack,
         System.Action<int, string> failedCallBack)
     {
         var data = new Dictionary<string, string>();
         // Claim type is fixed at "7" for wallet submissions.
         data["type"] = "7";
         data["coin"] = coin.ToString();
-        data["diamond"] = diamond.ToString();
+        data["diamond"] = diamond.ToString(System.Globalization.CultureInfo.InvariantCulture);
         WebManager._instance.SendPostRequest(ApiService.SendClaimToServer, data, successCallBack, failedCallBack);
     }
 
