@@ -326,9 +326,8 @@ public class ApiRepository
         System.Action<int, string> failedCallBack)
     {
         var data = new Dictionary<string, string>();
-        // float.ToString follows the current culture, so a comma locale may send "1,5" instead of
-        // "1.5".
-        data["amount"] = amount.ToString();
+        // Invariant culture, so a comma locale still sends "1.5" and not "1,5".
+        data["amount"] = amount.ToString(System.Globalization.CultureInfo.InvariantCulture);
         // Payout channel is fixed at 2; Bind uses the same value.
         data["payType"] = 2.ToString();
         data["withdrawType"] = withdrawType.ToString();
