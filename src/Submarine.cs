@@ -58,7 +58,8 @@ public class Submarine : MonoBehaviour
                         {
                             transform.rotation = Quaternion.Euler(0, 180, 0);
                         }
-                        transform.Translate(new Vector3(Input.GetTouch(0).deltaPosition.x * speed_move * Time.fixedDeltaTime, 0, 0));
+                        // In world space, as the finger moves: the hull may be turned 180° about Y.
+                        transform.Translate(new Vector3(Input.GetTouch(0).deltaPosition.x * speed_move * Time.fixedDeltaTime, 0, 0), Space.World);
                     }
                 }
             }
@@ -111,9 +112,10 @@ public class Submarine : MonoBehaviour
             //上下摇晃
             if (shakeTimer >= shakeTimeval)
             {
-                // Loops forever at 0.3 time scale until a DOKill. Because shakeTimer starts equal
-                // to shakeTimeval, the first Prepare step starts the shake at once.
-                transform.DOShakePosition(2f, new Vector3(0.2f, 0.2f, 0f)).SetLoops(-1).DOTimeScale(0.3f, 0f);
+                // One 2 s shake at 0.3 time scale (about 6.7 s), so it has ended when the next one
+                // starts 7 s later. Because shakeTimer starts equal to shakeTimeval, the first
+                // Prepare step starts the shake at once.
+                transform.DOShakePosition(2f, new Vector3(0.2f, 0.2f, 0f)).SetLoops(1).DOTimeScale(0.3f, 0f);
                 shakeTimer = 0;
             }
             else
@@ -136,12 +138,12 @@ public class Submarine : MonoBehaviour
             SingletonTemplate<GameManager>.Instance._State = GameState.CountFish;
         }
 
-        // Runs whatever the state is. The hull slides right at 3 units per second, and the scene
-        // reloads once x reaches 5.
+        // Runs whatever the state is. The hull slides right in world space at 3 units per second,
+        // whichever way it faces, and the scene reloads once x reaches 5.
         if (switchMap)
         {
             transform.DOKill();
-            transform.Translate(Vector3.right * Time.fixedDeltaTime * 3f);
+            transform.Translate(Vector3.right * Time.fixedDeltaTime * 3f, Space.World);
             if (transform.position.x >= 5f)
             {
                 SingletonTemplate<GameManager>.Instance.ReloadScene();
