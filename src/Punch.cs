@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Loops a punch tween forever on each enable; tweens started here are never killed, so re-enabling
-/// stacks another loop.
+/// Loops a punch tween forever on each enable; the loop of an earlier enable is killed first, so
+/// re-enabling does not stack another loop.
 /// </summary>
 public class Punch : MonoBehaviour
 {
@@ -12,6 +12,7 @@ public class Punch : MonoBehaviour
 
     private void OnEnable()
     {
+        transform.DOKill();
         if (isPunchPosition)
         {
             if (isHorizontal)
