@@ -141,8 +141,9 @@ public class Utility : MonoBehaviour
     //保留两位小数
     public static float TransNum(float earn)
     {
-        // Truncates toward zero rather than rounding: 1.239 gives 1.23.
-        return (int)(earn * 100) / 100.0f;
+        // Truncates toward zero rather than rounding: 1.239 gives 1.23. Truncated as a decimal, so a
+        // float a little below its value (0.29) still gives 0.29.
+        return (float)(System.Math.Truncate((decimal)earn * 100) / 100);
     }
 
 }
