@@ -23,14 +23,15 @@ public class OfflineTimeManager : MonoBehaviour
     void OnApplicationQuit()
     {
         // Stored as DateTime.ToBinary text, which GetOfflineTimeToInt reads back with FromBinary.
-        PlayerPrefs.SetString("LastTime", DateTime.Now.ToBinary().ToString());
+        // The same unbiased clock that it compares with.
+        PlayerPrefs.SetString("LastTime", UnbiasedTime.Instance.Now().ToBinary().ToString());
     }
 
     void OnApplicationPause(bool isPause)
     {
         if (isPause)
         {
-            PlayerPrefs.SetString("LastTime", DateTime.Now.ToBinary().ToString());
+            PlayerPrefs.SetString("LastTime", UnbiasedTime.Instance.Now().ToBinary().ToString());
         }
         else
         {

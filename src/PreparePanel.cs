@@ -169,7 +169,9 @@ public class PreparePanel : MonoBehaviour
 		}, 
 		(int c, string m) =>
 		{
-			;
+			GameObject errorPopups1 = Instantiate(errorPopups, GameObject.Find("Canvas").transform);
+			Destroy(errorPopups1, 2.0f);
+			errorPopups1.transform.Find("Text").GetComponent<Text>().text = "网络请求错误";
 		});
 		// The depth guides are hidden as soon as the button is pressed, whether the request
 		// succeeds or not.
@@ -242,10 +244,11 @@ public class PreparePanel : MonoBehaviour
 	private void OnDailyAwardButtonDown()
 	{
 		// A disabled button means the AvoidQuickClick coroutine below is still running. The
-		// warning is shown, but the request is still sent.
+		// warning is shown and no request is sent.
 		if (!transform.Find("DailyAward_btn").GetComponent<Button>().enabled)
 		{
 			SingletonTemplate<PopupsManager>.Instance.ShowSignPopups("点击过于频繁", 1f);
+			return;
 		}
 		ApiRepository.Instance.DailyAward(
 		(DailyAwardData data) =>
