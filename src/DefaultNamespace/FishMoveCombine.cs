@@ -431,8 +431,10 @@ namespace DefaultNamespace
 
 		private void OnDestroy()
 		{
-			// Stops the self-rescheduling coin loop so it does not fire on a destroyed object.
+			// Stops the self-rescheduling coin loop and the coin tip so they do not fire on a
+			// destroyed object.
 			CancelInvoke("ShowFishProduceCoinsTips");
+			DOTween.Kill(FishProduceAnimation, false);
 			StopMove();
 		}
 
@@ -802,7 +804,7 @@ namespace DefaultNamespace
 						{
 							try
 							{
-								DoCombine(removeFishObj, serverFishUnlockMaxLevel);
+								DoCombine(removeFishObj, tag);
 							}
 							catch (Exception)
 							{
@@ -813,7 +815,7 @@ namespace DefaultNamespace
 						DialogHelper.Dismiss(unLockNewFishAwardDialog);
 					}, (code, msg) =>
 					{
-						// Code 1 still completes the merge, with no special type. Any other
+						// Code 1 still completes the merge, with the fetched special type. Any other
 						// failure keeps the dialog open and resets its requesting flag so the
 						// player can retry.
 						if (code == 1)
@@ -824,7 +826,7 @@ namespace DefaultNamespace
 							{
 								try
 								{
-									DoCombine(removeFishObj, 0);
+									DoCombine(removeFishObj, tag);
 								}
 								catch (Exception)
 								{

@@ -252,8 +252,8 @@ namespace GameServer
         #region fish pool
 
         /// <summary>
-        /// level is the old highest level; the new one is level + 1. The int returned is what the client (FishMoveCombine)
-        /// passes on as the merged fish's special type: the level-50 label, else 0.
+        /// level is the old highest level; the new one is level + 1. The int returned is the new highest unlocked level
+        /// (FishMoveCombine: 服务端返回最高级).
         /// </summary>
         private object UpgradeFishLevel(Call c)
         {
@@ -265,7 +265,7 @@ namespace GameServer
             }
             user.MaxFishLevel = newLevel;
             AddDiamonds(user, UpgradeDiamonds(newLevel) * (c.Bool("isMultiple") ? 2 : 1), 7, c.Now);
-            return newLevel == FishNames.Length ? user.FishLabel : 0;
+            return newLevel;
         }
 
         /// <summary>Type 1 pays coins (the posted coin), type 2 diamonds at the price the fish store shows.</summary>

@@ -110,7 +110,8 @@ namespace FishGame.Tests
         }
 
         /// <summary>Job 7: dragging a fish onto another of its level, above the highest level reached, shows the
-        /// unlock dialog; claiming it tells the server and leaves one fish of the next level.</summary>
+        /// unlock dialog; claiming it tells the server and leaves one fish of the next level, a plain one (the
+        /// server's answer is the highest level, not a special type).</summary>
         [Fact]
         public void Merge_TwoFishOfALevel_UnlocksTheNextLevelThroughTheDialog()
         {
@@ -127,6 +128,7 @@ namespace FishGame.Tests
             Assert.Equal("0", upgrade["isMultiple"]);
             Assert.False(Shows("UnLockNewFishDialog(Clone)"));
             Assert.Equal(new[] { "Lv.2" }, PoolLevels());
+            Assert.Equal(0, PlayerPrefsUtils.GetFishPanelInfo().Single().topLevelFishType);
             Assert.StartsWith("当前等级: Lv.2", TextOf("MaxFishLevelText"));
             Assert.Equal(2, PlayerPrefsUtils.GetMaxUnLockFishLevel());
             Assert.True(Shows("NewUserAwardDialog"));
