@@ -215,6 +215,26 @@ namespace FishGame.Tests
             Assert.False(Shows("CoinsAwardDialog(Clone)"));
         }
 
+        /// <summary>Job 12: the task dialog closed under the open chest dialog: its claim shows a network error and sends
+        /// nothing; the chest is still there when the task dialog opens again.</summary>
+        [Fact]
+        public void DailyTask_ChestClaimAfterTheTaskDialogClosed_ShowsANetError()
+        {
+            StartAsGuest();
+            foreach (int id in new[] { 1, 6, 7, 11, 5, 5 }) ApiRepository.Instance.SendDailyTaskAction(id);
+            Run("wait 0.1");
+            foreach (int id in new[] { 1, 6, 7, 11, 5 }) ApiRepository.Instance.ClaimDailyTaskReward(id, 0, d => { }, (c, m) => { });
+            Run("wait 0.1", "tap TaskBtn", "wait 0.5", "tap DailyTask.Show50ActiveBoxRewardDialog");
+
+            Run("tap TaskDialog.OnCloseBtnClickEvent", "tap CoinsAwardDialog.OnOneAwardBtnClickEvent", "wait 0.5");
+
+            Assert.True(Toasted(NetError));
+            Assert.False(ServerSaw("/task/receiveActiveAward"));
+            Run("tap CoinsAwardDialog.OnCloseBtnClickEvent", "tap TaskBtn", "wait 0.5",
+                "tap DailyTask.Show50ActiveBoxRewardDialog", "tap CoinsAwardDialog.OnOneAwardBtnClickEvent", "wait 0.5");
+            Assert.Equal("1", Request("/task/receiveActiveAward").Fields["type"]);
+        }
+
         /// <summary>Job 13: reaching level 5 completes the first game task; its diamonds reach the main page.</summary>
         [Fact]
         public void GameTask_Level5Reached_PaysDiamonds()

@@ -123,7 +123,7 @@ namespace FishGame.UI.Dialog
                 },
                 (c, m) =>
                 {
-
+                    ToastManager.ShowNetError();
                 });
         }
 
@@ -291,8 +291,8 @@ namespace FishGame.UI.Dialog
             coinsAwardDialog.GetComponent<CoinsAwardDialog>()?.InitInfo(AppConst.GetActiveBoxADSceneID(), 6,
                 "恭喜获得" + CoinsConvertUtils.TransUnit(_dailyTaskEntity.smallBoxAmount) + "鱼币",
                 PlayerPrefsUtils.GetTotalCoins(), RewardChannel.DailyTask,
-                () => { GetActiveBoxReward(1, _dailyTaskEntity.smallBoxAmount, false, coinsAwardDialog); },
-                () => { GetActiveBoxReward(1, _dailyTaskEntity.smallBoxAmount, true, coinsAwardDialog); }, "活跃宝箱");
+                () => { GetActiveBoxReward(1, _dailyTaskEntity?.smallBoxAmount ?? 0, false, coinsAwardDialog); },
+                () => { GetActiveBoxReward(1, _dailyTaskEntity?.smallBoxAmount ?? 0, true, coinsAwardDialog); }, "活跃宝箱");
         }
 
         /// <summary>
@@ -308,8 +308,8 @@ namespace FishGame.UI.Dialog
             awardDialog.GetComponent<DiamondsAwardDialog>()?.InitInfo(AppConst.GetActiveBoxADSceneID(), 6,
                 "恭喜获得" + _dailyTaskEntity.bigBoxAmount + "钻石",
                 PlayerPrefsUtils.GetTotalDiamonds(), RewardChannel.DailyTask,
-                () => { GetActiveBoxReward(2, _dailyTaskEntity.bigBoxAmount, false, awardDialog); },
-                () => { GetActiveBoxReward(2, _dailyTaskEntity.bigBoxAmount, true, awardDialog); }, "活跃宝箱");
+                () => { GetActiveBoxReward(2, _dailyTaskEntity?.bigBoxAmount ?? 0, false, awardDialog); },
+                () => { GetActiveBoxReward(2, _dailyTaskEntity?.bigBoxAmount ?? 0, true, awardDialog); }, "活跃宝箱");
         }
 
         /// <summary>
