@@ -34,9 +34,10 @@ namespace FishGame.UI.Dialog
         public void InitInfo(int tag, int unlockFishLevel, int awardAmount, int currentDiamondsAmount,
             System.Action<bool> _onDialogCloseAction)
         {
-            // The countdown is reset on every InitInfo so a reused dialog waits the full 2 seconds
-            // again.
+            // The countdown and the requesting flag are reset on every InitInfo so a reused dialog
+            // waits the full 2 seconds again and its buttons answer.
             _closeBtnCountDownTime = btnCountDownTime;
+            isRequesting = false;
             this._onDialogCloseAction = _onDialogCloseAction;
             StartCoroutine(nameof(StartCloseBtnTextCountDown));
 
@@ -87,8 +88,8 @@ namespace FishGame.UI.Dialog
 
         public void OnCloseBtnClickEvent()
         {
-            // isRequesting blocks a second tap from firing the close callback twice; only the ad
-            // failure path clears it.
+            // isRequesting blocks a second tap from firing the close callback twice; only InitInfo
+            // and ResetRequestingTag clear it.
             if (isRequesting)
             {
                 return;
