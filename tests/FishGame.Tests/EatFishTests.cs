@@ -166,6 +166,31 @@ namespace FishGame.Tests
             Assert.Equal(new Vector2(Map.panelXMax, -Map.panelYMax), (Vector2)PlayerFish);
         }
 
+        /// <summary>Food fish turn as they swim and move the way they face (their local left).</summary>
+        [Fact]
+        public void FoodFish_SwimTheWayTheyFace()
+        {
+            EnterEatFishGame();
+            Run("tap StartGameBtn", "wait 3");
+            var fish = UnityEngine.Object.FindObjectsOfType<Scenes.Fish.FoodFish>().Where(f => f.transform.parent != null).ToArray();
+            var before = fish.Select(f => f.transform.position).ToArray();
+
+            Run("wait 0.02");
+
+            int turned = 0;
+            for (int i = 0; i < fish.Length; i++)
+            {
+                Vector2 moved = fish[i].transform.position - before[i], facing = -fish[i].transform.right;
+                // Left out: a fish brought back into view, or one the map's edge stopped and turned about.
+                Vector3 now = fish[i].transform.position;
+                if (moved.magnitude > 0.5f || Mathf.Abs(now.x) >= Map.panelXMax || Mathf.Abs(now.y) >= Map.panelYMax) continue;
+                if (Mathf.Abs(facing.y) > 0.1f) turned++;
+                Vector2 way = moved.normalized;
+                Assert.True(way.x * facing.x + way.y * facing.y > 0.999f, "moves " + moved.x + "," + moved.y + ", faces " + facing.x + "," + facing.y);
+            }
+            Assert.True(turned > 0);
+        }
+
         [Fact]
         public void EatingSmallerFish_LevelsUpWithNewFoodEnemiesAndAwards()
         {

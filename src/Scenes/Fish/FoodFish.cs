@@ -78,8 +78,8 @@ namespace Scenes.Fish
             Vector3 rightTop = Camera.main.ScreenToWorldPoint(new Vector3(
                 Screen.width, Screen.height, -cam.z));
             // Half the visible world height plus a margin. With the camera at the origin showing y
-            // from -5 to 5, camRange = (5 + 5) / 2 + 0.5 = 5.5.
-            float camRange = (Mathf.Abs(leftDown.y) + Mathf.Abs(rightTop.y)) / 2 + 0.5f;
+            // from -5 to 5, camRange = (5 - (-5)) / 2 + 0.5 = 5.5.
+            float camRange = (rightTop.y - leftDown.y) / 2 + 0.5f;
             //相机区域之外则重定位，否则鱼保持自动游动
             if (Vector2.Distance(playerObj.transform.position, transform.position) > camRange)
             {
@@ -122,7 +122,7 @@ namespace Scenes.Fish
             myTransform.Rotate(Vector3.forward * (Time.deltaTime * _rotateDegree));
             // Moves along the fish's negative local right axis, so the sprite's front must face
             // local left.
-            transform.Translate(-myTransform.right * (Time.deltaTime * speed));
+            transform.Translate(-myTransform.right * (Time.deltaTime * speed), Space.World);
         }
 
         public int GetGroupId()
