@@ -77,7 +77,7 @@ public class CoinFallingOnUI : MonoBehaviour
         transform.DORotate(new Vector3(0, 0, Random.value > 0.5f ? -360 : 360), 1.8f * Random.Range(0.8f, 1.2f), RotateMode.FastBeyond360).SetRelative().SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear).SetTarget(gameObject).SetId("FallingDownAnimCoinRotate" + gameObject.GetInstanceID());
 
         //设置淡入淡出
-        gameObject.GetComponent<Image>().DOFade(0, 3f);
+        gameObject.GetComponent<Image>().DOFade(0, 3f).SetId("FallingDownAnimFade" + gameObject.GetInstanceID());
         PingPongY(1f, 0, 3.5f);
     }
 

@@ -142,9 +142,8 @@ namespace CarGame.Utils{
 					strB.Append(key).Append("=").Append(value).Append("&");
 				}
 			} 
-			// Removes the trailing "&". If no pair was appended, the length is 0 and Substring
-			// throws.
-			return strB.ToString().Substring(0, strB.Length-1);
+			// Removes the trailing "&". If no pair was appended, the result is empty.
+			return strB.Length == 0 ? "" : strB.ToString().Substring(0, strB.Length-1);
 		}
 
 		/// <summary>

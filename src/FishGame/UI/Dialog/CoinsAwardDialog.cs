@@ -66,6 +66,8 @@ namespace FishGame.UI.Dialog
             coinsText.text = "我的鱼币：" + CoinsConvertUtils.TransUnit(amount);
             // The coroutine is started by its name string, so it can only be stopped by that same
             // name. With a countdown of 2, btnGetOne shows after about two seconds.
+            StopCoroutine("StartCloseBtnTextCountDown");
+            btnGetOne.SetActive(false);
             StartCoroutine("StartCloseBtnTextCountDown");
         }
 

@@ -56,6 +56,8 @@ namespace FishGame.UI.Dialog
             _onDialogOKAction = onDialogOKAction;
             // The amount is shown as raw digits, without the unit conversion used for coins.
             diamondsText.text = "我的钻石："+currentDiamondsAmount;
+            StopCoroutine("StartCloseBtnTextCountDown");
+            btnGetOne.SetActive(false);
             StartCoroutine("StartCloseBtnTextCountDown");
         }
 

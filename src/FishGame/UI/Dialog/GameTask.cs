@@ -78,6 +78,7 @@ namespace FishGame.UI.Dialog
                 }
             }, (c, m) =>
             {
+                ToastManager.ShowNetError();
             });
             
         }

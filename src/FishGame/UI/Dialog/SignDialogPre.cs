@@ -49,6 +49,7 @@ namespace FishGame.UI.Dialog
                 }
             }, (c, m) =>
             {
+                ToastManager.ShowNetError();
             });
         }
 
