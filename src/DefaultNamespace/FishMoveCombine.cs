@@ -815,7 +815,7 @@ namespace DefaultNamespace
 						DialogHelper.Dismiss(unLockNewFishAwardDialog);
 					}, (code, msg) =>
 					{
-						// Code 1 still completes the merge, with the fetched special type. Any other
+						// Code 1 still completes the merge, with no special type. Any other
 						// failure keeps the dialog open and resets its requesting flag so the
 						// player can retry.
 						if (code == 1)
@@ -826,7 +826,7 @@ namespace DefaultNamespace
 							{
 								try
 								{
-									DoCombine(removeFishObj, tag);
+									DoCombine(removeFishObj, 0);
 								}
 								catch (Exception)
 								{
