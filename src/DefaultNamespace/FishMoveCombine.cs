@@ -431,8 +431,10 @@ namespace DefaultNamespace
 
 		private void OnDestroy()
 		{
-			// Stops the self-rescheduling coin loop so it does not fire on a destroyed object.
+			// Stops the self-rescheduling coin loop and the coin tip so they do not fire on a
+			// destroyed object.
 			CancelInvoke("ShowFishProduceCoinsTips");
+			DOTween.Kill(FishProduceAnimation, false);
 			StopMove();
 		}
 
@@ -802,7 +804,7 @@ namespace DefaultNamespace
 						{
 							try
 							{
-								DoCombine(removeFishObj, serverFishUnlockMaxLevel);
+								DoCombine(removeFishObj, tag);
 							}
 							catch (Exception)
 							{
