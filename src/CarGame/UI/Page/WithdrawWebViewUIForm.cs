@@ -32,10 +32,10 @@ namespace CarGame.UI.Page
             this.closeAction = closeAction;
             this.errorAction = errorAction;
             _webView = CreateWebView();
-            // The frame starts below the top container so the page does not cover it. With a null
-            // container it starts at the top of the screen.
-            _webView.Frame = new Rect(0, null != topContainer ? (int) topContainer.rect.height : 0, Screen.width,
-                Screen.height);
+            // The frame starts below the top container so the page does not cover it, and ends at
+            // the bottom of the screen. With a null container it starts at the top of the screen.
+            int top = null != topContainer ? (int) topContainer.rect.height : 0;
+            _webView.Frame = new Rect(0, top, Screen.width, Screen.height - top);
             
             LoadUrl();
             _webView.Show();
@@ -54,7 +54,7 @@ namespace CarGame.UI.Page
             // since the last load.
             string url = "https://carsbeta.withdraw-host.example/h5/#/withdraw?token=" + PlayerPrefsUtils.GetToken() + "&os=" +
                          WebManager.GetOS() + "&appId=APP_ID_PLACEHOLDER&appSecret=APP_SECRET_PLACEHOLDER" +
-                         "&userName=" + PlayerPrefsUtils.GetUserName();
+                         "&userName=" + Uri.EscapeDataString(PlayerPrefsUtils.GetUserName());
 
             // The loading indicator is dismissed only in OnPageFinished or OnPageErrorReceived.
             LoadingUtils.ShowLoading();
