@@ -187,8 +187,9 @@ namespace FishGame.UI.Page
                     // the previous one.
                     rankListData.Clear();
                     rankListData.AddRange(data.rankList);
-                    // The current page is not clamped, so a shorter new list can leave it past the
-                    // last page.
+                    // The current page is clamped to the last page, as a shorter new list can end
+                    // before it.
+                    currentPage = Math.Min(currentPage, getTotalPageCount(rankListData.Count()));
                     setCurrentPage(currentPage);
                     SetRankListData(rankListData);
                 }
@@ -242,8 +243,8 @@ namespace FishGame.UI.Page
             int remainderCount = remainder == 0 ? 10 : remainder;
             List<RankListItem> currentList = new List<RankListItem>();
             currentList.Clear();
-            // The last page is checked first; otherwise only pages 1 to 5 are mapped, so a middle
-            // page beyond 5 shows no rows.
+            // The last page is checked first; a middle page beyond 5 takes its ten rows by its
+            // page number.
             if (currentPage == totalPage)
             {
                 currentList.AddRange(dataRankList.Skip((currentPage - 1) * 10).Take(remainderCount));
@@ -268,6 +269,10 @@ namespace FishGame.UI.Page
             {
                 currentList.AddRange(dataRankList.Skip(40).Take(10));
             }
+            else
+            {
+                currentList.AddRange(dataRankList.Skip((currentPage - 1) * 10).Take(10));
+            }
 
             // Rows come from the layout's existing children, so at most as many entries as
             // children can show.
@@ -289,7 +294,7 @@ namespace FishGame.UI.Page
                         .GetComponent<Text>().text =
                         "Lv." + itemData.level + " " + Constant.AppConst.fishName[itemData.level];
                     // Offset turning row index into overall rank, e.g. page 3 row 0 is rank 21;
-                    // pages past 5 get offset 0.
+                    // pages past 5 go on ten a page.
                     var t = 0;
                     if (currentPage == 1)
                     {
@@ -311,16 +316,23 @@ namespace FishGame.UI.Page
                     {
                         t = 40;
                     }
+                    else
+                    {
+                        t = (currentPage - 1) * 10;
+                    }
 
                     UnityHelper.FindTheChildNode(listGradLayout.GetChild(i).gameObject, "TextNumber")
                         .GetComponent<Text>().text = (t + i + 1).ToString();
 
                     RawImage avatar = UnityHelper.FindTheChildNode(listGradLayout.GetChild(i).gameObject, "Avatar")
                         .GetComponent<RawImage>();
+                    // A late avatar from a page left since is dropped, so it cannot land on a row
+                    // now showing another player.
+                    var page = currentPage;
                     WebManager._instance.RequestTexture(itemData.avatar, (Texture2D texture) =>
                     {
                         // A null texture keeps the row's previous avatar.
-                        if (texture != null)
+                        if (texture != null && page == currentPage)
                         {
                             avatar.texture = texture;
                         }
