@@ -32,6 +32,15 @@ namespace FishGame.UI.Page
             CurrentUIType.UIForms_ShowMode = UIFormShowMode.HideOther;
         }
 
+        private void OnEnable()
+        {
+            // A countdown stopped by closing the form goes on when it opens again.
+            if (!btnCode.gameObject.activeSelf)
+            {
+                StartCoroutine(nameof(StartAccelerateBuffCountDown));
+            }
+        }
+
         public void OnOKBtnClickEvent()
         {
             // The inputs are checked in screen order, and only the first empty field gets a toast.
@@ -102,14 +111,18 @@ namespace FishGame.UI.Page
 
             var apiService = ApiRepository.Instance;
             apiService.SendPhoneCode(inputPhone.text,
-                s => { StartCoroutine(nameof(StartAccelerateBuffCountDown)); },
+                s =>
+                {
+                    StopCoroutine(nameof(StartAccelerateBuffCountDown));
+                    StartCoroutine(nameof(StartAccelerateBuffCountDown));
+                },
                 (code, msg) => { ToastManager.ShowNetError(); });
         }
 
         IEnumerator StartAccelerateBuffCountDown()
         {
-            // The send button stays hidden while the countdown runs, which blocks a second
-            // countdown from overlapping this one.
+            // The send button stays hidden while the countdown runs; a second send reply stops
+            // this countdown before it starts another, so the two never overlap.
             btnCode.gameObject.SetActive(false);
             while (_accelerateBuffTotalTime > 0)
             {
