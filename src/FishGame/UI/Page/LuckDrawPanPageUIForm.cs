@@ -254,15 +254,14 @@ namespace FishGame.UI.Page
             else if (luckdrawPanListEntity.type == 2)
             {
                 imgAwardCoin.SetActive(true);
-                // Coins show the server amount and are added to the main page. Diamonds show the
-                // list entry's amount but add the server amount, so the two can differ.
+                // Coins and diamonds both show the server amount, the one added to the main page.
                 txtAward.text = "鱼币" + CoinsConvertUtils.TransUnit(amount);
                 MessageManager.SendRefreshMainPageCurrencyMsg(1, amount, true);
             }
             else if (luckdrawPanListEntity.type == 3)
             {
                 imgAwardDiamond.SetActive(true);
-                txtAward.text = "钻石" + luckdrawPanListEntity.amount.ToString("#");
+                txtAward.text = "钻石" + amount.ToString("#");
                 MessageManager.SendRefreshMainPageCurrencyMsg(2, amount, true);
             }
             awardDialog.SetActive(true);
@@ -378,10 +377,10 @@ namespace FishGame.UI.Page
             {
                 luckDrawCountDownPanel.SetActive(true);
                 btnStartLuckDraw.SetActive(false);
-                // StopCoroutine by string does not stop a coroutine started with an IEnumerator,
-                // so repeated calls can leave several countdowns writing this text.
+                // Started by name, so StopCoroutine by name ends the previous countdown and only
+                // one writes this text.
                 StopCoroutine("StartLuckDrawCountDown");
-                StartCoroutine(StartLuckDrawCountDown(countDownTime));
+                StartCoroutine("StartLuckDrawCountDown", countDownTime);
             }
             else
             {
