@@ -30,7 +30,7 @@ namespace FishGame.UI.Page
             // The audio toggle is passed here, but the handler only uses the value.
             boomSwitch.onValueChanged.AddListener((value) => { OnBoomToggleClick(audioSwitch, value); });
             btnLogout.SetActive(true);
-            versionText.text = androidVersionStr;
+            versionText.text = Application.platform == RuntimePlatform.IPhonePlayer ? iosVersionStr : androidVersionStr;
         }
 
         private void OnAudioToggleClick(Toggle toggle, bool value)
@@ -77,10 +77,11 @@ namespace FishGame.UI.Page
         private void RequestBindState()
         {
             // Set to null while a request is in flight; a failed request leaves it null, so the
-            // bind button does nothing.
+            // bind button does nothing, and shows the network error.
             _bindStateEntity = null;
             var apiService = ApiRepository.Instance;
-            apiService.BindingState(data => { _bindStateEntity = data; }, (c, m) => { });
+            apiService.BindingState(data => { _bindStateEntity = data; },
+                (c, m) => { CarGame.Utils.Toast.ToastManager.ShowNetError(); });
         }
 
         private void ClosePage()
