@@ -38,8 +38,8 @@ namespace CarGame.UI.Page
             {
                 DestroyImmediate(inviteHistoryGradLayout.GetChild(0).gameObject);
             }
-            // Only the first 50 entries are requested. The error callback is empty, so a failed
-            // request leaves the list cleared and the empty view as it was.
+            // Only the first 50 entries are requested. A failed request shows the network error
+            // and leaves the list cleared and the empty view as it was.
             ApiRepository.Instance.InviteHistoryList(1, 50, (data) =>
             {
                 if (data?.list != null && data.list.Count > 0)
@@ -94,6 +94,7 @@ namespace CarGame.UI.Page
                 }
             }, (c, m) =>
             {
+                CarGame.Utils.Toast.ToastManager.ShowNetError();
             });
         }
     }

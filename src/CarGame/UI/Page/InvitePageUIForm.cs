@@ -82,7 +82,8 @@ namespace CarGame.UI.Page
             ApiRepository.Instance.MyInviteInfo((data) =>
             {
                 // Only a non-null reply updates the fields. A failed or empty reply keeps the
-                // previous values, including the code used for copy and share.
+                // previous values, including the code used for copy and share; a failed one shows
+                // the network error.
                 if (data != null)
                 {
                     inviteCode = data.inviteCode;
@@ -92,6 +93,7 @@ namespace CarGame.UI.Page
                 }
             }, (c, m) =>
             {
+                ToastManager.ShowNetError();
             });
         }
     }

@@ -123,7 +123,7 @@ namespace CarGame.UI.Page
                 }
             }, (c, m) =>
             {
-               
+                ToastManager.ShowNetError();
             });
         }
         public void OnWithdrawAmountClick0()

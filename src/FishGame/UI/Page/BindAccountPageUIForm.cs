@@ -40,7 +40,7 @@ namespace FishGame.UI.Page
                     btnClickEnable = !data.WeChat;
                     icon.SetActive(!data.WeChat);
                 },
-                (c, m) => { });
+                (c, m) => { ToastManager.ShowNetError(); });
         }
 
         void ClosePage()
