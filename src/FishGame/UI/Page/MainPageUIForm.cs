@@ -1455,7 +1455,7 @@ namespace FishGame.UI.Page
             }
 
             List<KeyValuePair<int, double>> filterNeedCoinList =
-                Constant.AppConst.fishProductNeedCoin.Where(p => p.Key <= fishStoreBuyMaxFishLevel && p.Key > fishStoreBuyMinFishLevel).ToList();
+                Constant.AppConst.fishProductNeedCoin.Where(p => p.Key <= fishStoreBuyMaxFishLevel && p.Key >= fishStoreBuyMinFishLevel).ToList();
             int level = -1;
             for (var i = filterNeedCoinList.Count - 1; i >= 0; i--)
             {
