@@ -80,6 +80,7 @@ namespace FishGame.UI.Page
                     else
                     {
                         emptyView.SetActive(true);
+                        UpdateWalletList(new List<DiamondAwardHistoryListItem>());
                     }
                 },
                 (c, m) => { });
