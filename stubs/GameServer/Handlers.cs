@@ -1106,7 +1106,7 @@ namespace GameServer
             return new
             {
                 current = new { level = me.Level, name = me.Name, avatar = me.Avatar, userId = me.UserId, coin = me.Coin },
-                rankList = ranked.Take(50).Select(RankItem).ToList(),
+                rankList = ranked.Select(RankItem).ToList(),
                 rank = ranked.IndexOf(me) + 1,
             };
         }

@@ -391,5 +391,29 @@ namespace FishGame.Tests
             Assert.Contains("textCurrentPage: 4/5", Lines);
             Assert.Contains("TextNumber: 31", Lines);
         }
+
+        /// <summary>A ranking of more than fifty players: a page past five shows its ten rows, and the last page
+        /// numbers its row by the real rank.</summary>
+        [Fact]
+        public void BonusFish_RankingPastFiftyPlayers_ShowsAndNumbersThePagesPastFive()
+        {
+            StartAsGuest();
+            for (int i = 0; i < 60; i++)
+            {
+                ApiRepository.Instance.GuestLogin(s => { }, (c, m) => { });
+            }
+            Run("wait 1");
+
+            Run("tap BonusFishBtn", "wait 0.1");
+            Run("tap BonusFishPageUIForm.setNextPage", "tap BonusFishPageUIForm.setNextPage", "tap BonusFishPageUIForm.setNextPage",
+                "tap BonusFishPageUIForm.setNextPage", "tap BonusFishPageUIForm.setNextPage");
+            Assert.Contains("textCurrentPage: 6/7", Lines);
+            Assert.Equal(10, Lines.Count(l => l.StartsWith("TextNumber: ")));
+            Assert.Contains("TextNumber: 51", Lines);
+
+            Run("tap BonusFishPageUIForm.setNextPage");
+            Assert.Contains("textCurrentPage: 7/7", Lines);
+            Assert.Equal(new[] { "TextNumber: 61" }, Lines.Where(l => l.StartsWith("TextNumber: ")).ToArray());
+        }
     }
 }
