@@ -64,8 +64,8 @@ public class LoginManager : MonoBehaviour
         progress_slider.GetComponent<Slider>().value = 0;
         progress_slider.SetActive(true);
         // Loading runs in two steps. The bar fills 0 to 0.6 over 1 s, then FishInfo,
-        // CheckCanShowAd and MainPageInfo run in that order. A failure at any step leaves the bar
-        // at 0.6.
+        // CheckCanShowAd and MainPageInfo run in that order. A failure at any step says so and
+        // brings the login buttons back, which start the loading again.
         progress_slider.GetComponent<Slider>().DOValue(0.6f, 1).OnComplete(() => RequestFishInfo());
     }
 
@@ -112,9 +112,9 @@ public class LoginManager : MonoBehaviour
                     AppConst.hasAds = canShowAds;
                     RequestMainPageInfo();
                 },
-                onRequestFailedCallBack : (code, message) => {});
+                onRequestFailedCallBack : (code, message) => ShowLoadingFailed());
             },
-            onRequestFailedCallBack : (code, message) => {});
+            onRequestFailedCallBack : (code, message) => ShowLoadingFailed());
     }
 
     void RequestMainPageInfo()
@@ -126,6 +126,14 @@ public class LoginManager : MonoBehaviour
             // changed too.
             Invoke("ContinueProgressBar", 1);
         },
-        onRequestFailedCallBack : (code, message) => {});
+        onRequestFailedCallBack : (code, message) => ShowLoadingFailed());
+    }
+
+    void ShowLoadingFailed()
+    {
+        SingletonTemplate<PopupsManager>.Instance.ShowSignPopups("网络请求错误", 1f);
+        progress_slider.SetActive(false);
+        login_btn.SetActive(true);
+        guest_btn.SetActive(true);
     }
 }
