@@ -192,16 +192,22 @@ namespace FishGame.Tests
             Assert.Equal("10", TextOf("txtTodayActive"));
         }
 
+        /// <summary>Five tasks done and claimed earlier today: 50 active points.</summary>
+        private void StartWithFiftyActivePoints()
+        {
+            StartAsGuest();
+            foreach (int id in new[] { 1, 6, 7, 11, 5, 5 }) ApiRepository.Instance.SendDailyTaskAction(id);
+            Run("wait 0.1");
+            foreach (int id in new[] { 1, 6, 7, 11, 5 }) ApiRepository.Instance.ClaimDailyTaskReward(id, 0, d => { }, (c, m) => { });
+            Run("wait 0.1");
+        }
+
         /// <summary>Job 12: with 50 active points the small chest pays an hour of income in coins, doubled by the ad.</summary>
         [Fact]
         public void DailyTask_ActiveChestAt50Points_PaysCoins()
         {
-            StartAsGuest();
-            // Five tasks done and claimed earlier today: 50 active points.
-            foreach (int id in new[] { 1, 6, 7, 11, 5, 5 }) ApiRepository.Instance.SendDailyTaskAction(id);
-            Run("wait 0.1");
-            foreach (int id in new[] { 1, 6, 7, 11, 5 }) ApiRepository.Instance.ClaimDailyTaskReward(id, 0, d => { }, (c, m) => { });
-            Run("wait 0.1", "tap TaskBtn", "wait 0.5");
+            StartWithFiftyActivePoints();
+            Run("tap TaskBtn", "wait 0.5");
             Assert.Equal("50", TextOf("txtTodayActive"));
 
             Run("tap DailyTask.Show50ActiveBoxRewardDialog");
@@ -220,11 +226,8 @@ namespace FishGame.Tests
         [Fact]
         public void DailyTask_ChestClaimAfterTheTaskDialogClosed_ShowsANetError()
         {
-            StartAsGuest();
-            foreach (int id in new[] { 1, 6, 7, 11, 5, 5 }) ApiRepository.Instance.SendDailyTaskAction(id);
-            Run("wait 0.1");
-            foreach (int id in new[] { 1, 6, 7, 11, 5 }) ApiRepository.Instance.ClaimDailyTaskReward(id, 0, d => { }, (c, m) => { });
-            Run("wait 0.1", "tap TaskBtn", "wait 0.5", "tap DailyTask.Show50ActiveBoxRewardDialog");
+            StartWithFiftyActivePoints();
+            Run("tap TaskBtn", "wait 0.5", "tap DailyTask.Show50ActiveBoxRewardDialog");
 
             Run("tap TaskDialog.OnCloseBtnClickEvent", "tap CoinsAwardDialog.OnOneAwardBtnClickEvent", "wait 0.5");
 
