@@ -203,8 +203,7 @@ namespace Constant
 
 
         /// <summary>
-        /// Maps a fish level from 1 to 50 to its sprite path. Key 12 comes from maxFishCount, so
-        /// changing that constant moves the entry for sprite 12 to a different key.
+        /// Maps a fish level from 1 to 50 to its sprite path.
         /// </summary>
         public static readonly Dictionary<int, string> fishPic = new Dictionary<int, string>()
         {
@@ -219,7 +218,7 @@ namespace Constant
             {9, "UI/Sprite/Fish/9"},
             {10, "UI/Sprite/Fish/10"},
             {11, "UI/Sprite/Fish/11"},
-            {maxFishCount,"UI/Sprite/Fish/12"},
+            {12, "UI/Sprite/Fish/12"},
             {13, "UI/Sprite/Fish/13"},
             {14, "UI/Sprite/Fish/14"},
             {15, "UI/Sprite/Fish/15"},
@@ -262,8 +261,7 @@ namespace Constant
 
 
         /// <summary>
-        /// This is the locked version of fishPic, with the same keys. Key 12 also depends on
-        /// maxFishCount.
+        /// This is the locked version of fishPic, with the same keys.
         /// </summary>
         public static readonly Dictionary<int, string> fishPicLock = new Dictionary<int, string>()
         {
@@ -278,7 +276,7 @@ namespace Constant
             {9, "UI/Sprite/Fish/9_lock"},
             {10, "UI/Sprite/Fish/10_lock"},
             {11, "UI/Sprite/Fish/11_lock"},
-            {maxFishCount,"UI/Sprite/Fish/12_lock"},
+            {12, "UI/Sprite/Fish/12_lock"},
             {13, "UI/Sprite/Fish/13_lock"},
             {14, "UI/Sprite/Fish/14_lock"},
             {15, "UI/Sprite/Fish/15_lock"},
