@@ -102,10 +102,10 @@ namespace CommonLibrary.Utils.LoginUtils
                 Debug.Log(MiniJSON.jsonEncode(result));
                 // The value passed on as the third-party id comes from the openid field of the
                 // result.
-                var unionID = (string) result["openid"];
+                var openId = (string) result["openid"];
                 var nickname = (string) result["nickname"];
                 var avatarURL = (string) result["headimgurl"];
-                var wechat = new WeChatUserInfoEntity(unionID, nickname, avatarURL);
+                var wechat = new WeChatUserInfoEntity(openId, nickname, avatarURL);
                 successAction?.Invoke(wechat);
             }
             else if (state == ResponseState.Fail)
