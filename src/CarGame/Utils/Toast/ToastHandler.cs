@@ -16,18 +16,18 @@ namespace CarGame.Utils.Toast
             text.text = str;
             int strLength = str.Length;
             // The box grows 50 units per character and wraps at 10 per row: 23 characters gives
-            // m=10 and n=3, so the size is 600 by 250.
-            int m = 1, n = 1;
+            // columns=10 and rows=3, so the size is 600 by 250.
+            int columns = 1, rows = 1;
             if (strLength > 10)
             {
-                n = (strLength / 10) + 1;
-                m = 10;
+                rows = (strLength / 10) + 1;
+                columns = 10;
             }
             else
             {
-                m = strLength;
+                columns = strLength;
             }
-            image.rectTransform.sizeDelta = new Vector2(50 * m + 100, 50 * n + 100);
+            image.rectTransform.sizeDelta = new Vector2(50 * columns + 100, 50 * rows + 100);
             Invoke("FadeOut", 1.2f);
         }
         public void FadeOut()
