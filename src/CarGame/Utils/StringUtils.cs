@@ -24,8 +24,7 @@ namespace CarGame.Utils{
 				return Coins.ToString();
 			}
 			// Rounds to one decimal place, e.g. 12345 gives "1.2万" and 99999 gives "10.0万".
-			string c = (Coins * 1.0 / 10000).ToString("0.0");
-			return c + "万";
+			return (Coins * 1.0 / 10000).ToString("0.0") + "万";
 		}
 
 		/// <summary>
