@@ -46,7 +46,7 @@ public class EnemyFish : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Base.SingletonTemplate<EatFishGameManager>.Instance.IsPauseGame()) //暂停游戏
+        if (EatFishGameManager.Instance.IsPauseGame()) //暂停游戏
         {
             return;
         }
@@ -58,12 +58,12 @@ public class EnemyFish : MonoBehaviour
         lookAtPos.z = 0;
         transform.right = lookAtPos;
         
-        Base.SingletonTemplate<MapManager>.Instance.CheckMaxRange(transform, true);
+        MapManager.Instance.CheckMaxRange(transform, true);
     }
 
     private void FixedUpdate()
     {
-        if (Base.SingletonTemplate<EatFishGameManager>.Instance.IsPauseGame()) //暂停游戏
+        if (EatFishGameManager.Instance.IsPauseGame()) //暂停游戏
         {
             return;
         }
@@ -92,7 +92,7 @@ public class EnemyFish : MonoBehaviour
         speed = ValueUtils.GetEnemySpeedWithLevel(level);
 
         
-        Base.SingletonTemplate<MapManager>.Instance.SetFishDirection(transform, scaleValue);
+        MapManager.Instance.SetFishDirection(transform, scaleValue);
 
         // Re-rolled on every init, so a level-up also changes the aim point.
         offset = Random.Range(-1.5f, 1.5f);
@@ -111,7 +111,7 @@ public class EnemyFish : MonoBehaviour
     {
         var finalScale = scaleValue;
         var temScale = scaleValue + 0.1f;
-        var direction = Base.SingletonTemplate<MapManager>.Instance.GetFishDirection(transform);
+        var direction = MapManager.Instance.GetFishDirection(transform);
 
         Sequence sequence = DOTween.Sequence();
 
@@ -125,7 +125,7 @@ public class EnemyFish : MonoBehaviour
             onComplete.Invoke();
             
             // Direction is read again because it may change during the one-second animation.
-            transform.localScale = new Vector3(finalScale, ((int)Base.SingletonTemplate<MapManager>.Instance.GetFishDirection(transform) == 0 ? finalScale : -finalScale),finalScale);
+            transform.localScale = new Vector3(finalScale, ((int)MapManager.Instance.GetFishDirection(transform) == 0 ? finalScale : -finalScale),finalScale);
         });
     }
 

@@ -540,7 +540,7 @@ namespace Scenes
                 return;
             }
             
-            obj.GetComponent<Scenes.Fish.FoodFish>().InitWithLevel(level, groupId);
+            obj.GetComponent<FoodFish>().InitWithLevel(level, groupId);
             // Anywhere within the full map bounds, with no inset.
             var x = Random.Range(-MapManager.Instance.mapData.panelXMax, MapManager.Instance.mapData.panelXMax);
             var y = Random.Range(-MapManager.Instance.mapData.panelYMax, MapManager.Instance.mapData.panelYMax);
@@ -575,7 +575,7 @@ namespace Scenes
                 return;
             }
             
-            obj.GetComponent<Scenes.Fish.FoodFish>().InitWithLevel(level, groupId);
+            obj.GetComponent<FoodFish>().InitWithLevel(level, groupId);
             obj.transform.position = pos;
             obj.GetComponent<SpriteRenderer>().sortingLayerName = "OtherFish";
         }
@@ -758,7 +758,7 @@ namespace Scenes
                 return;
             }
             var dialog = EatFishDialogFactory.CreateDialog(EatFishDialogFactory.DialogName.GameRebornDialog);
-            dialog.GetComponent<EatFishGame.UI.Dialog.GameRebornDialog>().AddBtnClickAction(isReborn =>
+            dialog.GetComponent<GameRebornDialog>().AddBtnClickAction(isReborn =>
             {
                 if (isReborn)
                 {

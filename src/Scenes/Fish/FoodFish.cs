@@ -54,7 +54,7 @@ namespace Scenes.Fish
             scaleValue = ValueUtils.GetFoodScaleWithLevel(level);
             speed = ValueUtils.GetFoodSpeedWithLevel(level);
             
-            var mapManager = Base.SingletonTemplate<MapManager>.Instance;
+            var mapManager = MapManager.Instance;
             // Needs scaleValue set first, since the direction is applied with the new scale.
             mapManager.SetFishDirection(transform, scaleValue);
         }
