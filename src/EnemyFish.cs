@@ -117,15 +117,15 @@ public class EnemyFish : MonoBehaviour
 
         // Pops to scale +0.1 and back, 0.5 s each. For 0.5: 0.5 to 0.6 to 0.5. y is negated when
         // the fish faces the other way.
-        sequence.Append(transform.DOScale( new Vector3(temScale,((int)direction == 0 ? temScale : -temScale),temScale), 0.5f));
-        sequence.Append(transform.DOScale(new Vector3(finalScale,((int)direction == 0 ? finalScale : -finalScale),finalScale), 0.5f));
+        sequence.Append(transform.DOScale( new Vector3(temScale,(direction == FishDirection.Left ? temScale : -temScale),temScale), 0.5f));
+        sequence.Append(transform.DOScale(new Vector3(finalScale,(direction == FishDirection.Left ? finalScale : -finalScale),finalScale), 0.5f));
         
         sequence.OnComplete(() =>
         {
             onComplete.Invoke();
             
             // Direction is read again because it may change during the one-second animation.
-            transform.localScale = new Vector3(finalScale, ((int)MapManager.Instance.GetFishDirection(transform) == 0 ? finalScale : -finalScale),finalScale);
+            transform.localScale = new Vector3(finalScale, (MapManager.Instance.GetFishDirection(transform) == FishDirection.Left ? finalScale : -finalScale),finalScale);
         });
     }
 

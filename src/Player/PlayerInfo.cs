@@ -257,12 +257,12 @@ namespace Player
             var sequence = DOTween.Sequence();
             var tweenerBig = transform.DOScale(
                 new Vector3(biggerSize,
-                    (int) direction == 0 ? biggerSize : -biggerSize,
+                    direction == FishDirection.Left ? biggerSize : -biggerSize,
                     biggerSize), 0.5f);
             var tweenerSmall
                 = transform.DOScale(
                     new Vector3(size,
-                        (int) direction == 0 ? size : -size,
+                        direction == FishDirection.Left ? size : -size,
                         size), 0.5f);
                 
             sequence.Append(tweenerBig).Append(tweenerSmall);
@@ -273,8 +273,8 @@ namespace Player
                 onComplete.Invoke();
                 // 当前朝向0则取size 否则取-size确保方向
                 transform.transform.localScale = new Vector3(size,
-                    (int) MapManager.Instance
-                        .GetFishDirection(transform) == 0
+                    MapManager.Instance
+                        .GetFishDirection(transform) == FishDirection.Left
                         ? (size)
                         : (-size), size);
             });
