@@ -272,7 +272,7 @@ namespace Player
                 // direction again in case it changed during the 1s animation.
                 onComplete.Invoke();
                 // 当前朝向0则取size 否则取-size确保方向
-                transform.transform.localScale = new Vector3(size,
+                transform.localScale = new Vector3(size,
                     MapManager.Instance
                         .GetFishDirection(transform) == FishDirection.Left
                         ? (size)
