@@ -267,32 +267,32 @@ namespace Scenes
         /// </summary>
         void ClearData()
         {
-            var count = foodPanel.childCount;
-            for (int i = 0; i < count; i++)
+            var foodCount = foodPanel.childCount;
+            for (int i = 0; i < foodCount; i++)
             {
                 DestroyImmediate(foodPanel.GetChild(0).gameObject);
             }
 
-            var count2 = foodPanel2.childCount;
-            for (int i = 0; i < count2; i++)
+            var foodCount2 = foodPanel2.childCount;
+            for (int i = 0; i < foodCount2; i++)
             {
                 DestroyImmediate(foodPanel2.GetChild(0).gameObject);
             }
 
-            var count3 = foodPanel3.childCount;
-            for (int i = 0; i < count3; i++)
+            var foodCount3 = foodPanel3.childCount;
+            for (int i = 0; i < foodCount3; i++)
             {
                 DestroyImmediate(foodPanel3.GetChild(0).gameObject);
             }
 
-            var count1 = enemyPanel.childCount;
-            for (int i = 0; i < count1; i++)
+            var enemyCount = enemyPanel.childCount;
+            for (int i = 0; i < enemyCount; i++)
             {
                 DestroyImmediate(enemyPanel.GetChild(0).gameObject);
             }
 
-            var count4 = awardPanel.childCount;
-            for (int i = 0; i < count4; i++)
+            var awardCount = awardPanel.childCount;
+            for (int i = 0; i < awardCount; i++)
             {
                 DestroyImmediate(awardPanel.GetChild(0).gameObject);
             }
@@ -387,19 +387,19 @@ namespace Scenes
                     }
                     
                     // Trims the enemies to the last two and raises them to 50. With fewer than two
-                    // enemies, count1 is 0 or less and nothing is removed.
+                    // enemies, removeCount is 0 or less and nothing is removed.
                     if (level >= 49)
                     {
                         // 满级前两级随机生成
-                        var count1 = enemyPanel.childCount - 2;
-                        for (var i = 0; i < count1; i++)
+                        var removeCount = enemyPanel.childCount - 2;
+                        for (var i = 0; i < removeCount; i++)
                         {
                             DestroyImmediate(enemyPanel.GetChild(0).gameObject);
                         }
 
                         // 剩余两条升到50级
-                        var count2 = enemyPanel.childCount;
-                        for (var i = 0; i < count2; i++)
+                        var enemyCount = enemyPanel.childCount;
+                        for (var i = 0; i < enemyCount; i++)
                         {
                             var enemyFish = enemyPanel.GetChild(i).GetComponent<EnemyFish>();
                             if (null != enemyFish)
@@ -420,8 +420,8 @@ namespace Scenes
                         // Counted after the spawns. Destroy is deferred, so the forward indexes
                         // stay valid. An enemy now at the player's level turns into group-3 food
                         // at the same spot.
-                        var count2 = enemyPanel.childCount;
-                        for (var i = 0; i < count2; i++)
+                        var enemyCount = enemyPanel.childCount;
+                        for (var i = 0; i < enemyCount; i++)
                         {
                             var enemyFish = enemyPanel.GetChild(i).GetComponent<EnemyFish>();
                             if (null != enemyFish && enemyFish.GetLevel() == playerObj.GetLevel())
@@ -457,31 +457,31 @@ namespace Scenes
         void CreateAwardOnMap(int playerLevel)
         {
             // 地图上随机
-            var tx = Random.Range(-MapManager.Instance.mapData.panelXMax + 1, MapManager.Instance.mapData.panelXMax - 1);
-            var ty = Random.Range(-MapManager.Instance.mapData.panelYMax + 1, MapManager.Instance.mapData.panelYMax - 1);
-            Vector3 tPos = new Vector3(tx, ty, 10);
-            AddAwardCoinsWithLevel(playerLevel, tPos);
+            var mapCoinX = Random.Range(-MapManager.Instance.mapData.panelXMax + 1, MapManager.Instance.mapData.panelXMax - 1);
+            var mapCoinY = Random.Range(-MapManager.Instance.mapData.panelYMax + 1, MapManager.Instance.mapData.panelYMax - 1);
+            Vector3 mapCoinPos = new Vector3(mapCoinX, mapCoinY, 10);
+            AddAwardCoinsWithLevel(playerLevel, mapCoinPos);
 
-            var f2x = Random.Range(-MapManager.Instance.mapData.panelXMax + 1, MapManager.Instance.mapData.panelXMax - 1);
-            var f2y = Random.Range(-MapManager.Instance.mapData.panelYMax + 1, MapManager.Instance.mapData.panelYMax - 1);
-            Vector3 f2Pos = new Vector3(f2x, f2y, 10);
-            AddAwardDiamondWithLevel(playerLevel, f2Pos);
+            var mapDiamondX = Random.Range(-MapManager.Instance.mapData.panelXMax + 1, MapManager.Instance.mapData.panelXMax - 1);
+            var mapDiamondY = Random.Range(-MapManager.Instance.mapData.panelYMax + 1, MapManager.Instance.mapData.panelYMax - 1);
+            Vector3 mapDiamondPos = new Vector3(mapDiamondX, mapDiamondY, 10);
+            AddAwardDiamondWithLevel(playerLevel, mapDiamondPos);
             
             // 屏幕可见区域随机
-            var minScreenPos = Camera.main.transform.position;
+            var cameraPos = Camera.main.transform.position;
             // On the orthographic camera these corners give the visible world rectangle; z only
             // sets the depth.
-            var mainCameraMin = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -minScreenPos.z));
-            var mainCameraMax = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -minScreenPos.z));
-            var fx = Random.Range(mainCameraMin.x + 1, mainCameraMax.x - 1);
-            var fy = Random.Range(mainCameraMin.y + 1, mainCameraMax.y - 1);
-            Vector3 fPos = new Vector3(fx, fy, 10);
-            AddAwardCoinsWithLevel(playerLevel, fPos);
+            var mainCameraMin = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -cameraPos.z));
+            var mainCameraMax = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, -cameraPos.z));
+            var screenCoinX = Random.Range(mainCameraMin.x + 1, mainCameraMax.x - 1);
+            var screenCoinY = Random.Range(mainCameraMin.y + 1, mainCameraMax.y - 1);
+            Vector3 screenCoinPos = new Vector3(screenCoinX, screenCoinY, 10);
+            AddAwardCoinsWithLevel(playerLevel, screenCoinPos);
 
-            var f1x = Random.Range(mainCameraMin.x + 1, mainCameraMax.x - 1);
-            var f1y = Random.Range(mainCameraMin.y + 1, mainCameraMax.y - 1);
-            Vector3 f1Pos = new Vector3(f1x, f1y, 10);
-            AddAwardDiamondWithLevel(playerLevel, f1Pos);
+            var screenDiamondX = Random.Range(mainCameraMin.x + 1, mainCameraMax.x - 1);
+            var screenDiamondY = Random.Range(mainCameraMin.y + 1, mainCameraMax.y - 1);
+            Vector3 screenDiamondPos = new Vector3(screenDiamondX, screenDiamondY, 10);
+            AddAwardDiamondWithLevel(playerLevel, screenDiamondPos);
         }
 
         /// <summary>
@@ -489,8 +489,8 @@ namespace Scenes
         /// </summary>
         void ResetEnemyPos()
         {
-            var count2 = enemyPanel.childCount;
-            for (var i = 0; i < count2; i++)
+            var enemyCount = enemyPanel.childCount;
+            for (var i = 0; i < enemyCount; i++)
             {
                 // Moves each enemy to x = +10 or -10 on y = 0, away from the origin where the
                 // player revives.
