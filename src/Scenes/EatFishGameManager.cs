@@ -88,7 +88,7 @@ namespace Scenes
         {
             public int initLevel { get; set; }
 
-            public bool hasReborn { get; set; }
+            public bool canReborn { get; set; }
 
             public int diamonds { get; set; }
 
@@ -101,7 +101,7 @@ namespace Scenes
                 initLevel = 3;
                 // True means the revive dialog is still on offer. RebornAndContinueGame clears it,
                 // so a second death goes straight to the ad and the reward dialog.
-                hasReborn = true;
+                canReborn = true;
 
                 diamonds = 0;
                 coins = 0;
@@ -250,7 +250,7 @@ namespace Scenes
         /// </summary>
         void RebornAndContinueGame()
         {
-            _gameManagerData.hasReborn = false;
+            _gameManagerData.canReborn = false;
             playerObj.gameObject.SetActive(true);
             playerObj.transform.position = Vector3.zero;
             playerObj.transform.rotation = Quaternion.Euler(0, 0, 0);
@@ -311,7 +311,7 @@ namespace Scenes
                 ResetEnemyPos();
                 isPauseGame = true;
 
-                if (_gameManagerData.hasReborn)
+                if (_gameManagerData.canReborn)
                 {
                     ShowGameRebornDialog();
                 }
