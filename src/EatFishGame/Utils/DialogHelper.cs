@@ -11,21 +11,21 @@ namespace EatFishGame.Utils
         /// <summary>
         /// 显示对话框
         /// </summary>
-        /// <param name="dt"></param>
-        public static void ShowDialog(this GameObject dt)
+        /// <param name="dialog"></param>
+        public static void ShowDialog(this GameObject dialog)
         {
-            dt.SetActive(true);
+            dialog.SetActive(true);
         }
 
         /// <summary>
         /// 关闭对话框
         /// </summary>
-        /// <param name="dt"></param>
-        public static void DismissDialog(this GameObject dt, bool isEnableAudio = true)
+        /// <param name="dialog"></param>
+        public static void DismissDialog(this GameObject dialog, bool isEnableAudio = true)
         {
                 // Destroys the object at once rather than at frame end, so no reference to it may
                 // be used afterwards; isEnableAudio has no effect here.
-                Object.DestroyImmediate(dt);
+                Object.DestroyImmediate(dialog);
         }
     }
 }
