@@ -597,9 +597,9 @@ namespace Scenes
             }
         }
         
-        void AddEnemyFishWithLevel(int level, GameObject obj)
+        void AddEnemyFishWithLevel(int level, GameObject prefab)
         {
-            var objTemp = Instantiate(obj, enemyPanel, true);
+            var objTemp = Instantiate(prefab, enemyPanel, true);
             if (null == objTemp.transform)
             {
                 return;
