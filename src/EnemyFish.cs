@@ -46,7 +46,7 @@ public class EnemyFish : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Base.SingletonTemplate<EatFishGameManager>.Instance.IsPauseGame()) //暂停游戏
+        if (EatFishGameManager.Instance.IsPauseGame()) //暂停游戏
         {
             return;
         }
@@ -58,12 +58,12 @@ public class EnemyFish : MonoBehaviour
         lookAtPos.z = 0;
         transform.right = lookAtPos;
         
-        Base.SingletonTemplate<MapManager>.Instance.CheckMaxRange(transform, true);
+        MapManager.Instance.CheckMaxRange(transform, true);
     }
 
     private void FixedUpdate()
     {
-        if (Base.SingletonTemplate<EatFishGameManager>.Instance.IsPauseGame()) //暂停游戏
+        if (EatFishGameManager.Instance.IsPauseGame()) //暂停游戏
         {
             return;
         }
@@ -92,7 +92,7 @@ public class EnemyFish : MonoBehaviour
         speed = ValueUtils.GetEnemySpeedWithLevel(level);
 
         
-        Base.SingletonTemplate<MapManager>.Instance.SetFishDirection(transform, scaleValue);
+        MapManager.Instance.SetFishDirection(transform, scaleValue);
 
         // Re-rolled on every init, so a level-up also changes the aim point.
         offset = Random.Range(-1.5f, 1.5f);
@@ -111,21 +111,21 @@ public class EnemyFish : MonoBehaviour
     {
         var finalScale = scaleValue;
         var temScale = scaleValue + 0.1f;
-        var direction = Base.SingletonTemplate<MapManager>.Instance.GetFishDirection(transform);
+        var direction = MapManager.Instance.GetFishDirection(transform);
 
         Sequence sequence = DOTween.Sequence();
 
         // Pops to scale +0.1 and back, 0.5 s each. For 0.5: 0.5 to 0.6 to 0.5. y is negated when
         // the fish faces the other way.
-        sequence.Append(transform.DOScale( new Vector3(temScale,((int)direction == 0 ? temScale : -temScale),temScale), 0.5f));
-        sequence.Append(transform.DOScale(new Vector3(finalScale,((int)direction == 0 ? finalScale : -finalScale),finalScale), 0.5f));
+        sequence.Append(transform.DOScale( new Vector3(temScale,(direction == FishDirection.Left ? temScale : -temScale),temScale), 0.5f));
+        sequence.Append(transform.DOScale(new Vector3(finalScale,(direction == FishDirection.Left ? finalScale : -finalScale),finalScale), 0.5f));
         
         sequence.OnComplete(() =>
         {
             onComplete.Invoke();
             
             // Direction is read again because it may change during the one-second animation.
-            transform.localScale = new Vector3(finalScale, ((int)Base.SingletonTemplate<MapManager>.Instance.GetFishDirection(transform) == 0 ? finalScale : -finalScale),finalScale);
+            transform.localScale = new Vector3(finalScale, (MapManager.Instance.GetFishDirection(transform) == FishDirection.Left ? finalScale : -finalScale),finalScale);
         });
     }
 
