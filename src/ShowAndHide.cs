@@ -7,10 +7,10 @@ public class ShowAndHide : MonoBehaviour
     void OnEnable()
     {
         // Hides this object one second after every enable.
-        StartCoroutine(C());
+        StartCoroutine(HideAfterOneSecond());
     }
 
-    IEnumerator C()
+    IEnumerator HideAfterOneSecond()
     {
         yield return new WaitForSeconds(1);
         gameObject.SetActive(false);
