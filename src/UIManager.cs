@@ -23,7 +23,7 @@ public class UIManager : SingletonTemplate<UIManager>
 	{
 		// Must run before GetDiamondFish, which sends GameManager.Instance.level; this call sets
 		// that level from the cached data.
-		GeteMapInfo();
+		GetMapInfo();
 		StartCoroutine(GenerateCoinEffect());
 		GetDiamondFish();
 	}
@@ -74,7 +74,7 @@ public class UIManager : SingletonTemplate<UIManager>
 	/// Unlike UpdateMainPageInfo, this shows the coin count stored under "lastCoin" rather than
 	/// mainPageData.coin, then resets that key to 0.
 	/// </summary>
-	private void GeteMapInfo()
+	private void GetMapInfo()
 	{
 		MainPageData mainPageData = JsonUtility.FromJson<MainPageData>(PlayerPrefsUtils.GetMainPageInfo());
 		// When the JSON parses to null, the panel and GameManager keep their previous values.
