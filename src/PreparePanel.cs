@@ -132,9 +132,9 @@ public class PreparePanel : MonoBehaviour
 		// buy more depth here.
 		if (SingletonTemplate<GameManager>.Instance.level % 10 == 1 && SingletonTemplate<GameManager>.Instance.level / 10 == SingletonTemplate<GameManager>.Instance.mapNum)
 		{
-			GameObject signPopups1 = Instantiate(signPopups, GameObject.Find("Canvas").transform);
-            signPopups1.transform.Find("Text").GetComponent<Text>().text = "已到达本地图最大深度";
-            Destroy(signPopups1, 1f);
+			GameObject popups = Instantiate(signPopups, GameObject.Find("Canvas").transform);
+            popups.transform.Find("Text").GetComponent<Text>().text = "已到达本地图最大深度";
+            Destroy(popups, 1f);
 			//播放音效
 			SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
 			//震动反馈
@@ -145,9 +145,9 @@ public class PreparePanel : MonoBehaviour
 		// Stale values only decide which popup appears; the server still handles the purchase.
 		if (SingletonTemplate<GameManager>.Instance.totalCoin < SingletonTemplate<GameManager>.Instance.increaseCost)
 		{
-			GameObject signPopups1 = Instantiate(signPopups, GameObject.Find("Canvas").transform);
-            signPopups1.transform.Find("Text").GetComponent<Text>().text = "金币不足，进行捞鱼或每日奖励可获得大量金币";
-            Destroy(signPopups1, 1f);
+			GameObject popups = Instantiate(signPopups, GameObject.Find("Canvas").transform);
+            popups.transform.Find("Text").GetComponent<Text>().text = "金币不足，进行捞鱼或每日奖励可获得大量金币";
+            Destroy(popups, 1f);
 			//播放音效
 			SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
 			//震动反馈
@@ -169,9 +169,9 @@ public class PreparePanel : MonoBehaviour
 		}, 
 		(int c, string m) =>
 		{
-			GameObject errorPopups1 = Instantiate(errorPopups, GameObject.Find("Canvas").transform);
-			Destroy(errorPopups1, 2.0f);
-			errorPopups1.transform.Find("Text").GetComponent<Text>().text = "网络请求错误";
+			GameObject popups = Instantiate(errorPopups, GameObject.Find("Canvas").transform);
+			Destroy(popups, 2.0f);
+			popups.transform.Find("Text").GetComponent<Text>().text = "网络请求错误";
 		});
 		// The depth guides are hidden as soon as the button is pressed, whether the request
 		// succeeds or not.
@@ -259,24 +259,24 @@ public class PreparePanel : MonoBehaviour
 			CounterUtils.SendFuncClickCounter("1");
 			int amount = data.amount;
 			//小金币
-			GameObject awardPopups1 = Instantiate(awardPopups, GameObject.Find("Canvas").transform);
-			awardPopups1.transform.Find("Popups").transform.Find("Amount_txt").GetComponent<Text>().text = amount.ToString();
+			GameObject popups = Instantiate(awardPopups, GameObject.Find("Canvas").transform);
+			popups.transform.Find("Popups").transform.Find("Amount_txt").GetComponent<Text>().text = amount.ToString();
 			// The popup receives the amount itself; the text label is for display only.
-			awardPopups1.GetComponent<DailyAwardPopups>().amount = amount;
+			popups.GetComponent<DailyAwardPopups>().amount = amount;
 		}, 
 		(int c, string m) =>
 		{
-			GameObject errorPopups1 = Instantiate(errorPopups, GameObject.Find("Canvas").transform);
-			Destroy(errorPopups1, 2.0f);
+			GameObject popups = Instantiate(errorPopups, GameObject.Find("Canvas").transform);
+			Destroy(popups, 2.0f);
 			// The server uses code 64 for "daily ad quota used up". Every other code is shown as a
 			// generic network error.
 			if (c == 64) //今日广告次数已用完
 			{
-				errorPopups1.transform.Find("Text").GetComponent<Text>().text = "今日广告次数已用完";
+				popups.transform.Find("Text").GetComponent<Text>().text = "今日广告次数已用完";
 			}
 			else
 			{
-				errorPopups1.transform.Find("Text").GetComponent<Text>().text = "网络请求错误";
+				popups.transform.Find("Text").GetComponent<Text>().text = "网络请求错误";
 			}
 		});
 		SingletonTemplate<UIManager>.Instance.preparePanel.UpdateGuide(SingletonTemplate<UIManager>.Instance.preparePanel.dailyAwardGuide, false);
@@ -373,24 +373,24 @@ public class PreparePanel : MonoBehaviour
 	//显示解锁新图鉴界面
 	private void ShowUnlockPopups(IncreaseDepthData data)
     {
-		GameObject unlockPopups1 = Instantiate(unlockPopups, GameObject.Find("Canvas").transform);
-		Image fish_img = unlockPopups1.transform.Find("Popups").transform.Find("Fish_img").GetComponent<Image>();
-		Text fish_txt = unlockPopups1.transform.Find("Popups").Find("Lv_panel").Find("txt").GetComponent<Text>();
-		GameObject diamond1_img = unlockPopups1.transform.Find("Popups").Find("Fish_img").Find("Diamond_img").gameObject;
-		GameObject diamond2_img = unlockPopups1.transform.Find("Popups").Find("Sign_txt").gameObject;
+		GameObject popups = Instantiate(unlockPopups, GameObject.Find("Canvas").transform);
+		Image fish_img = popups.transform.Find("Popups").transform.Find("Fish_img").GetComponent<Image>();
+		Text fish_txt = popups.transform.Find("Popups").Find("Lv_panel").Find("txt").GetComponent<Text>();
+		GameObject diamond_img = popups.transform.Find("Popups").Find("Fish_img").Find("Diamond_img").gameObject;
+		GameObject sign_txt = popups.transform.Find("Popups").Find("Sign_txt").gameObject;
 		// A missing resource makes Resources.Load return null, which leaves the image without a
 		// sprite.
 		fish_img.sprite = Resources.Load<Sprite>("Fish/Common/" + data.level);
 		fish_txt.text = string.Format("Lv.{0} {1}", data.level, SingletonTemplate<GameManager>.Instance.fishName[data.level - 1]);
 		if (data.diamondFishShowUp == "true")
         {
-			diamond1_img.SetActive(true);
-			diamond2_img.SetActive(true);
+			diamond_img.SetActive(true);
+			sign_txt.SetActive(true);
 		}
 		else
         {
-			diamond1_img.SetActive(false);
-			diamond2_img.SetActive(false);
+			diamond_img.SetActive(false);
+			sign_txt.SetActive(false);
 		}
 		
     }
