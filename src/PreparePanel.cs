@@ -318,9 +318,7 @@ public class PreparePanel : MonoBehaviour
 		(MainPageData data) =>
 		{
 			RawImage headIcon_img = transform.Find("PersonalCenter_btn").GetComponentInChildren<RawImage>();
-			// This local shadows the gold_txt field. It points at the diamond label under
-			// PersonalCenter_btn, not the coin label.
-			Text gold_txt = transform.Find("PersonalCenter_btn").Find("Diamond_txt").GetComponent<Text>();
+			Text diamond_txt = transform.Find("PersonalCenter_btn").Find("Diamond_txt").GetComponent<Text>();
 			Text coin_txt = transform.Find("CoinPanel").Find("Coin_txt").GetComponent<Text>();
 			Text award_txt = transform.Find("DividendFish_btn").Find("Award_txt").GetComponent<Text>();
 			Text mapName_txt = transform.Find("Map_btn").Find("MapName_txt").GetComponent<Text>();
@@ -336,7 +334,7 @@ public class PreparePanel : MonoBehaviour
 				{
 					headIcon_img.texture = texture;
 				});
-			gold_txt.text = Utility.ConvertDiamonds(data.diamond);
+			diamond_txt.text = Utility.ConvertDiamonds(data.diamond);
 			coin_txt.text = Utility.TransUnit(data.coin);
 			award_txt.text = string.Format("¥ {0}", Utility.ConvertDiamonds(data.bonusEarningYesterday));
 			// mapId starts at 1, and mapName is indexed from 0.
