@@ -92,8 +92,8 @@ public class Fish : MonoBehaviour
             SingletonTemplate<AudioManager>.Instance.PlayClip(true);
 
             //生成钱币
-            int temp = int.Parse(gameObject.name.Split('_')[1]);
-            int awardItem = SingletonTemplate<GameManager>.Instance.fishAward[temp];
+            int levelIndex = int.Parse(gameObject.name.Split('_')[1]);
+            int awardItem = SingletonTemplate<GameManager>.Instance.fishAward[levelIndex];
 
             SingletonTemplate<SpawnManager>.Instance.GenerateGoldEffect(transform.position, awardItem,false,true);
 

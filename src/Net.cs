@@ -107,8 +107,8 @@ public class Net : MonoBehaviour
             becatchedFish.Add((transform.Find("Net_Collider")).transform.GetChild(i).gameObject);
             // Same "prefix_index" rule as Fish: "DiamondFish_x" must also have an integer x, or
             // this parse throws.
-            int temp = int.Parse(becatchedFish[i].gameObject.name.Split('_')[1]);
-            claim_gold += SingletonTemplate<GameManager>.Instance.fishAward[temp];
+            int levelIndex = int.Parse(becatchedFish[i].gameObject.name.Split('_')[1]);
+            claim_gold += SingletonTemplate<GameManager>.Instance.fishAward[levelIndex];
 
         }
 
@@ -119,12 +119,12 @@ public class Net : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             becatchedFish.Add((transform.Find("Net_Collider")).transform.GetChild(i).gameObject);
-            string[] tempName = (transform.Find("Net_Collider")).transform.GetChild(i).name.Split('_');
-            if (tempName[0] == "DiamondFish")
+            string[] nameParts = (transform.Find("Net_Collider")).transform.GetChild(i).name.Split('_');
+            if (nameParts[0] == "DiamondFish")
             {
                 // Diamond value is read from a PlayerPrefs float keyed by the part after the
                 // underscore, defaulting to 0.
-                claimDiamond+= PlayerPrefs.GetFloat(tempName[1],0);
+                claimDiamond+= PlayerPrefs.GetFloat(nameParts[1],0);
             }
         }
 
@@ -170,8 +170,8 @@ public class Net : MonoBehaviour
 
 
               //生成钱币
-              int temp = int.Parse(becatchedFish[i].gameObject.name.Split('_')[1]);
-              int awardItem = SingletonTemplate<GameManager>.Instance.fishAward[temp];
+              int levelIndex = int.Parse(becatchedFish[i].gameObject.name.Split('_')[1]);
+              int awardItem = SingletonTemplate<GameManager>.Instance.fishAward[levelIndex];
 
 
               if (becatchedFish[i].gameObject.CompareTag("Common"))

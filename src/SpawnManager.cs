@@ -220,22 +220,22 @@ public class SpawnManager : SingletonTemplate<SpawnManager>
             bool hasFish = false;
             // A one-based global band number. For example, map 2, band 3 gives 13. It is matched
             // against leastDiamondFishLevel.
-            int _level = (SingletonTemplate<GameManager>.Instance.mapNum - 1) * 10 + i;
+            int globalLevel = (SingletonTemplate<GameManager>.Instance.mapNum - 1) * 10 + i;
 
             if (SingletonTemplate<GameManager>.Instance.leastDiamondFishLevel.Count != 0)
             {
                 foreach (var leastDiamondfishlevel in SingletonTemplate<GameManager>.Instance.leastDiamondFishLevel)
                 {
-                    if (leastDiamondfishlevel == _level)
+                    if (leastDiamondfishlevel == globalLevel)
                     {
                         hasFish = true;
                     }
                 }
             }
 
-            // A zero-based counterpart. For example, map 2, band 3 gives 12, and en_level % 10
+            // A zero-based counterpart. For example, map 2, band 3 gives 12, and levelIndex % 10
             // equals level.
-            int en_level = (SingletonTemplate<GameManager>.Instance.mapNum - 1) * 10 + level;
+            int levelIndex = (SingletonTemplate<GameManager>.Instance.mapNum - 1) * 10 + level;
 
             int commonNum = 0;
             if (level < 5)
@@ -252,13 +252,13 @@ public class SpawnManager : SingletonTemplate<SpawnManager>
             {
                 if (hasFish && PlayerPrefs.GetInt("IsGenerate", 0) == 0)
                 {
-                    GameObject _diamondFish = Instantiate(fishesEpic[en_level % 10]);
+                    GameObject _diamondFish = Instantiate(fishesEpic[levelIndex % 10]);
                     _diamondFish.transform.SetParent(GameObject.Find("Fishes").transform);
                     // Kept at least 1.5 units below the band's top edge.
                     _diamondFish.transform.position = new Vector3(Random.Range(-2f, 2f), Random.Range(-21 * i, -21 * (i - 1) - 1.5f));
-                    // Diamond fish names use en_level + 1, while epic and common names use
-                    // en_level.
-                    _diamondFish.name = string.Format("DiamondFish_{0}", (en_level + 1).ToString());
+                    // Diamond fish names use levelIndex + 1, while epic and common names use
+                    // levelIndex.
+                    _diamondFish.name = string.Format("DiamondFish_{0}", (levelIndex + 1).ToString());
                     if (Random.Range(0, 2) == 0)
                     {
                         _diamondFish.GetComponent<Fish>()._dir = MoveDie.Left;
@@ -272,12 +272,12 @@ public class SpawnManager : SingletonTemplate<SpawnManager>
                 }
                 // Spawns only when the player's level matches this band and this epic fish has not
                 // spawned before. Setting its key below stops any repeat in later iterations.
-                if (SingletonTemplate<GameManager>.Instance.havaEpicFish && PlayerPrefs.GetInt("EpicFish_" + en_level.ToString(), 0) == 0 && SingletonTemplate<GameManager>.Instance.level == en_level + 1)
+                if (SingletonTemplate<GameManager>.Instance.havaEpicFish && PlayerPrefs.GetInt("EpicFish_" + levelIndex.ToString(), 0) == 0 && SingletonTemplate<GameManager>.Instance.level == levelIndex + 1)
                 {
-                    GameObject _fish = Instantiate(fishesEpic[en_level % 10]);
+                    GameObject _fish = Instantiate(fishesEpic[levelIndex % 10]);
                     _fish.transform.SetParent(GameObject.Find("Fishes").transform);
                     _fish.transform.position = new Vector3(Random.Range(-2f, 2f), Random.Range(-21 * i, -21 * (i - 1) - 1.5f));
-                    _fish.name = string.Format("EpicFish_{0}", en_level.ToString());
+                    _fish.name = string.Format("EpicFish_{0}", levelIndex.ToString());
                     if (Random.Range(0, 2) == 0)
                     {
                         _fish.GetComponent<Fish>()._dir = MoveDie.Left;
@@ -286,11 +286,11 @@ public class SpawnManager : SingletonTemplate<SpawnManager>
                     {
                         _fish.GetComponent<Fish>()._dir = MoveDie.Right;
                     }
-                    if (PlayerPrefs.GetInt("EpicFish_" + en_level.ToString(), 0) == 0)
+                    if (PlayerPrefs.GetInt("EpicFish_" + levelIndex.ToString(), 0) == 0)
                     {
                         PlayerPrefs.SetInt("havaEpicFish", 1);
                     }
-                    PlayerPrefs.SetInt("EpicFish_" + en_level.ToString(), 1);
+                    PlayerPrefs.SetInt("EpicFish_" + levelIndex.ToString(), 1);
                     SingletonTemplate<UIManager>.Instance.gamePanel.UpdateEpicFishSignPanel(true);
                 }
 
@@ -298,7 +298,7 @@ public class SpawnManager : SingletonTemplate<SpawnManager>
                 go.transform.SetParent(GameObject.Find("Fishes").transform);
                 // For example, band 1 gives y between -1.5 and -20.
                 go.transform.position = new Vector3(Random.Range(-2f, 2f), Random.Range(-21 * (i - 1) - 1.5f, -21 * i + 1));
-                go.name = string.Format("CommonFish_{0}", en_level.ToString());
+                go.name = string.Format("CommonFish_{0}", levelIndex.ToString());
                 if (Random.Range(0, 2) == 0)
                 {
                     go.GetComponent<Fish>()._dir = MoveDie.Left;
