@@ -14,9 +14,9 @@ public class Flicker : MonoBehaviour
         text = GetComponent<Text>();
         // The color values are read in Awake, so they must be set beforehand. SetLoops(-1) repeats
         // color1 then color2 forever.
-        Sequence mySquence = DOTween.Sequence();
-        mySquence.Append(text.DOColor(color1, time1));
-        mySquence.Append(text.DOColor(color2, time2));
-        mySquence.SetLoops(-1);
+        Sequence sequence = DOTween.Sequence();
+        sequence.Append(text.DOColor(color1, time1));
+        sequence.Append(text.DOColor(color2, time2));
+        sequence.SetLoops(-1);
     }
 }
