@@ -98,9 +98,8 @@ public class Submarine : MonoBehaviour
                 transform.position = new Vector3(maxX, temp.y, temp.z);
             }
 
-            int depthNumber = SingletonTemplate<GameManager>.Instance.depth;
             // depth is a negative world Y. Once the hull reaches or passes it, the dive ends.
-            if (transform.position.y <= depthNumber)
+            if (transform.position.y <= SingletonTemplate<GameManager>.Instance.depth)
             {
 
                 SingletonTemplate<GameManager>.Instance._State = GameState.Rise;
