@@ -38,10 +38,10 @@ public class MapItem : MonoBehaviour
         }
 
         // Integer division: a lockLevel of 21 gives 2, which is sent as map 3.
-        int selectMapId = lockLevel / 10;
-        ApiRepository.Instance.SendMapIDToServer(selectMapId + 1, onRequestCompleteCallBack : (s) =>
+        int selectMapIndex = lockLevel / 10;
+        ApiRepository.Instance.SendMapIDToServer(selectMapIndex + 1, onRequestCompleteCallBack : (s) =>
             {
-                if (selectMapId * 10 + 1 == lockLevel)
+                if (selectMapIndex * 10 + 1 == lockLevel)
                 {
                     transform.Find("Point_img").gameObject.SetActive(true);
                 }
