@@ -1,22 +1,127 @@
-using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// One entry of the fish collection; hasDiamond arrives as text, not a boolean.
+/// Album of fish in pages of ten; entry i*10+j on page i shows level i*10+j+1.
 /// </summary>
-[System.Serializable]
-public class FishCollectDataItem
+public class FishCollect : MonoBehaviour
 {
-    public int level;//等级
-    public string name;//名称
-    public int status;//状态：0：解锁 1：点击解锁 2.点击购买
-    public string hasDiamond;//是否满足条件（true ：已满足 false：未满足）
-    public int locked;//0：解锁 1：隐藏（未解锁）
-}
+    public GameObject fishItem;
+    public GameObject[] fishCollectPanel;
+    public Sprite[] sprite;
 
-[System.Serializable]
-public class FishCollectRoot
-{
-    public int code;
-    public string message;
-    public List<FishCollectDataItem> data;
+    void Awake()
+    {
+        transform.Find("TopPanel").transform.Find("Close_btn").GetComponent<Button>().onClick.AddListener(OnCloseButtonDown);
+    }
+
+    public void UpdateFishCollectPanel()
+    {
+        // Resets to the first map tab on each refresh.
+        transform.Find("DownPanel").transform.Find("ToggleGroup").GetChild(0).GetComponent<Toggle>().isOn = true;
+        GameObject toggleGroup = transform.Find("DownPanel").transform.Find("ToggleGroup").gameObject;
+        // The last child of the toggle group is left out of the naming loop, so mapName needs one
+        // entry per other child.
+        int count = toggleGroup.transform.childCount - 1;
+        for (int i = 0; i < count; i++)
+        {
+            toggleGroup.transform.GetChild(i).GetComponentInChildren<Text>().text = GameManager.Instance.mapName[i];
+        }
+
+        ApiRepository.Instance.FishCollect(data =>
+        {
+            // Reads data[i*10+j], so the server list must hold at least ten entries per page or
+            // indexing throws.
+            for (int i = 0; i < fishCollectPanel.Length; i++)
+            {
+                for (int j = 0; j < 10; j++)
+                {
+                    GameObject item = null;
+                    Image fish_img = null;
+                    Image fish_state_img = null;
+                    Text text = null;
+                    // Items are created only while a page lacks exactly ten children; later
+                    // refreshes reuse them, so a page with any other count gets ten more each
+                    // time.
+                    if (fishCollectPanel[i].transform.childCount != 10)
+                    {
+                        item = Instantiate(fishItem, fishCollectPanel[i].transform);
+                        item.name = (i * 10 + j + 1).ToString();
+                    }
+                    else
+                    {
+                        item = fishCollectPanel[i].transform.GetChild(j).gameObject;
+                    }
+
+                    fish_img = item.transform.Find("Fish_img").GetComponent<Image>();
+                    fish_state_img = item.transform.Find("Diamond_img").GetComponent<Image>();
+                    text = item.transform.Find("Name").GetComponentInChildren<Text>();
+
+                    int num = i * 10 + j;
+                    // Any hasDiamond text other than "true" or "false" leaves the icon as it was.
+                    switch (data[num].hasDiamond)
+                    {
+                        case "true": fish_state_img.enabled = true; break;
+                        case "false": fish_state_img.enabled = false; break;
+                    }
+
+                    fish_img.sprite = Resources.Load<Sprite>("Fish/Common/" + (num + 1));
+
+                    // Locked fish (0) show a black silhouette and "???"; unlocked (1) show the
+                    // real name.
+                    switch (data[num].locked)
+                    {
+                        case 0:
+                            fish_img.color = Color.black;
+                            text.text = string.Format("Lv.{0}\n{1}", num + 1, "???");
+                            break;
+                        case 1:
+                            fish_img.color = Color.white;
+                            text.text = string.Format("Lv.{0}\n{1}", num + 1, data[num].name);
+                            break;
+                    }
+
+                    // Status -1 and 1 share sprite[1]; only 0 shows sprite[0] with a clickable
+                    // icon, and 1 leaves the FishItem state unchanged.
+                    switch (data[num].status)
+                    {
+                        case -1:
+                            fish_state_img.sprite = sprite[1];
+                            item.GetComponent<FishItem>().state = 0;
+                            break;
+                        case 0:
+                            fish_state_img.sprite = sprite[0];
+                            item.GetComponent<FishItem>().state = 1;
+                            fish_state_img.GetComponent<Button>().enabled = true;
+                            break;
+                        case 1:
+                            fish_state_img.sprite = sprite[1];
+                            fish_state_img.GetComponent<Button>().enabled = false;
+                            break;
+                    }
+                }
+            }
+        }, (code, msg) => { });
+    }
+
+    /// <summary>
+    /// Scrolls back to the top when the map changes.
+    /// </summary>
+    public void SwitchFishCollectMap(ScrollRect scrollrect)
+    {
+        scrollrect.verticalNormalizedPosition = 1f;
+    }
+
+    void OnCloseButtonDown()
+    {
+        // Closing slides the panel 2000 units up instead of deactivating it.
+        transform.DOLocalMoveY(2000f, 0.5f);
+
+        GameManager.Instance.Guide();
+        UIManager.Instance.preparePanel.UpdateNewFishCollectShow();
+
+        AudioManager.Instance.PlayClip(AudioManager.Instance.click_clip);
+        MultHaptic.HapticMedium();
+    }
 }
