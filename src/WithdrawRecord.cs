@@ -1,66 +1,115 @@
-using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// One withdrawal row; amount is a double so fractional sums keep their value.
+/// Withdrawal history list. Row objects under panel are reused, and new ones are made only when
+/// more are needed.
 /// </summary>
-[System.Serializable]
-public class ContentItem
+public class WithdrawRecord : MonoBehaviour
 {
-    public int id;
-    public string withdrawId;
-    public string userId;
-    public int state;
-    public double amount;
-    public int withdrawType;
-    public string createTime;
-    public string updateTime;
-    public string subMsg;
-    public string appId;
-}
+    public GameObject withdrawRecordItem;
+    public GameObject emptyPage;
+    public Transform panel;
 
-[System.Serializable]
-public class Sort
-{
-    public string sorted;
-    public string unsorted;
-}
 
-/// <summary>
-/// Paging metadata in the reply; sorted and paged flags arrive as strings.
-/// </summary>
-[System.Serializable]
-public class Pageable
-{
-    public Sort sort;
-    public int pageSize;
-    public int pageNumber;
-    public int offset;
-    public string unpaged;
-    public string paged;
-}
+    void Awake()
+    {
+        transform.Find("TopPanel").Find("Close_btn").GetComponent<Button>().onClick.AddListener(OnCloseButtonDown);
+    }
 
-/// <summary>
-/// Paged withdrawal list; first and last arrive as strings, not booleans.
-/// </summary>
-[System.Serializable]
-public class WithdrawRecordData
-{
-    public List<ContentItem> content;
-    public Pageable pageable;
-    public string last;
-    public int totalPages;
-    public int totalElements;
-    public Sort sort;
-    public string first;
-    public int numberOfElements;
-    public int size;
-    public int number;
-}
+    void OnEnable()
+    {
+        UpdateWithdrawRecordPanel();
+    }
 
-[System.Serializable]
-public class WithdrawRecordRoot
-{
-    public int code;
-    public string message;
-    public WithdrawRecordData data;
+    private void UpdateWithdrawRecordPanel()
+    {
+        ApiRepository.Instance.WithdrawRecord((WithdrawRecordData data) =>                                                            //发送网络请求
+        {
+            if (data == null)
+            {
+                return;
+            }
+
+            // The empty page shows when the list has zero entries. A null response leaves the
+            // previous view untouched.
+            if (data.content.Count == 0)
+            {
+                emptyPage.SetActive(true);
+            }
+            else
+            {
+                emptyPage.SetActive(false);
+            }
+
+            // Existing children are reused by index. Extra children left over from a longer
+            // earlier list are hidden, not removed.
+            int needCount = data.content.Count;                                                                                                                               //需要生成的对象数
+            int nowCount = panel.childCount;                                                                                                                                  //已有存在的对象数
+
+            for (int i = 0; i < needCount; i++)
+            {
+                GameObject go = null;
+                if (i <= nowCount - 1)
+                {
+                    go = panel.GetChild(i).gameObject;
+                    go.SetActive(true);
+                }
+                else
+                {
+                    go = Instantiate(withdrawRecordItem, panel);
+                }
+
+                Text earn_txt = go.transform.Find("Earn_txt").GetComponent<Text>();                                                                                            //生成提现记录
+                Text date_txt = go.transform.Find("Date_txt").GetComponent<Text>();
+                Text state_txt = go.transform.Find("State_txt").GetComponent<Text>();
+                GameObject failReason_btn = go.transform.Find("FailReason_btn").gameObject;
+                GameObject sign = go.transform.Find("Sign").gameObject;
+
+                earn_txt.text = string.Format("<size=45>{0}</size>元", data.content[i].amount);
+                date_txt.text = data.content[i].createTime;
+                int state = data.content[i].state;
+
+                // States 0 to 2 show as pending and 5 as success. Every other value shows as
+                // failed with the reason button.
+                if (state == 0 || state == 1 || state == 2)
+                {
+                    state_txt.text = string.Format("<color=#FDA925>提现中</color>");
+                    failReason_btn.SetActive(false);
+                }
+                else if (state == 5)
+                {
+                    state_txt.text = string.Format("<color=#2F90FF>提现成功</color>");
+                    failReason_btn.SetActive(false);
+                }
+                else
+                {
+                    state_txt.text = string.Format("<color=#333333>提现失败</color>");
+                    failReason_btn.SetActive(true);
+                }
+
+                // The Sign marker is shown only on the last row of the current list.
+                if (i == needCount - 1)
+                {
+                    sign.SetActive(true);
+                }
+                else
+                {
+                    sign.SetActive(false);
+                }
+            }
+
+            for (int i = needCount; i < nowCount; i++)
+            {
+                panel.GetChild(i).gameObject.SetActive(false);
+            }
+        }, (int c, string m) => {  });
+    }
+
+    private void OnCloseButtonDown()                                                                //关闭面板
+    {
+        gameObject.SetActive(false);                                                                //关闭自己
+        AudioManager.Instance.PlayClip(AudioManager.Instance.click_clip);
+        MultHaptic.HapticMedium();
+    }
 }
