@@ -31,7 +31,7 @@ public class DailyAwardPopups : MonoBehaviour
         // trailing true flag selects doubling.
         AdsManager.Instance.ShowAds("YOUR_AD_PLACEMENT_ID", () =>
         {
-            ActionManager.Instance.SendAction((int)ActionEvent.LoginAds, 6);
+            ActionManager.Instance.SendAction((int)ActionEvent.LoginAds, ActionManager.action_ad_common);
 
             ApiRepository.Instance.GetDailyAward(3, amount, 1, true, s =>
             {

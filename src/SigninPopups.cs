@@ -41,7 +41,7 @@ public class SigninPopups : MonoBehaviour
         AdsManager.Instance.ShowAds("YOUR_AD_PLACEMENT_ID", () =>
         {
 
-            ActionManager.Instance.SendAction(4, 5);
+            ActionManager.Instance.SendAction(ActionManager.action_sign, ActionManager.action_ad_signin);
 
             ApiRepository.Instance.SignIn(period.ToString(), 1, isRetro ? 1 : 0, (string s) =>
             {

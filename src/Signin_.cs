@@ -183,7 +183,7 @@ public class Signin_ : MonoBehaviour
         CounterUtils.SendCheckInCounter(period.ToString(),true);
 
         SingletonTemplate<AdsManager>.Instance.ShowAds("YOUR_AD_PLACEMENT_ID", delegate {
-            ActionManager.Instance.SendAction(4,5);
+            ActionManager.Instance.SendAction(ActionManager.action_sign, ActionManager.action_ad_signin);
             SingletonTemplate<PopupsManager>.Instance.ShowSigninPopups(coin, period, isRetro);
         });
 

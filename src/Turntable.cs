@@ -76,7 +76,7 @@ public class Turntable : MonoBehaviour
     {
         SingletonTemplate<AdsManager>.Instance.ShowAds("TURNTABLE_AD_UNIT_ID", () =>
         {
-            ActionManager.Instance.SendAction(7, 6, () =>
+            ActionManager.Instance.SendAction(ActionManager.action_luck_draw, ActionManager.action_ad_common, () =>
             {
                 ApiRepository.Instance.StartTurntable(data =>
                 {

@@ -24,7 +24,7 @@ public class UnlockEpicFishPopups : MonoBehaviour
         // Everything runs only once the ad finishes; an unfinished ad leaves the popup open.
         SingletonTemplate<AdsManager>.Instance.ShowAds("EPIC_AD_UNIT_ID", () =>
         {
-            ActionManager.Instance.SendAction(18,6);
+            ActionManager.Instance.SendAction(ActionManager.action_diamondFish, ActionManager.action_ad_common);
             GetDimaond();
             Destroy(this.gameObject);
             SingletonTemplate<UIManager>.Instance.gamePanel.ShowCountFishPanel();
