@@ -213,7 +213,7 @@ public class Signin_ : MonoBehaviour
                 time--;
                 for (int i = 0; i < 6; i++)
                 {
-                    content.GetChild(i).gameObject.transform.Find("Cutdown_txt").GetComponent<Text>().text = string.Format("{0:D2}:{1:D2}", (int)time/60, time%60);
+                    content.GetChild(i).gameObject.transform.Find("Cutdown_txt").GetComponent<Text>().text = string.Format("{0:D2}:{1:D2}", time/60, time%60);
                 }
                 timer = 0f;
             }
