@@ -71,28 +71,28 @@ public class BindPanel : MonoBehaviour
         string nameStr = name_if.text;
         string phoneNumStr = (phoneNumber_if == null) ? "" : phoneNumber_if.text;
         string verifyCodeStr = (verifyCode_if == null) ? "" : verifyCode_if.text;
-        bool flag1 = true;
+        bool phoneValid = true;
         //请输入手机号
         if (phoneNumber_if != null && phoneNumStr.Length == 0)
         {
             StartCoroutine(ShowSignStr(sign1_txt, "手机号不能为空"));
-            flag1 = false;
+            phoneValid = false;
         }
         //手机号长度不为11
         else if (phoneNumber_if != null && phoneNumStr.Length != 11)
         {
             StartCoroutine(ShowSignStr(sign1_txt, "手机号格式不正确"));
-            flag1 = false;
+            phoneValid = false;
         }
-        bool flag2 = true;
+        bool verifyCodeValid = true;
         //请输入验证码
         if (verifyCode_if != null && verifyCodeStr.Length == 0)
         {
             StartCoroutine(ShowSignStr(sign2_txt, "验证码不能为空"));
-            flag2 = false;
+            verifyCodeValid = false;
         }
         // Both messages can appear together, and the request is sent only when both checks pass.
-        if (flag1 && flag2)
+        if (phoneValid && verifyCodeValid)
         {
             ApiRepository.Instance.Bind(
                 nameStr, 

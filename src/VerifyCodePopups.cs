@@ -46,27 +46,27 @@ public class VerifyCodePopups : MonoBehaviour
         SingletonTemplate<AudioManager>.Instance.PlayClip(SingletonTemplate<AudioManager>.Instance.click_clip);
         MultHaptic.HapticMedium();
 
-        bool flag1 = true;
+        bool phoneValid = true;
         if (phoneNumber_if.text.Length == 0)
         {
             // Both fields are checked before returning, so both errors can show at once.
             StartCoroutine(ShowSignStr(sign1_txt, "手机号不能为空"));
-            flag1 = false;
+            phoneValid = false;
         }
         else if (phoneNumber_if.text.Length != 11)
         {
             StartCoroutine(ShowSignStr(sign1_txt, "手机号格式不正确"));
-            flag1 = false;
+            phoneValid = false;
         }
 
-        bool flag2 = true;
+        bool verifyCodeValid = true;
         if (verificationCode_if.text.Length == 0)
         {
             StartCoroutine(ShowSignStr(sign2_txt, "验证码不能为空"));
-            flag2 = false;
+            verifyCodeValid = false;
         }
 
-        if (flag1 && flag2)
+        if (phoneValid && verifyCodeValid)
         {
             ApiRepository.Instance.CheckVerifyCode(phoneNumber_if.text, verificationCode_if.text, delegate (VerifyCodeData data)
             {
