@@ -57,8 +57,8 @@ public class Signin_ : MonoBehaviour
                 Text time_txt = go.transform.Find("Top_img").Find("Time_txt").GetComponent<Text>();
                 Button reSignin_btn = go.transform.Find("ReSignin_btn").GetComponent<Button>();
                 Button signin_btn = go.transform.Find("Signin_btn").GetComponent<Button>();
-                GameObject adGo2 = reSignin_btn.transform.Find("Go").gameObject;
-                GameObject adGo3 = signin_btn.transform.Find("Go").gameObject;
+                GameObject reSigninAdGo = reSignin_btn.transform.Find("Go").gameObject;
+                GameObject signinAdGo = signin_btn.transform.Find("Go").gameObject;
                 GameObject mask_img = go.transform.Find("Mask_img").gameObject;
                 Text cutdown_txt = go.transform.Find("Cutdown_txt").GetComponent<Text>();
 
@@ -71,8 +71,8 @@ public class Signin_ : MonoBehaviour
                 {
                     time = data.timing / 1000;
 
-                    adGo3.SetActive(false);
-                    adGo2.SetActive(false);
+                    signinAdGo.SetActive(false);
+                    reSigninAdGo.SetActive(false);
                     // Handlers from an earlier refresh are cleared, since the slots are reused.
                     signin_btn.onClick.RemoveAllListeners();
                     reSignin_btn.onClick.RemoveAllListeners();
@@ -114,10 +114,10 @@ public class Signin_ : MonoBehaviour
 
                     if (data.statusList[i].status == 1)
                     {
-                        adGo3.SetActive(true);
+                        signinAdGo.SetActive(true);
                         signin_btn.gameObject.SetActive(true);
                         reSignin_btn.gameObject.SetActive(false);
-                        adGo2.SetActive(false);
+                        reSigninAdGo.SetActive(false);
                         mask_img.SetActive(false);
 
                         // Copying the period into a local keeps each lambda bound to its own day
@@ -129,10 +129,10 @@ public class Signin_ : MonoBehaviour
                     }
                     else if (data.statusList[i].status == 3)
                     {
-                        adGo3.SetActive(false);
+                        signinAdGo.SetActive(false);
                         signin_btn.gameObject.SetActive(false);
                         reSignin_btn.gameObject.SetActive(true);
-                        adGo2.SetActive(true);
+                        reSigninAdGo.SetActive(true);
                         mask_img.SetActive(false);
 
                         int period = data.statusList[i].period;
@@ -141,16 +141,16 @@ public class Signin_ : MonoBehaviour
                     }
                     else if (data.statusList[i].status == 2)
                     {
-                        adGo3.SetActive(false);
-                        adGo2.SetActive(false);
+                        signinAdGo.SetActive(false);
+                        reSigninAdGo.SetActive(false);
                         signin_btn.gameObject.SetActive(false);
                         reSignin_btn.gameObject.SetActive(false);
                         mask_img.SetActive(true);
                     }
                     else if (data.statusList[i].status == 4)
                     {
-                        adGo3.SetActive(false);
-                        adGo2.SetActive(false);
+                        signinAdGo.SetActive(false);
+                        reSigninAdGo.SetActive(false);
                         signin_btn.gameObject.SetActive(false);
                         reSignin_btn.gameObject.SetActive(false);
                         mask_img.SetActive(false);
