@@ -114,9 +114,9 @@ public class PersonalCenter : MonoBehaviour
     /// Requires switchSprite to hold at least two sprites: index 0 for on, index 1 for off. A scale
     /// of -1 on x mirrors the knob to the other side.
     /// </summary>
-    private void UpdateMusicSwitch(bool b)
+    private void UpdateMusicSwitch(bool isOn)
     {
-        if (b)
+        if (isOn)
         {
             musicSwitch_img.transform.localScale = new Vector3(1f, 1f, 1f);
             musicSwitch_img.sprite = switchSprite[0];
@@ -128,9 +128,9 @@ public class PersonalCenter : MonoBehaviour
         }
     }
 
-    private void UpdateVibratorSwitch(bool b)
+    private void UpdateVibratorSwitch(bool isOn)
     {
-        if (b)
+        if (isOn)
         {
             vibratorSwitch_img.transform.localScale = Vector3.one;
             vibratorSwitch_img.sprite = switchSprite[0];
