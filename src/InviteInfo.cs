@@ -56,7 +56,7 @@ public class InviteInfo : MonoBehaviour
             inviteRecord_content.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1;
             inviteRecord_content.GetComponentInParent<ScrollRect>().content.sizeDelta = new Vector2(0f, 0f);
 
-            var systemCount = inviteRecord_content.transform.childCount;
+            var existingCount = inviteRecord_content.transform.childCount;
             
             // Rows that fit without scrolling, at 133 units each and truncated. For example, a
             // height of 700 gives 5.
@@ -86,7 +86,7 @@ public class InviteInfo : MonoBehaviour
 
                 // Existing children are reused by index and only the shortfall is instantiated.
                 // The content therefore never loses row objects; those beyond the list stay hidden.
-                if (i <= systemCount - 1)
+                if (i <= existingCount - 1)
                 {
                     GameObject infoItem = inviteRecord_content.transform.GetChild(i).gameObject;
                     infoItem.SetActive(true);
@@ -176,7 +176,7 @@ public class InviteInfo : MonoBehaviour
             inviteEarn_content.GetComponentInParent<ScrollRect>().content.sizeDelta = new Vector2(0f, 0f);
             // Same layout maths as the record tab: 133 per visible row, 131 per extra row.
             var _showCount = (int)(inviteEarn_content.GetComponentInParent<ScrollRect>().content.rect.height / 133f);
-            var systemCount = inviteEarn_content.transform.childCount;
+            var existingCount = inviteEarn_content.transform.childCount;
             var _dataCount = data.list.Count;
             if (_dataCount > _showCount) // 可滚动
             {
@@ -195,7 +195,7 @@ public class InviteInfo : MonoBehaviour
                 Text grade_txt = null;
                 Text earn_txt = null;
 
-                if (i <= systemCount - 1)
+                if (i <= existingCount - 1)
                 {
                     GameObject infoItem = inviteEarn_content.transform.GetChild(i).gameObject;
                     infoItem.SetActive(true);
