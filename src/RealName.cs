@@ -31,16 +31,16 @@ public class RealName : MonoBehaviour
     private void OnConfirmButtonDown()                                                                                          //点击确定
     {
         string name = name_if.text;
-        string identityCarNumber = identityCardNumber_if.text;
+        string identityCardNumber = identityCardNumber_if.text;
 
         // Only empty input is rejected here. Whether the format is valid is left to the server.
-        if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(identityCarNumber))
+        if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(identityCardNumber))
         {
             ShowErrorPopups("请输入正确的姓名和身份证号！");
             return;
         }
 
-        ApiRepository.Instance.RealName(name, identityCarNumber, (string data) =>
+        ApiRepository.Instance.RealName(name, identityCardNumber, (string data) =>
         {
             OnCloseButtonDown();
         }, (int c, string m) =>                                                                                                     //如果失败
