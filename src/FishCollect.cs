@@ -40,7 +40,7 @@ public class FishCollect : MonoBehaviour
                     GameObject item = null;
                     Image fish_img = null;
                     Image fish_state_img = null;
-                    Text text = null;
+                    Text name_txt = null;
                     // Items are created only while a page lacks exactly ten children; later
                     // refreshes reuse them, so a page with any other count gets ten more each
                     // time.
@@ -56,35 +56,35 @@ public class FishCollect : MonoBehaviour
 
                     fish_img = item.transform.Find("Fish_img").GetComponent<Image>();
                     fish_state_img = item.transform.Find("Diamond_img").GetComponent<Image>();
-                    text = item.transform.Find("Name").GetComponentInChildren<Text>();
+                    name_txt = item.transform.Find("Name").GetComponentInChildren<Text>();
 
-                    int num = i * 10 + j;
+                    int index = i * 10 + j;
                     // Any hasDiamond text other than "true" or "false" leaves the icon as it was.
-                    switch (data[num].hasDiamond)
+                    switch (data[index].hasDiamond)
                     {
                         case "true": fish_state_img.enabled = true; break;
                         case "false": fish_state_img.enabled = false; break;
                     }
 
-                    fish_img.sprite = Resources.Load<Sprite>("Fish/Common/" + (num + 1));
+                    fish_img.sprite = Resources.Load<Sprite>("Fish/Common/" + (index + 1));
 
                     // Locked fish (0) show a black silhouette and "???"; unlocked (1) show the
                     // real name.
-                    switch (data[num].locked)
+                    switch (data[index].locked)
                     {
                         case 0:
                             fish_img.color = Color.black;
-                            text.text = string.Format("Lv.{0}\n{1}", num + 1, "???");
+                            name_txt.text = string.Format("Lv.{0}\n{1}", index + 1, "???");
                             break;
                         case 1:
                             fish_img.color = Color.white;
-                            text.text = string.Format("Lv.{0}\n{1}", num + 1, data[num].name);
+                            name_txt.text = string.Format("Lv.{0}\n{1}", index + 1, data[index].name);
                             break;
                     }
 
                     // Status -1 and 1 share sprite[1]; only 0 shows sprite[0] with a clickable
                     // icon, and 1 leaves the FishItem state unchanged.
-                    switch (data[num].status)
+                    switch (data[index].status)
                     {
                         case -1:
                             fish_state_img.sprite = sprite[1];
