@@ -49,9 +49,7 @@ public class FishItem : MonoBehaviour
     {
         ApiRepository.Instance.MainPageInfo((data) => 
         {
-            string mainPageJsonString = JsonUtility.ToJson(data);
-
-            PlayerPrefsUtils.SaveMainPageInfo(mainPageJsonString);
+            PlayerPrefsUtils.SaveMainPageInfo(JsonUtility.ToJson(data));
 
             SingletonTemplate<UIManager>.Instance.UpdateMainPageInfo();
             // The claimed sprite is applied only after the main page refresh succeeds.

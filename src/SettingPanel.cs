@@ -184,8 +184,7 @@ public class SettingPanel : MonoBehaviour
         ApiRepository.Instance.MainPageInfo(delegate (MainPageData data)
         {
             // The main page data is cached as JSON before the UI reads it back through UIManager.
-            string jsonStr = JsonUtility.ToJson(data);
-            PlayerPrefsUtils.SaveMainPageInfo(jsonStr);
+            PlayerPrefsUtils.SaveMainPageInfo(JsonUtility.ToJson(data));
 
             SingletonTemplate<UIManager>.Instance.UpdateMainPageInfo();
             
