@@ -17,7 +17,6 @@ public class FishItem : MonoBehaviour
     //获取钻石
     void GetDimaond()
     {
-        var btn = transform.Find("Diamond_img").GetComponent<Button>();
         // State 0 means locked: a hint pops up for 1 second and no ad is shown.
         if (state == 0)
         {
