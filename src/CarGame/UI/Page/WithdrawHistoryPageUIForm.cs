@@ -91,9 +91,9 @@ namespace CarGame.UI.Page
                         // value shows the failed container.
                         if (item.state == 0 || item.state == 1 || item.state == 2)//"提现中"
                         {
-                            ColorUtility.TryParseHtmlString("#FFFFFF", out var colorRed);
+                            ColorUtility.TryParseHtmlString("#FFFFFF", out var colorWhite);
                             stateText.gameObject.SetActive(true);
-                            stateText.color = colorRed;
+                            stateText.color = colorWhite;
                             stateText.text = "提现中";
                         }
                         else if (item.state == 5)//"打款成功"; 
