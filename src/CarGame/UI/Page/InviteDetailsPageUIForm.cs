@@ -60,9 +60,9 @@ namespace CarGame.UI.Page
                         time.text = item.inviteTime;
                         // The avatar arrives later, and the closure holds this row's own RawImage
                         // so the texture lands on the right row.
-                        WebManager._instance.RequestTexture(item.avatar, (textture) =>
+                        WebManager._instance.RequestTexture(item.avatar, (texture) =>
                         {
-                            avatar.texture = textture;
+                            avatar.texture = texture;
                         });
                         // Statuses 0 and 1 show the same text, and only 3 hides the warning icon.
                         // Any other status keeps the prefab text with the warning hidden.
