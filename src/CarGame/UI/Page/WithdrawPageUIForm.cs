@@ -150,20 +150,20 @@ namespace CarGame.UI.Page
         {
             ChangeWithdrawSelectedUI(5);
         }
-        public void ChangeWithdrawSelectedUI(int count, bool isAudio= true)
+        public void ChangeWithdrawSelectedUI(int index, bool isAudio= true)
         {
             // Taps do nothing before any amounts have loaded, and the selection stays null.
             if (amountList.Count <= 0)
             {
                 return;
             }
-            // This walks every child, hidden ones included. count must index an entry in
+            // This walks every child, hidden ones included. index must point to an entry in
             // amountList, or amountList[i] throws when it reaches that child.
             for (int i = 0; i < taskGradLayout.childCount; i++)
             {
                 GameObject child = taskGradLayout.GetChild(i).gameObject;
                 Image imgSelected = child.transform.Find("ImgSelected").GetComponent<Image>();
-                if (count == i)
+                if (index == i)
                 {
                     imgSelected.gameObject.SetActive(true);
                     selectedWithdrawEntity = amountList[i];
