@@ -102,7 +102,6 @@ namespace CarGame.UI.Page
                         Image imgWithdraw = child.transform.Find("ImgNovice").GetComponent<Image>();
                         Text textAmount = child.transform.Find("TextAmount").GetComponent<Text>();
                         Text textDiamonds = child.transform.Find("TextDiamonds").GetComponent<Text>();
-                        Image imgLock = child.GetComponent<Image>();
 
                         imgWithdraw.gameObject.SetActive(false);
                         imgSelected.gameObject.SetActive(false);
@@ -185,8 +184,7 @@ namespace CarGame.UI.Page
             }
             if (isBindWeChat == false)
             {
-                string str = "请先绑定微信账号";
-                ToastManager.GetInstance().CreatToast(str);
+                ToastManager.GetInstance().CreatToast("请先绑定微信账号");
                 return;
             }
             // The loading overlay opens here, and both callbacks below dismiss it.
