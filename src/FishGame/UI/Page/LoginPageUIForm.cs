@@ -113,14 +113,14 @@ namespace FishGame.UI.Page
                     PlayerPrefsUtils.SaveIsGuest(loginEntity.isGuest == 1);
                     PlayerPrefsUtils.SaveGuestId(loginEntity.guestId);
                     //直接登录
-                    LoginEntity l = new LoginEntity()
+                    LoginEntity userInfo = new LoginEntity()
                     {
                         token = loginEntity.token,
                         userId = loginEntity.userId,
                         inviteCode = loginEntity.inviteCode
                     };
                     // Type 1 means guest login; 2 means WeChat login, for the login counter.
-                    LoginSuccess(l, 1);
+                    LoginSuccess(userInfo, 1);
                 }
                 else
                 {
