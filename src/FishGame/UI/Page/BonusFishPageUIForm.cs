@@ -295,34 +295,34 @@ namespace FishGame.UI.Page
                         "Lv." + itemData.level + " " + Constant.AppConst.fishName[itemData.level];
                     // Offset turning row index into overall rank, e.g. page 3 row 0 is rank 21;
                     // pages past 5 go on ten a page.
-                    var t = 0;
+                    var rankOffset = 0;
                     if (currentPage == 1)
                     {
-                        t = 0;
+                        rankOffset = 0;
                     }
                     else if (currentPage == 2)
                     {
-                        t = 10;
+                        rankOffset = 10;
                     }
                     else if (currentPage == 3)
                     {
-                        t = 20;
+                        rankOffset = 20;
                     }
                     else if (currentPage == 4)
                     {
-                        t = 30;
+                        rankOffset = 30;
                     }
                     else if (currentPage == 5)
                     {
-                        t = 40;
+                        rankOffset = 40;
                     }
                     else
                     {
-                        t = (currentPage - 1) * 10;
+                        rankOffset = (currentPage - 1) * 10;
                     }
 
                     UnityHelper.FindTheChildNode(listGradLayout.GetChild(i).gameObject, "TextNumber")
-                        .GetComponent<Text>().text = (t + i + 1).ToString();
+                        .GetComponent<Text>().text = (rankOffset + i + 1).ToString();
 
                     RawImage avatar = UnityHelper.FindTheChildNode(listGradLayout.GetChild(i).gameObject, "Avatar")
                         .GetComponent<RawImage>();
