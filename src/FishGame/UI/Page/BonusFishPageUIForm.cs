@@ -117,8 +117,6 @@ namespace FishGame.UI.Page
 
         private void RequestList()
         {
-            var currentTaskListCount = taskGradLayout.childCount;
-
             ApiRepository.Instance.TodayBonusCarList((data) =>
             {
                 if (data.Count > 0)
@@ -180,7 +178,6 @@ namespace FishGame.UI.Page
                 {
                     return;
                 }
-                CurrentRank currentDate = data.current;
                 if ((data.rankList != null) && data.rankList.Count > 0)
                 {
                     // The cache is replaced only by a non-empty ranking, so an empty reply keeps
