@@ -280,9 +280,9 @@ namespace FishGame.UI.Page
         {
             Sprite selected = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/bg_luckdraw_selected");
             Sprite unselected = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/bg_luckdraw_unselected");
-            foreach (GameObject gameObject in panItem)
+            foreach (GameObject card in panItem)
             {
-                gameObject.GetComponent<Image>().sprite = unselected;
+                card.GetComponent<Image>().sprite = unselected;
             }
 
             float totalTime = 4f;
