@@ -355,13 +355,13 @@ namespace FishGame.UI.Page
         /// </summary>
         IEnumerator StartLuckDrawCountDown(long countDownTime)
         {
-            long _countDownTime = countDownTime;
-            while (_countDownTime > 0)
+            long secondsLeft = countDownTime;
+            while (secondsLeft > 0)
             {
-                _countDownTime--;
+                secondsLeft--;
                 // Decrements before showing, so a countdown of 5 first shows 00:00:04. Hours are
                 // not capped at 24.
-                txtLuckDrawCountDown.text = _countDownTime > 0  ? string.Format("{0:D2}:{1:D2}:{2:D2}", _countDownTime / 3600, (_countDownTime / 60) % 60, _countDownTime % 60) : "00:00:00";
+                txtLuckDrawCountDown.text = secondsLeft > 0  ? string.Format("{0:D2}:{1:D2}:{2:D2}", secondsLeft / 3600, (secondsLeft / 60) % 60, secondsLeft % 60) : "00:00:00";
                 yield return new WaitForSeconds(1);
             }
             txtLuckDrawCountDown.text = "00:00:00";
