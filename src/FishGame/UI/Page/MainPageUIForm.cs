@@ -488,10 +488,10 @@ namespace FishGame.UI.Page
 
         private void InitLoveStars()
         {
-            int think = PlayerPrefsUtils.GetLoveStarsCount();
-            if (think > 0)
+            int savedLoveStarsCount = PlayerPrefsUtils.GetLoveStarsCount();
+            if (savedLoveStarsCount > 0)
             {
-                _loveStarsCount = think;
+                _loveStarsCount = savedLoveStarsCount;
                 _loveStarsBuffTotalTime = PlayerPrefsUtils.GetLoveStarsTimes();
                 PlayerPrefsUtils.UpdateLoveStarsCount(_loveStarsCount);
                 UpdateLoveStarsBuffText();
