@@ -1840,10 +1840,10 @@ namespace FishGame.UI.Page
                 }
                 _combineFishListTemp.Sort((x, y) =>
                 {
-                    FishModel fImgX = x.GetComponent<FishMoveCombine>()?.GetFishModel();
-                    int levelX = null == fImgX ? 1 : fImgX.level;
-                    FishModel fImgY = y.GetComponent<FishMoveCombine>()?.GetFishModel();
-                    int levelY = null == fImgY ? 1 : fImgY.level;
+                    FishModel fishModelX = x.GetComponent<FishMoveCombine>()?.GetFishModel();
+                    int levelX = null == fishModelX ? 1 : fishModelX.level;
+                    FishModel fishModelY = y.GetComponent<FishMoveCombine>()?.GetFishModel();
+                    int levelY = null == fishModelY ? 1 : fishModelY.level;
                     return -levelX.CompareTo(levelY);
                 });
                 //逆序添加参照对象
