@@ -1100,7 +1100,7 @@ namespace FishGame.UI.Page
         /**
          * 创建基础鱼
          */
-        private void CreateFish(FishModel nextAddFishModel, bool isUpdateFishConfig = true, bool isNewUser = false, Transform poss = null)
+        private void CreateFish(FishModel nextAddFishModel, bool isUpdateFishConfig = true, bool isNewUser = false, Transform newUserGuidePos = null)
         {
             for (int i = 0; i < fixedCombinePanel.childCount; i++)
             {
@@ -1427,7 +1427,7 @@ namespace FishGame.UI.Page
         /**
          * 搜索匹配的鱼
          */
-        private int SearchFishLevel(double[] arrf, double value)
+        private int SearchFishLevel(double[] fishProductNeedCoinArray, double value)
         {
             int fishStoreBuyMaxFishLevel = GetStoreBuyFishLevelMax();
             if (fishStoreBuyMaxFishLevel == 1)
