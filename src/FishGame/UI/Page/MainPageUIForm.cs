@@ -2334,8 +2334,8 @@ namespace FishGame.UI.Page
 
         private void CheckSignState()
         {
-            double dailyIncome = PlayerPrefsUtils.GetFishIncomeSec();
-            ApiRepository.Instance.SignState(dailyIncome, (data) =>
+            double fishIncomeSec = PlayerPrefsUtils.GetFishIncomeSec();
+            ApiRepository.Instance.SignState(fishIncomeSec, (data) =>
             {
                 if (data != null)
                 {
