@@ -23,7 +23,7 @@ namespace FishGame.UI.Page
         /// Skips audio playback for the toggle change that OnEnable makes when it sets isOn from
         /// saved prefs (that set fires no change when the switch already shows the saved value).
         /// </summary>
-        private bool inited=true;
+        private bool isInitializing=true;
         private void Awake()
         {
             audioSwitch.onValueChanged.AddListener((value) => { OnAudioToggleClick(audioSwitch, value); });
@@ -37,8 +37,8 @@ namespace FishGame.UI.Page
         {
             PlayerPrefsUtils.SetAudioEnable(value);
             // The pref is always saved, but play or pause only happens for the user's changes.
-            if(inited)
-            inited=false;
+            if(isInitializing)
+            isInitializing=false;
             else
             {
             if (value)
@@ -65,7 +65,7 @@ namespace FishGame.UI.Page
             return;
             scrollParent.verticalNormalizedPosition = 1f;
             audioSwitch.isOn = PlayerPrefsUtils.GetAudioEnable();
-            inited=false;
+            isInitializing=false;
             boomSwitch.isOn = PlayerPrefsUtils.GetBoomEnable();
 
             // Re-reads bind state whenever the bind form reports a change.
