@@ -24,7 +24,7 @@ namespace FishGame.UI.Page
         /// <summary>
         /// Seconds left on the resend countdown; it goes back to 60 when the countdown ends.
         /// </summary>
-        private int _accelerateBuffTotalTime = 60;
+        private int _codeCountDownTime = 60;
 
         private void Awake()
         {
@@ -124,16 +124,16 @@ namespace FishGame.UI.Page
             // The send button stays hidden while the countdown runs; a second send reply stops
             // this countdown before it starts another, so the two never overlap.
             btnCode.gameObject.SetActive(false);
-            while (_accelerateBuffTotalTime > 0)
+            while (_codeCountDownTime > 0)
             {
-                txtCode.text = _accelerateBuffTotalTime + "s";
+                txtCode.text = _codeCountDownTime + "s";
                 yield return new WaitForSeconds(1);
-                _accelerateBuffTotalTime--;
+                _codeCountDownTime--;
             }
 
             btnCode.gameObject.SetActive(true);
             txtCode.text = "";
-            _accelerateBuffTotalTime = 60;
+            _codeCountDownTime = 60;
         }
 
         public void ClosePage()
