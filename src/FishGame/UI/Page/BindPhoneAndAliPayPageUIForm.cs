@@ -37,7 +37,7 @@ namespace FishGame.UI.Page
             // A countdown stopped by closing the form goes on when it opens again.
             if (!btnCode.gameObject.activeSelf)
             {
-                StartCoroutine(nameof(StartAccelerateBuffCountDown));
+                StartCoroutine(nameof(StartCodeCountDown));
             }
         }
 
@@ -113,13 +113,13 @@ namespace FishGame.UI.Page
             apiService.SendPhoneCode(inputPhone.text,
                 s =>
                 {
-                    StopCoroutine(nameof(StartAccelerateBuffCountDown));
-                    StartCoroutine(nameof(StartAccelerateBuffCountDown));
+                    StopCoroutine(nameof(StartCodeCountDown));
+                    StartCoroutine(nameof(StartCodeCountDown));
                 },
                 (code, msg) => { ToastManager.ShowNetError(); });
         }
 
-        IEnumerator StartAccelerateBuffCountDown()
+        IEnumerator StartCodeCountDown()
         {
             // The send button stays hidden while the countdown runs; a second send reply stops
             // this countdown before it starts another, so the two never overlap.
