@@ -18,16 +18,16 @@ namespace FishGame.UI.Widget
             System.Action<int, int, double> actionClaim, System.Action refreshListAction)
         {
             this._refreshListAction = refreshListAction;
-            Text txtName = ((Transform) transform.Find("TextName")).GetComponent<Text>();
-            Text txtAmount = ((Transform) transform.Find("TextAmount")).GetComponent<Text>();
-            Image imgIcon = ((Transform) transform.Find("Img")).GetComponent<Image>();
-            GameObject ContainerAction = ((Transform) transform.Find("ContainerAction")).gameObject;
-            Text txtTotalTime = ((Transform) ContainerAction.transform.Find("TextTotalTime")).GetComponent<Text>();
-            Button btnGo = ((Transform) ContainerAction.transform.Find("BtnInvestmentGo")).GetComponent<Button>();
-            Button btnClaim = ((Transform) ContainerAction.transform.Find("BtnInvestmentClaim")).GetComponent<Button>();
+            Text txtName = transform.Find("TextName").GetComponent<Text>();
+            Text txtAmount = transform.Find("TextAmount").GetComponent<Text>();
+            Image imgIcon = transform.Find("Img").GetComponent<Image>();
+            GameObject ContainerAction = transform.Find("ContainerAction").gameObject;
+            Text txtTotalTime = ContainerAction.transform.Find("TextTotalTime").GetComponent<Text>();
+            Button btnGo = ContainerAction.transform.Find("BtnInvestmentGo").GetComponent<Button>();
+            Button btnClaim = ContainerAction.transform.Find("BtnInvestmentClaim").GetComponent<Button>();
 
-            GameObject ContainerDoing = ((Transform) transform.Find("ContainerDoing")).gameObject;
-            this._txtCountDown = ((Transform) ContainerDoing.transform.Find("TextCountDown")).GetComponent<Text>();
+            GameObject ContainerDoing = transform.Find("ContainerDoing").gameObject;
+            this._txtCountDown = ContainerDoing.transform.Find("TextCountDown").GetComponent<Text>();
 
             btnGo.gameObject.SetActive(false);
             btnClaim.gameObject.SetActive(false);
@@ -76,8 +76,8 @@ namespace FishGame.UI.Widget
             if (itemEntity.timeLeft > 0)
             {
                 this._txtCountDown.text =
-                    $"{(int) itemEntity.timeLeft / 60:D2}:{(int) itemEntity.timeLeft % 60:D2}";
-                this._cdTimer = new CountDownTimer((int) itemEntity.timeLeft, false,
+                    $"{itemEntity.timeLeft / 60:D2}:{itemEntity.timeLeft % 60:D2}";
+                this._cdTimer = new CountDownTimer(itemEntity.timeLeft, false,
                     true);
                 this._cdTimer.Start();
             }
