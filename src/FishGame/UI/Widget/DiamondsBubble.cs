@@ -14,7 +14,7 @@ namespace FishGame.UI.Widget
         private Action<int, double> ClaimDiamondsSuccessAction;
         public Image bubbleBg;
         public Text txtAward;
-        private Vector2 positon;
+        private Vector2 startPosition;
         private double awardAmount;
 
 
@@ -45,7 +45,7 @@ namespace FishGame.UI.Widget
         }
 
         public void StartAnim() {
-            positon = this.transform.localPosition;
+            startPosition = this.transform.localPosition;
             isStart = true;
         }
 
@@ -58,7 +58,7 @@ namespace FishGame.UI.Widget
             if (index == 1)
             {
                 transform.Translate(Vector2.up * Time.deltaTime * SizeConvertUtils.Instance.ConvertScaleSize(35f), Space.Self);
-                if (transform.localPosition.y >= positon.y + 40)
+                if (transform.localPosition.y >= startPosition.y + 40)
                 {
                     index = 2;
                 }
@@ -66,7 +66,7 @@ namespace FishGame.UI.Widget
             else
             {
                 transform.Translate(Vector2.down * Time.deltaTime * SizeConvertUtils.Instance.ConvertScaleSize(40f), Space.Self);
-                if (transform.localPosition.y <= positon.y)
+                if (transform.localPosition.y <= startPosition.y)
                 {
                     index = 1;
                 }
