@@ -31,8 +31,8 @@ namespace FishGame.UI.Widget
             {
                 bubbleType = 0;
                 bubbleBg.sprite = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/icon_coins_bubble");
-                double oneSec = PlayerPrefsUtils.GetFishIncomeSec();
-                awardAmount = oneSec * 120;
+                double fishIncomeSec = PlayerPrefsUtils.GetFishIncomeSec();
+                awardAmount = fishIncomeSec * 120;
                 txtAward.text = "+" + CoinsConvertUtils.TransUnit(awardAmount);
             }
             else
