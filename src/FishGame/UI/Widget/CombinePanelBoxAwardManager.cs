@@ -109,7 +109,7 @@ namespace FishGame.UI.Widget
 
         private void selfStartIntervalCountDown()
         {
-            StopCoroutine(nameof(DoSomething));
+            StopCoroutine(nameof(BoxAwardIntervalLoop));
             StartIntervalCountDown();
         }
 
@@ -117,11 +117,11 @@ namespace FishGame.UI.Widget
         {
             if (Constant.AppConst.pitBoxDiamondCount <= 0) return;
 
-            StopCoroutine(nameof(DoSomething));
-            StartCoroutine(nameof(DoSomething), isShowImmediately);
+            StopCoroutine(nameof(BoxAwardIntervalLoop));
+            StartCoroutine(nameof(BoxAwardIntervalLoop), isShowImmediately);
         }
 
-        private IEnumerator DoSomething(bool isShowImmediately = true)
+        private IEnumerator BoxAwardIntervalLoop(bool isShowImmediately = true)
         {
             while (true)
             {
