@@ -77,7 +77,7 @@ namespace FishGame.UI.Widget
             else
             {
                 Debug.Log(TAG + "没有坑位,10s后重试");
-                Invoke(nameof(selfStartIntervalCountDown), 15f);
+                Invoke(nameof(RestartIntervalCountDown), 15f);
             }
         }
 
@@ -107,7 +107,7 @@ namespace FishGame.UI.Widget
             return null;
         }
 
-        private void selfStartIntervalCountDown()
+        private void RestartIntervalCountDown()
         {
             StopCoroutine(nameof(BoxAwardIntervalLoop));
             StartIntervalCountDown();
