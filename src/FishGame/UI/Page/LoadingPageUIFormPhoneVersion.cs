@@ -273,8 +273,7 @@ namespace FishGame.UI.Page
 
         public void SendGameRegisterLog()
         {
-            AndroidJavaClass chsdkClass = new AndroidJavaClass("com.dranevex.fish.AppLogReportHelper");
-            chsdkClass.CallStatic("onEventRegister", "WeChat", true);
+            new AndroidJavaClass("com.dranevex.fish.AppLogReportHelper").CallStatic("onEventRegister", "WeChat", true);
         }
     }
 }
