@@ -144,7 +144,7 @@ namespace FishGame.UI.Page
             {
                 return;
             }
-            CounterUtils.SendAdActionCounter(11, 1);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.luckDraw_zhuanpan, CounterUtils.WatchedAdFlag.watched_ad_yes);
             isDrawing = true;
             if (list.Count > 0)
             {

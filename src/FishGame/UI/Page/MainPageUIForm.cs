@@ -276,7 +276,7 @@ namespace FishGame.UI.Page
                 Debug.Log("offline-离线收益-->" + offlineCoins + ",之前收益：" + PlayerPrefsUtils.GetProduceCoins());
                 if (offlineCoins > 0)
                 {
-                    CounterUtils.CounterUtils.SendFeatureClickCounter(8);
+                    CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.offline_award);
                     GameObject coinsAwardDialog = DialogFactory.CreateDialog(DialogFactory.DialogName.OfflineAwardDialog);
                     coinsAwardDialog.GetComponent<OfflineAwardDialog>()?.InitInfo(
                         "恭喜获得" + CoinsConvertUtils.TransUnit(offlineCoins) + "鱼币", PlayerPrefsUtils.GetTotalCoins(),
@@ -679,7 +679,7 @@ namespace FishGame.UI.Page
             {
                 if (p.Values is Dictionary<string, double> mapData)
                 {
-                    CounterUtils.CounterUtils.SendFeatureClickCounter(3);
+                    CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.fly_box);
                     ApiRepository.Instance.SendDailyTaskAction(5);
                     double awardType = mapData["KeyAwardType"];
                     double awardAmount = mapData["KeyAwardAmount"];
@@ -992,7 +992,7 @@ namespace FishGame.UI.Page
                     switch (bubbleType)
                     {
                         case 0:
-                            CounterUtils.CounterUtils.SendFeatureClickCounter(2);
+                            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.coin_bubble);
                             GameObject coinsAwardDialog = DialogFactory.CreateDialog(DialogFactory.DialogName.CoinsAwardDialog);
                             coinsAwardDialog.GetComponent<CoinsAwardDialog>()?.InitInfo(Constant.AppConst.GetCoinBubbleADSceneID(), 2,
                                 "恭喜获得" + CoinsConvertUtils.TransUnit(amount) + "鱼币", _currentCoins,
@@ -1023,7 +1023,7 @@ namespace FishGame.UI.Page
                                 "鱼币奖励");
                             break;
                         case 1:
-                            CounterUtils.CounterUtils.SendFeatureClickCounter(1);
+                            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.diamond_bubble);
                             GameObject diamondsAwardDialog = DialogFactory.CreateDialog(DialogFactory.DialogName.DiamondsAwardDialog);
                             diamondsAwardDialog.GetComponent<DiamondsAwardDialog>()?.InitInfo(Constant.AppConst.GetDiamondBubbleADSceneID(), 1,
                                 "恭喜获得" + amount + "钻石", _currentDiamonds, Constant.RewardChannel.DiamondsBubble,
@@ -1568,7 +1568,7 @@ namespace FishGame.UI.Page
             else
             {
                 loveStarDialog.SetActive(true);
-                CounterUtils.CounterUtils.SendFeatureClickCounter(13);
+                CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.love_buff);
                 SoundManager._instance.PlayAudioByType(GameAudioType.Dialog);
                 LoveStarDialogUIForm loveStarDialogUIForm = loveStarDialog.GetComponent<LoveStarDialogUIForm>();
                 loveStarDialogUIForm.AddOKBtnClickAction(() =>
@@ -1591,7 +1591,7 @@ namespace FishGame.UI.Page
                 ToastManager.GetInstance().CreatToast("爱心收益加成已封顶");
                 return;
             }
-            CounterUtils.CounterUtils.SendAdActionCounter(13, 1);
+            CounterUtils.CounterUtils.SendAdActionCounter(CounterUtils.CounterUtils.ActionADSceneId.love_buff, CounterUtils.CounterUtils.WatchedAdFlag.watched_ad_yes);
             ADShowUtils.Instance.ShowAD(Constant.AppConst.GetLoveBuffADSceneID(), () =>
             {
                 CounterUtils.CounterUtils.SendFuncClickCounter(3, 1);
@@ -1676,7 +1676,7 @@ namespace FishGame.UI.Page
             }
             else
             {
-                CounterUtils.CounterUtils.SendFeatureClickCounter(14);
+                CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.accelerate_buff);
                 accelerateDialog.SetActive(true);
                 SoundManager._instance.PlayAudioByType(GameAudioType.Dialog);
                 MessageManager.SendShowingAutoCombineTexiao(false);
@@ -1690,7 +1690,7 @@ namespace FishGame.UI.Page
                 ToastManager.GetInstance().CreatToast("加速中");
                 return;
             }
-            CounterUtils.CounterUtils.SendAdActionCounter(14, 1);
+            CounterUtils.CounterUtils.SendAdActionCounter(CounterUtils.CounterUtils.ActionADSceneId.accelerate_buff, CounterUtils.CounterUtils.WatchedAdFlag.watched_ad_yes);
             ADShowUtils.Instance.ShowAD(Constant.AppConst.GetAccelerateADSceneID(), () =>
             {
                 CounterUtils.CounterUtils.SendFuncClickCounter(1, 1);
@@ -1716,7 +1716,7 @@ namespace FishGame.UI.Page
         public void OnAccelerateCloseBtnClickEvent()
         {
             CounterUtils.CounterUtils.SendFuncClickCounter(1, 0);
-            CounterUtils.CounterUtils.SendAdActionCounter(14, 0);
+            CounterUtils.CounterUtils.SendAdActionCounter(CounterUtils.CounterUtils.ActionADSceneId.accelerate_buff, CounterUtils.CounterUtils.WatchedAdFlag.watched_ad_no);
             CloseAccelerateDialog();
         }
 
@@ -1754,7 +1754,7 @@ namespace FishGame.UI.Page
             }
             else
             {
-                CounterUtils.CounterUtils.SendFeatureClickCounter(15);
+                CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.auto_combine_buff);
                 autoCombineDialog.SetActive(true);
                 SoundManager._instance.PlayAudioByType(GameAudioType.Dialog);
                 MessageManager.SendShowingAutoCombineTexiao(false);
@@ -1768,7 +1768,7 @@ namespace FishGame.UI.Page
                 ToastManager.GetInstance().CreatToast("自动合成中");
                 return;
             }
-            CounterUtils.CounterUtils.SendAdActionCounter(15, 1);
+            CounterUtils.CounterUtils.SendAdActionCounter(CounterUtils.CounterUtils.ActionADSceneId.auto_combine_buff, CounterUtils.CounterUtils.WatchedAdFlag.watched_ad_yes);
             ADShowUtils.Instance.ShowAD(Constant.AppConst.GetAutoCombineADSceneID(), () =>
             {
                 CounterUtils.CounterUtils.SendFuncClickCounter(2, 1);
@@ -1789,7 +1789,7 @@ namespace FishGame.UI.Page
         public void OnAutoCombineCloseBtnClickEvent()
         {
             CounterUtils.CounterUtils.SendFuncClickCounter(2, 0);
-            CounterUtils.CounterUtils.SendAdActionCounter(15, 0);
+            CounterUtils.CounterUtils.SendAdActionCounter(CounterUtils.CounterUtils.ActionADSceneId.auto_combine_buff, CounterUtils.CounterUtils.WatchedAdFlag.watched_ad_no);
             CloseAutoCombineDialog();
         }
 
@@ -1953,7 +1953,7 @@ namespace FishGame.UI.Page
         {
             SoundManager._instance.PlayAudioByType(GameAudioType.Dialog);
             CounterUtils.CounterUtils.SendButtonClickCounter(2);
-            CounterUtils.CounterUtils.SendFeatureClickCounter(7);
+            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.sign);
             signDialog.SetActive(true);
             MessageManager.SendShowingAutoCombineTexiao(false);
         }
@@ -2153,7 +2153,7 @@ namespace FishGame.UI.Page
         public void OnLuckDrawBtnClickEvent()
         {
             DialogFactory.CreateDialog(DialogFactory.DialogName.LuckDrawPageUIForm);
-            CounterUtils.CounterUtils.SendFeatureClickCounter(10);
+            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.luckDraw_niudan);
         }
 
         #endregion
@@ -2176,7 +2176,7 @@ namespace FishGame.UI.Page
 
         public void OnOnlineBtnClickEvent()
         {
-            CounterUtils.CounterUtils.SendFeatureClickCounter(12);
+            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.online_award);
             onlineDialog.SetActive(true);
             SoundManager._instance.PlayAudioByType(GameAudioType.Dialog);
             onlineDialog.GetComponent<OnlineDialogUIForm>().AddOKBtnClickAction(FetchOnlineTime);
@@ -2265,7 +2265,7 @@ namespace FishGame.UI.Page
         public void OnInvestmentBtnClickEvent()
         {
             investmentDialog.SetActive(true);
-            CounterUtils.CounterUtils.SendFeatureClickCounter(9);
+            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.join_investment);
         }
 
         #endregion
@@ -2274,7 +2274,7 @@ namespace FishGame.UI.Page
         public void OnLuckDrawPanBtnClickEvent()
         {
             DialogFactory.CreateDialog(DialogFactory.DialogName.LuckDrawPanPageUIForm);
-            CounterUtils.CounterUtils.SendFeatureClickCounter(11);
+            CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.luckDraw_zhuanpan);
         }
         #endregion
         #region 吃鱼小游戏
