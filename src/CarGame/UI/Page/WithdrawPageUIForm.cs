@@ -101,14 +101,14 @@ namespace CarGame.UI.Page
                         Image imgSelected = child.transform.Find("ImgSelected").GetComponent<Image>();
                         Image imgWithdraw = child.transform.Find("ImgNovice").GetComponent<Image>();
                         Text textAmount = child.transform.Find("TextAmount").GetComponent<Text>();
-                        Text textDiamonds = child.transform.Find("TextDiamonds").GetComponent<Text>();
+                        Text textTileDiamonds = child.transform.Find("TextDiamonds").GetComponent<Text>();
 
                         imgWithdraw.gameObject.SetActive(false);
                         imgSelected.gameObject.SetActive(false);
                         textAmount.text = item.limit + "元";
                         // A tile shows its limit times 10000 in diamonds, so a limit of 5 reads
                         // 50000.
-                        textDiamonds.text = "兑换" + (item.limit * 10000) + "钻石";
+                        textTileDiamonds.text = "兑换" + (item.limit * 10000) + "钻石";
                         if (item.type == 0)//新手提现0 正常提现1
                         {
                             imgWithdraw.gameObject.SetActive(true);
