@@ -101,15 +101,14 @@ namespace CarGame.UI.Page
                         Image imgSelected = child.transform.Find("ImgSelected").GetComponent<Image>();
                         Image imgWithdraw = child.transform.Find("ImgNovice").GetComponent<Image>();
                         Text textAmount = child.transform.Find("TextAmount").GetComponent<Text>();
-                        Text textDiamonds = child.transform.Find("TextDiamonds").GetComponent<Text>();
-                        Image imgLock = child.GetComponent<Image>();
+                        Text textTileDiamonds = child.transform.Find("TextDiamonds").GetComponent<Text>();
 
                         imgWithdraw.gameObject.SetActive(false);
                         imgSelected.gameObject.SetActive(false);
                         textAmount.text = item.limit + "元";
                         // A tile shows its limit times 10000 in diamonds, so a limit of 5 reads
                         // 50000.
-                        textDiamonds.text = "兑换" + (item.limit * 10000) + "钻石";
+                        textTileDiamonds.text = "兑换" + (item.limit * 10000) + "钻石";
                         if (item.type == 0)//新手提现0 正常提现1
                         {
                             imgWithdraw.gameObject.SetActive(true);
@@ -150,20 +149,20 @@ namespace CarGame.UI.Page
         {
             ChangeWithdrawSelectedUI(5);
         }
-        public void ChangeWithdrawSelectedUI(int count, bool isAudio= true)
+        public void ChangeWithdrawSelectedUI(int index, bool isAudio= true)
         {
             // Taps do nothing before any amounts have loaded, and the selection stays null.
             if (amountList.Count <= 0)
             {
                 return;
             }
-            // This walks every child, hidden ones included. count must index an entry in
+            // This walks every child, hidden ones included. index must point to an entry in
             // amountList, or amountList[i] throws when it reaches that child.
             for (int i = 0; i < taskGradLayout.childCount; i++)
             {
                 GameObject child = taskGradLayout.GetChild(i).gameObject;
                 Image imgSelected = child.transform.Find("ImgSelected").GetComponent<Image>();
-                if (count == i)
+                if (index == i)
                 {
                     imgSelected.gameObject.SetActive(true);
                     selectedWithdrawEntity = amountList[i];
@@ -185,8 +184,7 @@ namespace CarGame.UI.Page
             }
             if (isBindWeChat == false)
             {
-                string str = "请先绑定微信账号";
-                ToastManager.GetInstance().CreatToast(str);
+                ToastManager.GetInstance().CreatToast("请先绑定微信账号");
                 return;
             }
             // The loading overlay opens here, and both callbacks below dismiss it.

@@ -144,7 +144,7 @@ namespace FishGame.UI.Page
             {
                 return;
             }
-            CounterUtils.SendAdActionCounter(11, 1);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.luckDraw_zhuanpan, CounterUtils.WatchedAdFlag.watched_ad_yes);
             isDrawing = true;
             if (list.Count > 0)
             {
@@ -280,9 +280,9 @@ namespace FishGame.UI.Page
         {
             Sprite selected = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/bg_luckdraw_selected");
             Sprite unselected = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/bg_luckdraw_unselected");
-            foreach (GameObject gameObject in panItem)
+            foreach (GameObject card in panItem)
             {
-                gameObject.GetComponent<Image>().sprite = unselected;
+                card.GetComponent<Image>().sprite = unselected;
             }
 
             float totalTime = 4f;
@@ -355,13 +355,13 @@ namespace FishGame.UI.Page
         /// </summary>
         IEnumerator StartLuckDrawCountDown(long countDownTime)
         {
-            long _countDownTime = countDownTime;
-            while (_countDownTime > 0)
+            long secondsLeft = countDownTime;
+            while (secondsLeft > 0)
             {
-                _countDownTime--;
+                secondsLeft--;
                 // Decrements before showing, so a countdown of 5 first shows 00:00:04. Hours are
                 // not capped at 24.
-                txtLuckDrawCountDown.text = _countDownTime > 0  ? string.Format("{0:D2}:{1:D2}:{2:D2}", _countDownTime / 3600, (_countDownTime / 60) % 60, _countDownTime % 60) : "00:00:00";
+                txtLuckDrawCountDown.text = secondsLeft > 0  ? string.Format("{0:D2}:{1:D2}:{2:D2}", secondsLeft / 3600, (secondsLeft / 60) % 60, secondsLeft % 60) : "00:00:00";
                 yield return new WaitForSeconds(1);
             }
             txtLuckDrawCountDown.text = "00:00:00";

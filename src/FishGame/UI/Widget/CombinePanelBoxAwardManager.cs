@@ -77,7 +77,7 @@ namespace FishGame.UI.Widget
             else
             {
                 Debug.Log(TAG + "没有坑位,10s后重试");
-                Invoke(nameof(selfStartIntervalCountDown), 15f);
+                Invoke(nameof(RestartIntervalCountDown), 15f);
             }
         }
 
@@ -107,9 +107,9 @@ namespace FishGame.UI.Widget
             return null;
         }
 
-        private void selfStartIntervalCountDown()
+        private void RestartIntervalCountDown()
         {
-            StopCoroutine(nameof(DoSomething));
+            StopCoroutine(nameof(BoxAwardIntervalLoop));
             StartIntervalCountDown();
         }
 
@@ -117,11 +117,11 @@ namespace FishGame.UI.Widget
         {
             if (Constant.AppConst.pitBoxDiamondCount <= 0) return;
 
-            StopCoroutine(nameof(DoSomething));
-            StartCoroutine(nameof(DoSomething), isShowImmediately);
+            StopCoroutine(nameof(BoxAwardIntervalLoop));
+            StartCoroutine(nameof(BoxAwardIntervalLoop), isShowImmediately);
         }
 
-        private IEnumerator DoSomething(bool isShowImmediately = true)
+        private IEnumerator BoxAwardIntervalLoop(bool isShowImmediately = true)
         {
             while (true)
             {

@@ -14,7 +14,7 @@ namespace FishGame.UI.Widget
         private Action<int, double> ClaimDiamondsSuccessAction;
         public Image bubbleBg;
         public Text txtAward;
-        private Vector2 positon;
+        private Vector2 startPosition;
         private double awardAmount;
 
 
@@ -31,8 +31,8 @@ namespace FishGame.UI.Widget
             {
                 bubbleType = 0;
                 bubbleBg.sprite = ResourcesMgr.GetInstance().LoadResource<Sprite>("UI/Sprite/icon_coins_bubble");
-                double oneSec = PlayerPrefsUtils.GetFishIncomeSec();
-                awardAmount = oneSec * 120;
+                double fishIncomeSec = PlayerPrefsUtils.GetFishIncomeSec();
+                awardAmount = fishIncomeSec * 120;
                 txtAward.text = "+" + CoinsConvertUtils.TransUnit(awardAmount);
             }
             else
@@ -45,7 +45,7 @@ namespace FishGame.UI.Widget
         }
 
         public void StartAnim() {
-            positon = this.transform.localPosition;
+            startPosition = this.transform.localPosition;
             isStart = true;
         }
 
@@ -58,7 +58,7 @@ namespace FishGame.UI.Widget
             if (index == 1)
             {
                 transform.Translate(Vector2.up * Time.deltaTime * SizeConvertUtils.Instance.ConvertScaleSize(35f), Space.Self);
-                if (transform.localPosition.y >= positon.y + 40)
+                if (transform.localPosition.y >= startPosition.y + 40)
                 {
                     index = 2;
                 }
@@ -66,7 +66,7 @@ namespace FishGame.UI.Widget
             else
             {
                 transform.Translate(Vector2.down * Time.deltaTime * SizeConvertUtils.Instance.ConvertScaleSize(40f), Space.Self);
-                if (transform.localPosition.y <= positon.y)
+                if (transform.localPosition.y <= startPosition.y)
                 {
                     index = 1;
                 }
