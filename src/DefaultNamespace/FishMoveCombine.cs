@@ -154,8 +154,8 @@ namespace DefaultNamespace
 
 			// The int overload of Random.Range excludes the upper bound, so the first coin tip
 			// appears after 1, 2 or 3 seconds. This staggers tiles that were created together.
-			var random = UnityEngine.Random.Range(1, 4);
-			Invoke("ShowFishProduceCoinsTips", random);
+			var firstTipDelay = UnityEngine.Random.Range(1, 4);
+			Invoke("ShowFishProduceCoinsTips", firstTipDelay);
 		}
 
 		private void UpdateFishImg(int topLevelFishType)
@@ -183,31 +183,31 @@ namespace DefaultNamespace
 			// One flip cycle. It scales X to ±1.2 while Y and Z go to 1.2, then X goes to ±1 with
 			// Y and Z at 1. The sign of X mirrors the sprite for the facing direction.
 			var seq = DOTween.Sequence();
-			var endValueX = 0f;
-			var endValueY = 0f;
+			var stretchScaleX = 0f;
+			var restScaleX = 0f;
 			if (currentFishMoveDirection == FishMoveDirection.Right)
 			{
-				endValueX = -1.2f;
-				endValueY = -1f;
+				stretchScaleX = -1.2f;
+				restScaleX = -1f;
 			}
 			else
 			{
-				endValueX = 1.2f;
-				endValueY = 1f;
+				stretchScaleX = 1.2f;
+				restScaleX = 1f;
 			}
 
 			// Y and Z use the absolute value, so only the X axis ever goes negative.
-			Tweener fis = fish.transform.DOScaleX(endValueX, 0.5f);
-			Tweener figure = fish.transform.DOScaleY(Math.Abs(endValueX), 0.5f);
-			Tweener y = fish.transform.DOScaleZ(Math.Abs(endValueX), 0.5f);
+			Tweener stretchX = fish.transform.DOScaleX(stretchScaleX, 0.5f);
+			Tweener stretchY = fish.transform.DOScaleY(Math.Abs(stretchScaleX), 0.5f);
+			Tweener stretchZ = fish.transform.DOScaleZ(Math.Abs(stretchScaleX), 0.5f);
 
-			Tweener aa1 = fish.transform.DOScaleX(endValueY, 0.5f);
-			Tweener aa2 = fish.transform.DOScaleY(Math.Abs(endValueY), 0.5f);
-			Tweener aa3 = fish.transform.DOScaleZ(Math.Abs(endValueY), 0.5f);
+			Tweener restX = fish.transform.DOScaleX(restScaleX, 0.5f);
+			Tweener restY = fish.transform.DOScaleY(Math.Abs(restScaleX), 0.5f);
+			Tweener restZ = fish.transform.DOScaleZ(Math.Abs(restScaleX), 0.5f);
 
 
-			seq.Append(fis).Join(figure).Join(y);
-			seq.Append(aa1).Join(aa2).Join(aa3);
+			seq.Append(stretchX).Join(stretchY).Join(stretchZ);
+			seq.Append(restX).Join(restY).Join(restZ);
 			seq.SetId(FishStandAnimation);
 			seq.SetAutoKill();
 			seq.OnStepComplete(() => { });
@@ -376,25 +376,25 @@ namespace DefaultNamespace
 
 			TextCoinsTapClaim.text = "+" + CoinsConvertUtils.TransUnit(produceCoins);
 
-			var imgFishProduceTransform = TextCoinsTapClaim.transform;
+			var tipTransform = TextCoinsTapClaim.transform;
 			// The text starts fully transparent and fades in while rising 5 units. It holds for 1
 			// second, then rises 10 more while fading out.
 			Color color = TextCoinsTapClaim.color;
 			color.a = 0;
 			TextCoinsTapClaim.color = color;
 			var seq = DOTween.Sequence();
-			Tweener x = imgFishProduceTransform.DOLocalMoveY(imgFishProduceTransform.localPosition.y + 5f, 0.4f, false);
-			Tweener yy = imgFishProduceTransform.DOLocalMoveY(imgFishProduceTransform.localPosition.y + 15f, 0.4f, false);
-			Tweener c = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 1), 0.4f);
-			Tweener t = ImgCoinsTapClaim.DOFade(1, 0.4f);
+			Tweener riseIn = tipTransform.DOLocalMoveY(tipTransform.localPosition.y + 5f, 0.4f, false);
+			Tweener riseOut = tipTransform.DOLocalMoveY(tipTransform.localPosition.y + 15f, 0.4f, false);
+			Tweener textFadeIn = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 1), 0.4f);
+			Tweener coinFadeIn = ImgCoinsTapClaim.DOFade(1, 0.4f);
 
-			Tweener x1 = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 0), 0.4f);
-			Tweener y1 = ImgCoinsTapClaim.DOFade(0, 0.4f);
+			Tweener textFadeOut = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 0), 0.4f);
+			Tweener coinFadeOut = ImgCoinsTapClaim.DOFade(0, 0.4f);
 
 
-			seq.Append(x).Join(c).Join(t);
+			seq.Append(riseIn).Join(textFadeIn).Join(coinFadeIn);
 			seq.AppendInterval(1f);
-			seq.Append(yy).Join(x1).Join(y1);
+			seq.Append(riseOut).Join(textFadeOut).Join(coinFadeOut);
 			seq.SetAutoKill();
 			seq.SetId(FishProduceAnimation);
 			// Both the kill and the complete callback reset the position, so an interrupted tip
@@ -414,18 +414,18 @@ namespace DefaultNamespace
 
 				produceCoinAction?.Invoke(produceCoins);
 
-				var random = 5f;
+				var produceInterval = 5f;
 
 				if (AppConst.fishProduceInterval.ContainsKey(mFishModel.level))
 				{
 					// Interval values are in milliseconds and fall back to 5 seconds when the
 					// level has no entry. Accelerate mode scales the interval by 0.7, so 5 seconds
 					// becomes 3.5.
-					random = AppConst.fishProduceInterval[mFishModel.level] / 1000f;
+					produceInterval = AppConst.fishProduceInterval[mFishModel.level] / 1000f;
 				}
 
 
-				Invoke("ShowFishProduceCoinsTips", Constant.AppConst.isAccelerateModel ? random * 0.7F : random);
+				Invoke("ShowFishProduceCoinsTips", Constant.AppConst.isAccelerateModel ? produceInterval * 0.7F : produceInterval);
 			});
 		}
 
