@@ -529,17 +529,17 @@ namespace DefaultNamespace
 
 					foreach (Collider2D otherCollider in allColliders)
 					{
-						var hasCombineFishIndex = otherCollider.gameObject.GetComponent<CombinePanelIndex>();
-						if (hasCombineFishIndex != null)
+						var panelIndex = otherCollider.gameObject.GetComponent<CombinePanelIndex>();
+						if (panelIndex != null)
 						{
-							index = hasCombineFishIndex.GetIndex();
+							index = panelIndex.GetIndex();
 
 
-							var isBoxAward =
+							var boxAward =
 								otherCollider.gameObject.GetComponent<CombinePanelBoxAward>(); //落点在箱子区，代表宝箱奖励，不能落入
 
 							//未解锁合成位，依然不能落入
-							if (!hasCombineFishIndex.IsLock() && !(null != isBoxAward && isBoxAward.IsBoxAwardShowing()))
+							if (!panelIndex.IsLock() && !(null != boxAward && boxAward.IsBoxAwardShowing()))
 								break;
 							else
 							{
@@ -558,25 +558,25 @@ namespace DefaultNamespace
 						/// Graph --->  格子  
 						for (int z = 0; z < father.childCount; z++)
 						{
-							var isCombineIndex = father.GetChild(z).GetComponent<CombineFishIndex>();
-							var combine = father.GetChild(z).GetComponent<FishMoveCombine>();
-							if (null != combine && combine.isAutoCombining)
+							var childIndex = father.GetChild(z).GetComponent<CombineFishIndex>();
+							var childFish = father.GetChild(z).GetComponent<FishMoveCombine>();
+							if (null != childFish && childFish.isAutoCombining)
 							{
 								break;
 							}
 
 
-							if (null != isCombineIndex && isCombineIndex.GetIndex() == index)
+							if (null != childIndex && childIndex.GetIndex() == index)
 							{
-								var curIndex = gameObject.GetComponent<CombineFishIndex>();
-								if (curIndex != null)
+								var ownIndex = gameObject.GetComponent<CombineFishIndex>();
+								if (ownIndex != null)
 								{
 									// Swap: this tile takes the occupant's position and index, and
 									// the occupant takes this tile's start position and old index.
-									transform.localPosition = isCombineIndex.gameObject.transform.localPosition;
-									isCombineIndex.gameObject.transform.localPosition = beginDragPosition;
-									isCombineIndex.SetIndex(curIndex.GetIndex());
-									curIndex.SetIndex(index);
+									transform.localPosition = childIndex.gameObject.transform.localPosition;
+									childIndex.gameObject.transform.localPosition = beginDragPosition;
+									childIndex.SetIndex(ownIndex.GetIndex());
+									ownIndex.SetIndex(index);
 									return;
 								}
 							}
@@ -740,11 +740,11 @@ namespace DefaultNamespace
 			removeFishAction?.Invoke(targetFishObj, mFishModel.level);
 
 
-			CombineFishIndex combineFishIndex = targetFishObj.GetComponent<CombineFishIndex>();
-			CombineFishIndex combineFishIndex2 = gameObject.GetComponent<CombineFishIndex>();
-			int index = combineFishIndex.GetIndex();
-			combineFishIndex.SetIndex(combineFishIndex2.GetIndex());
-			combineFishIndex2.SetIndex(index);
+			CombineFishIndex targetFishIndex = targetFishObj.GetComponent<CombineFishIndex>();
+			CombineFishIndex ownFishIndex = gameObject.GetComponent<CombineFishIndex>();
+			int index = targetFishIndex.GetIndex();
+			targetFishIndex.SetIndex(ownFishIndex.GetIndex());
+			ownFishIndex.SetIndex(index);
 
 			Debug.Log("恭喜升级");
 			// The level is raised before the per-level tables are read, so they are indexed with
