@@ -117,9 +117,8 @@ namespace DefaultNamespace
             //鱼的等级
             this.fishLevelText.text = $"Lv.{fishModel.level}";
             
-            var topLevelFishType = mFishModel.topLevelFishType;
             //替换鱼图片
-            UpdateFishImg(topLevelFishType);
+            UpdateFishImg(mFishModel.topLevelFishType);
 
             //自动移动
             DoAutoMove();

@@ -147,10 +147,7 @@ namespace DefaultNamespace
 
 			fishLevelText.text = "Lv." + mFishModel.level;
 
-			var topLevelFishType = mFishModel.topLevelFishType;
-
-
-			UpdateFishImg(topLevelFishType);
+			UpdateFishImg(mFishModel.topLevelFishType);
 
 			// The int overload of Random.Range excludes the upper bound, so the first coin tip
 			// appears after 1, 2 or 3 seconds. This staggers tiles that were created together.
@@ -497,9 +494,6 @@ namespace DefaultNamespace
 							// blocks chaining into a merge in progress.
 							break;
 						}
-
-						var hashCode = gameObject.GetInstanceID();
-						var otherHashCode = otherCollider.gameObject.GetInstanceID();
 
 						FishModel fishModel = otherFish.GetFishModel();
 						if (fishModel != null && gameObject.GetInstanceID() !=
