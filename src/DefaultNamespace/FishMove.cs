@@ -149,28 +149,28 @@ namespace DefaultNamespace
         {
             var dtSequence = DOTween.Sequence();
 
-            var scaleX = 0f;
-            var scaleZ = 0f;
+            var stretchScaleX = 0f;
+            var restScaleX = 0f;
             if (currentFishMoveDirection == FishMoveDirection.Right)
             {
                 // The negative x scale mirrors the sprite when the fish faces right. Y and Z use
                 // the absolute value so only the horizontal flip varies.
-                scaleX = -1.2f;
-                scaleZ = -1f;
+                stretchScaleX = -1.2f;
+                restScaleX = -1f;
             }
             else
             {
-                scaleX = 1.2f;
-                scaleZ = 1f;
+                stretchScaleX = 1.2f;
+                restScaleX = 1f;
             }
 
-            var compress0 = fish.transform.DOScaleX(scaleX, 0.5f);
-            var compress0Y = fish.transform.DOScaleY(Math.Abs(scaleX), 0.5f);
-            var compress0Z = fish.transform.DOScaleZ(Math.Abs(scaleX), 0.5f);
+            var compress0 = fish.transform.DOScaleX(stretchScaleX, 0.5f);
+            var compress0Y = fish.transform.DOScaleY(Math.Abs(stretchScaleX), 0.5f);
+            var compress0Z = fish.transform.DOScaleZ(Math.Abs(stretchScaleX), 0.5f);
 
-            var compress1 = fish.transform.DOScaleX(scaleZ, 0.5f);
-            var compress1Y = fish.transform.DOScaleY(Math.Abs(scaleZ), 0.5f);
-            var compress1Z = fish.transform.DOScaleZ(Math.Abs(scaleZ), 0.5f);
+            var compress1 = fish.transform.DOScaleX(restScaleX, 0.5f);
+            var compress1Y = fish.transform.DOScaleY(Math.Abs(restScaleX), 0.5f);
+            var compress1Z = fish.transform.DOScaleZ(Math.Abs(restScaleX), 0.5f);
 
             dtSequence.Append(compress0);
             dtSequence.Join(compress0Y);
@@ -253,10 +253,10 @@ namespace DefaultNamespace
             }
 
             //开始自动移动
-            var settingsExtensions = gameObject.transform.DOLocalMove(new Vector3(targetX, targetY, 0),
+            var moveTween = gameObject.transform.DOLocalMove(new Vector3(targetX, targetY, 0),
                 AppConst.isAccelerateModel ? 0.8f : 2f);
-            settingsExtensions.SetId(FishMoveAnimation);
-            settingsExtensions.OnComplete(() =>
+            moveTween.SetId(FishMoveAnimation);
+            moveTween.OnComplete(() =>
             {
                 //球方向设置为原方向的反方向
                 if (transform.localPosition.x >= (container.rect.size.x / 2 - rt.rect.width * rt.pivot.x))
