@@ -13,8 +13,7 @@ namespace FishGame.Utils
         //2.字典转json
         public static string DictionaryToJson(Dictionary<int, double> myDic)
         {
-            var jsonStr = JsonConvert.SerializeObject(myDic);
-            return jsonStr;
+            return JsonConvert.SerializeObject(myDic);
         }
 
         //3.json转字典
@@ -22,23 +21,20 @@ namespace FishGame.Utils
         {
             // The integer keys are read back from the JSON property names that SerializeObject
             // wrote as strings.
-            Dictionary<int, double> myJsonDic = JsonConvert.DeserializeObject<Dictionary<int, double>>(jsonStr);
-            return myJsonDic;
+            return JsonConvert.DeserializeObject<Dictionary<int, double>>(jsonStr);
         }
 
         //2.列表转json
         public static string ListToJson(List<FishModel> myDic)
         {
-            var jsonStr = JsonConvert.SerializeObject(myDic);
-            return jsonStr;
+            return JsonConvert.SerializeObject(myDic);
         }
 
         //3.json转列表
         public static List<FishModel> JsonToList(string jsonStr)
         {
             // Deserializing the text "null" returns null, so callers should check the result.
-            List<FishModel> myJsonDic = JsonConvert.DeserializeObject<List<FishModel>>(jsonStr);
-            return myJsonDic;
+            return JsonConvert.DeserializeObject<List<FishModel>>(jsonStr);
         }
 
         /// <summary>
@@ -60,8 +56,7 @@ namespace FishGame.Utils
 
         public static List<int> FastAddFishJsonToList(string jsonStr)
         {
-            var list = JsonConvert.DeserializeObject<List<int>>(jsonStr);
-            return list;
+            return JsonConvert.DeserializeObject<List<int>>(jsonStr);
         }
     }
 }
