@@ -25,9 +25,9 @@ namespace FishGame.Utils
         }
 
         //2.列表转json
-        public static string ListToJson(List<FishModel> myDic)
+        public static string ListToJson(List<FishModel> fishList)
         {
-            return JsonConvert.SerializeObject(myDic);
+            return JsonConvert.SerializeObject(fishList);
         }
 
         //3.json转列表
