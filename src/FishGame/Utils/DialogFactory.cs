@@ -58,9 +58,9 @@ namespace FishGame.Utils
         {
             //当前有弹窗，则关闭自动合成特效
             MessageManager.SendShowingAutoCombineTexiao(false);
-            GameObject dt = ResourcesMgr.GetInstance()
+            GameObject dialog = ResourcesMgr.GetInstance()
                 .LoadAsset(StringEnum.GetStringValue(dialogName), false);
-            if (null == dt)
+            if (null == dialog)
             {
                 return null;
             }
@@ -69,11 +69,11 @@ namespace FishGame.Utils
             // exist in the scene.
             if (parent == null)
             {
-                dt.transform.SetParent(GameObject.Find("Canvas").transform, false);
+                dialog.transform.SetParent(GameObject.Find("Canvas").transform, false);
             }
             else
             {
-                dt.transform.SetParent(parent, false);
+                dialog.transform.SetParent(parent, false);
             }
 
             // Every dialog except the tip and HTTP-error dialogs mutes the coin sound until
@@ -89,7 +89,7 @@ namespace FishGame.Utils
                     break;
             }
 
-            return dt;
+            return dialog;
         }
     }
 

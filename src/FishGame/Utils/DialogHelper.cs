@@ -6,16 +6,16 @@ namespace FishGame.Utils
 {
     public static class DialogHelper
     {
-        public static void Show(this GameObject dt)
+        public static void Show(this GameObject dialog)
         {
-            dt.SetActive(true);
+            dialog.SetActive(true);
         }
 
 
         /// <summary>
         /// Passing false leaves the coin sound muted, for example when another dialog stays open.
         /// </summary>
-        public static void Dismiss(this GameObject dt, bool isEnableAudio = true)
+        public static void Dismiss(this GameObject dialog, bool isEnableAudio = true)
         {
             if (isEnableAudio)
             {
@@ -27,7 +27,7 @@ namespace FishGame.Utils
 
             // DestroyImmediate removes the object at once, so the dialog must not be used after
             // this call.
-            Object.DestroyImmediate(dt);
+            Object.DestroyImmediate(dialog);
         }
     }
 }
