@@ -75,13 +75,13 @@ public class TimeManager : MonoBehaviour
     /// </summary>
     public string FormatTime(int totalSeconds, int type)
     {
-        int AllHour = (int)totalSeconds / 3600;
+        int AllHour = totalSeconds / 3600;
         string showAllHour = AllHour < 10 ? "0" + AllHour : AllHour.ToString();
 
-        int AllMinute = (int)(totalSeconds - AllHour * 3600) / 60;
+        int AllMinute = (totalSeconds - AllHour * 3600) / 60;
         string showAllMinute = AllMinute < 10 ? "0" + AllMinute : AllMinute.ToString();
 
-        int AllSecond = (int)(totalSeconds - AllHour * 3600 - AllMinute * 60);
+        int AllSecond = totalSeconds - AllHour * 3600 - AllMinute * 60;
         string showAllSecond = AllSecond < 10 ? "0" + AllSecond : AllSecond.ToString();
 
         if (type == 1)
