@@ -64,9 +64,7 @@ public class TimeManager : MonoBehaviour
         TimeSpan ts = now.Subtract(past);
 
         // Fractional seconds are dropped.
-        int seconds = (int)ts.TotalSeconds;
-
-        return seconds;
+        return (int)ts.TotalSeconds;
     }
 
     /// <summary>

@@ -50,10 +50,8 @@ namespace FishGame
             }
 
             // Tall (X-style) screens get a separate background sprite.
-            Sprite sprite = ResourcesMgr.GetInstance().LoadResource<Sprite>(
+            mainBg.sprite = ResourcesMgr.GetInstance().LoadResource<Sprite>(
                 ScreenUtils.IsXScreen() ? "UI/Sprite/bg_login_xx" : "UI/Sprite/bg_login", false);
-
-            mainBg.sprite = sprite;
         }
 
         private void InitTracking()
