@@ -32,13 +32,13 @@ namespace FishGame.UI.Dialog
         /// indexed by level, so the chosen index must exist in that table.
         /// </summary>
         public void InitInfo(int tag, int unlockFishLevel, int awardAmount, int currentDiamondsAmount,
-            System.Action<bool> _onDialogCloseAction)
+            System.Action<bool> onDialogCloseAction)
         {
             // The countdown and the requesting flag are reset on every InitInfo so a reused dialog
             // waits the full 2 seconds again and its buttons answer.
             _closeBtnCountDownTime = btnCountDownTime;
             isRequesting = false;
-            this._onDialogCloseAction = _onDialogCloseAction;
+            _onDialogCloseAction = onDialogCloseAction;
             StartCoroutine(nameof(StartCloseBtnTextCountDown));
 
             awardText.text = "并获得" + awardAmount + "钻石";

@@ -19,9 +19,9 @@ namespace FishGame.UI.Dialog
 
         private System.Action _onDialogCloseAction;
 
-        public void InitInfo(int unlockFishLevel, System.Action _onDialogCloseAction)
+        public void InitInfo(int unlockFishLevel, System.Action onDialogCloseAction)
         {
-            this._onDialogCloseAction = _onDialogCloseAction;
+            _onDialogCloseAction = onDialogCloseAction;
 
             fishImg.sprite = Resources.Load<Sprite>(Constant.AppConst.fishPicSpecial[unlockFishLevel]);
             txtFishName.text = "Lv.50 " + Constant.AppConst.fishNameSpecial[unlockFishLevel];
