@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace FishGame.UI.Dialog
 {
     /// <summary>
-    /// Shown for special fish; the level label is fixed at 50 and unlockFishLevel indexes the
+    /// Shown for special fish; the level label is fixed at 50 and specialFishType indexes the
     /// special tables.
     /// </summary>
     public class UnLockNewSpecialFishAwardDialog : MonoBehaviour
@@ -19,12 +19,12 @@ namespace FishGame.UI.Dialog
 
         private System.Action _onDialogCloseAction;
 
-        public void InitInfo(int unlockFishLevel, System.Action onDialogCloseAction)
+        public void InitInfo(int specialFishType, System.Action onDialogCloseAction)
         {
             _onDialogCloseAction = onDialogCloseAction;
 
-            fishImg.sprite = Resources.Load<Sprite>(Constant.AppConst.fishPicSpecial[unlockFishLevel]);
-            txtFishName.text = "Lv.50 " + Constant.AppConst.fishNameSpecial[unlockFishLevel];
+            fishImg.sprite = Resources.Load<Sprite>(Constant.AppConst.fishPicSpecial[specialFishType]);
+            txtFishName.text = "Lv.50 " + Constant.AppConst.fishNameSpecial[specialFishType];
         }
 
         private void OnEnable()
