@@ -593,7 +593,7 @@ namespace DefaultNamespace
 			}
 		}
 
-		private void PrepareToCombine(FishMoveCombine otherFish, GameObject otherCollider)
+		private void PrepareToCombine(FishMoveCombine otherFish, GameObject otherFishObj)
 		{
 			// Both tiles are locked before any dialog or request, so neither can be dragged while
 			// the merge is pending.
@@ -616,11 +616,11 @@ namespace DefaultNamespace
 				if (model.level == 50)
 				{
 					//当到第50级特殊处理
-					Request50SpecialFishType((int tag) => { ShowUnLockNewFishAwardDialog(model.level, otherCollider, tag); });
+					Request50SpecialFishType((int tag) => { ShowUnLockNewFishAwardDialog(model.level, otherFishObj, tag); });
 				}
 				else
 				{
-					ShowUnLockNewFishAwardDialog(model.level, otherCollider, 0);
+					ShowUnLockNewFishAwardDialog(model.level, otherFishObj, 0);
 				}
 
 				return;
@@ -629,13 +629,13 @@ namespace DefaultNamespace
 			{
 				Request50SpecialFishType(tag =>
 				{
-					ShowUnlockSpecialFishDialog(otherCollider, tag);
+					ShowUnlockSpecialFishDialog(otherFishObj, tag);
 				});
 			}
 			else
 			{
 				//直接合成
-				DoCombine(otherCollider);
+				DoCombine(otherFishObj);
 			}
 		}
 
@@ -702,7 +702,7 @@ namespace DefaultNamespace
 			}
 		}
 
-		private void ShowUnlockSpecialFishDialog(GameObject collider, int tag)
+		private void ShowUnlockSpecialFishDialog(GameObject otherFishObj, int tag)
 		{
 			GameObject specialFishDialog =
 				DialogFactory.CreateDialog(DialogFactory.DialogName.UnLockNewSpecialFishDialog);
@@ -712,7 +712,7 @@ namespace DefaultNamespace
 				script.InitInfo(tag, () =>
 				{
 					DialogHelper.Dismiss(specialFishDialog);
-					DoCombine(collider, tag);
+					DoCombine(otherFishObj, tag);
 				});
 			}
 		}
