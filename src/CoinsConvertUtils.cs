@@ -19,79 +19,79 @@ public class CoinsConvertUtils : MonoBehaviour
         {
             if (value >= 1e45)
             {
-                var newvalue = value * 1.0 / 1e+45;
+                var newvalue = value / 1e+45;
                 return newvalue.ToString("0.00") + "Qt";
             }
             else
             if (value >= 1e42)
             {
-                var newvalue = value * 1.0 / 1e+42;
+                var newvalue = value / 1e+42;
                 return newvalue.ToString("0.00") + "T";
             }
             else
             if (value >= 1e39)
             {
-                var newvalue = value * 1.0 / 1e+39;
+                var newvalue = value / 1e+39;
                 return newvalue.ToString("0.00") + "D";
             }
             else if (value >= 1e+36)
             {
-                var newvalue = value * 1.0 / 1e+36;
+                var newvalue = value / 1e+36;
                 return newvalue.ToString("0.00") + "U";
             }
             else if (value >= 1e+33)
             {
-                var newvalue = value * 1.0 / 1e+33;
+                var newvalue = value / 1e+33;
                 return newvalue.ToString("0.00") + "d";
             }
             else if (value >= 1e+30)
             {
-                var newvalue = value * 1.0 / 1e+30;
+                var newvalue = value / 1e+30;
                 return newvalue.ToString("0.00") + "n";
             }
             else if (value >= 1e+27)
             {
-                var newvalue = value * 1.0 / 1e+27;
+                var newvalue = value / 1e+27;
                 return newvalue.ToString("0.00") + "o";
             }
             else if (value >= 1e+24)
             {
-                var newvalue = value * 1.0 / 1e+24;
+                var newvalue = value / 1e+24;
                 return newvalue.ToString("0.00") + "S";
             }
             else if (value >= 1e+21)
             {
-                var newvalue = value * 1.0 / 1e+21;
+                var newvalue = value / 1e+21;
                 return newvalue.ToString("0.00") + "s";
             }
             else if (value >= 1.0e+18)
             {
-                var newvalue = value * 1.0 / 1e+18;
+                var newvalue = value / 1e+18;
                 return newvalue.ToString("0.00") + "Q";
             }
             else if (value >= 1e+15)
             {
-                var newvalue = value * 1.0 / 1e+15;
+                var newvalue = value / 1e+15;
                 return newvalue.ToString("0.00") + "q";
             }
             else if (value >= 1e+12)
             {
-                var newvalue = value * 1.0 / 1e+12;
+                var newvalue = value / 1e+12;
                 return newvalue.ToString("0.00") + "t";
             }
             else if (value >= 1e+9)
             {
-                var newvalue = value * 1.0 / 1e+9;
+                var newvalue = value / 1e+9;
                 return newvalue.ToString("0.00") + "B";
             }
             else if (value >= 1e+6)
             {
-                var newvalue = value * 1.0 / 1e+6;
+                var newvalue = value / 1e+6;
                 return newvalue.ToString("0.00") + "M";
             }
             else if (value >= 1e+3)
             {
-                var newvalue = value * 1.0 / 1e+3;
+                var newvalue = value / 1e+3;
                 return newvalue.ToString("0.00") + "K";
             }
             // Below 1000 there is no suffix, and trailing zeros are dropped: 12.5 gives "12.5" and
