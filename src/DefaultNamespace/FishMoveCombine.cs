@@ -473,11 +473,10 @@ namespace DefaultNamespace
 
 		private void DoCombine(Vector3 globalMousePos, PointerEventData eventData)
 		{
-			Vector2 v = globalMousePos;
 			// The probe radius is one tenth of the tile width after scale conversion, so only
 			// tiles close to the drop point are hit.
 			Collider2D[] allColliders =
-				Physics2D.OverlapCircleAll(v, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 10);
+				Physics2D.OverlapCircleAll(globalMousePos, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 10);
 
 
 			if (allColliders.Length != 0)
@@ -858,9 +857,8 @@ namespace DefaultNamespace
 	     */
 		private void DoRecoveryFish(Vector3 globalMousePos)
 		{
-			Vector2 v = globalMousePos;
 			Collider2D[] allColliders =
-				Physics2D.OverlapCircleAll(v, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 5);
+				Physics2D.OverlapCircleAll(globalMousePos, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 5);
 
 			if (allColliders.Length != 0)
 			{
