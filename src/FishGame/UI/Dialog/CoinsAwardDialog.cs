@@ -28,7 +28,7 @@ namespace FishGame.UI.Dialog
         /// Seconds before btnGetOne appears. InitInfo sets it back to 2 every time, so a reused
         /// dialog counts down again.
         /// </summary>
-        private int _closeBtnCountDownTime = 2;
+        private int _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
 
         private System.Action _onDialogCloseAction;
 
@@ -57,7 +57,7 @@ namespace FishGame.UI.Dialog
         {
             this.adSceneId = adSceneId;
             this.counterActionSceneId = counterActionSceneId;
-            _closeBtnCountDownTime = 2;
+            _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
             _onDialogCloseAction = onDialogCloseAction;
             _onDialogOKAction = onDialogOKAction;
             this.rewardChannel = rewardChannel;

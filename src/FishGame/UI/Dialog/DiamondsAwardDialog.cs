@@ -22,7 +22,7 @@ namespace FishGame.UI.Dialog
         /// <summary>
         /// Seconds before btnGetOne appears. InitInfo sets it back to 2 on every call.
         /// </summary>
-        private int _closeBtnCountDownTime = 2;
+        private int _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
 
         private System.Action _onDialogCloseAction;
 
@@ -49,7 +49,7 @@ namespace FishGame.UI.Dialog
         {
             this.adSceneId = adSceneId;
             this.counterActionSceneId = counterActionSceneId;
-            _closeBtnCountDownTime = 2;
+            _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
             titleText.text = titleStr;
             awardText.text = contentStr;
             _onDialogCloseAction = onDialogCloseAction;

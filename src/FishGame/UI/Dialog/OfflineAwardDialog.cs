@@ -22,7 +22,7 @@ namespace FishGame.UI.Dialog
         private Action _onDialogCloseAction;
         private Action _onDialogOKAction;
         private RewardChannel rewardChannel;
-        private int _closeBtnCountDownTime = 2;    //关闭按钮倒计时
+        private int _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;    //关闭按钮倒计时
         private bool isRequesting;
 
         private void OnEnable()
@@ -36,7 +36,7 @@ namespace FishGame.UI.Dialog
         {
             // Reset on every open so the single-claim button always appears two seconds after
             // InitInfo.
-            _closeBtnCountDownTime = 2;
+            _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
             _onDialogCloseAction = onDialogCloseAction;
             _onDialogOKAction = onDialogOKAction;
             this.rewardChannel = rewardChannel;

@@ -21,7 +21,7 @@ namespace FishGame.UI.Dialog
         public GameObject btnOneClaim;
         private SignStateEntity currentSignEntity;
         private bool isClaimBtnClickable;
-        private int _closeBtnCountDownTime = 2;    //关闭按钮倒计时
+        private int _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;    //关闭按钮倒计时
 
         private void OnEnable()
         {
@@ -105,7 +105,7 @@ namespace FishGame.UI.Dialog
                 isClaimBtnClickable = true;
                 // Reset before each start, so a reopened dialog shows the single-claim button
                 // after another two seconds.
-                _closeBtnCountDownTime = 2;
+                _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
                 StartCoroutine("StartSignCloseBtnTextCountDown");
             }
         }

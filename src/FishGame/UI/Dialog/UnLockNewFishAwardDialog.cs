@@ -23,7 +23,7 @@ namespace FishGame.UI.Dialog
 
         public Text txtFishName;
         private const int btnCountDownTime = 2;
-        private int _closeBtnCountDownTime = 2;
+        private int _closeBtnCountDownTime = btnCountDownTime;
         private System.Action<bool> _onDialogCloseAction;
         private bool isRequesting = false;
 
