@@ -500,7 +500,7 @@ namespace DefaultNamespace
 						    fishModel.level == mFishModel.level)
 						{
 							// Level 50 is the cap. Equal level-50 tiles never merge.
-							if (mFishModel.level >= 50)
+							if (mFishModel.level >= AppConst.maxFishLevel)
 							{
 								ToastManager.GetInstance().CreatToast("已经满级，无法合成");
 								Debug.Log("已经满级，无法合成");
@@ -612,7 +612,7 @@ namespace DefaultNamespace
 			if (model.level > PlayerPrefsUtils.GetMaxUnLockFishLevel())
 			{
 				//大于最高解锁鱼则弹出解锁框
-				if (model.level == 50)
+				if (model.level == AppConst.maxFishLevel)
 				{
 					//当到第50级特殊处理
 					Request50SpecialFishType((int tag) => { ShowUnLockNewFishAwardDialog(model.level, otherFishObj, tag); });
@@ -624,7 +624,7 @@ namespace DefaultNamespace
 
 				return;
 			}
-			else if (model.level == 50)
+			else if (model.level == AppConst.maxFishLevel)
 			{
 				Request50SpecialFishType(tag =>
 				{
@@ -676,7 +676,7 @@ namespace DefaultNamespace
 				foreach (Collider2D otherCollider in allColliders)
 				{
 					//已经满级，则可以回收自身到最高等级
-					if (mFishModel.level >= 50)
+					if (mFishModel.level >= AppConst.maxFishLevel)
 					{
 						DoStand();
 						Debug.Log("已经满级，无法合成");

@@ -113,12 +113,12 @@ namespace FishGame.UI.Dialog
                 int currentLevel = i + 1;
                 // Levels from 50 up share the displayed level 50. They pick their name and art by
                 // specialIndex instead, e.g. row 51 gives specialIndex 2.
-                var isSpecialLevel =  currentLevel >= 50;
+                var isSpecialLevel =  currentLevel >= AppConst.maxFishLevel;
                 int specialIndex = 0;
                 if (isSpecialLevel)
                 {
-                    specialIndex = currentLevel - 50 + 1;
-                    currentLevel = 50;
+                    specialIndex = currentLevel - AppConst.maxFishLevel + 1;
+                    currentLevel = AppConst.maxFishLevel;
                 }
                 
                 textLevel.text = "Lv." + currentLevel;
