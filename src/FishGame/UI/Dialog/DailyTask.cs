@@ -210,7 +210,7 @@ namespace FishGame.UI.Dialog
                 case 0:
                     // Task 11 opens the eat-fish game. Every unfinished task then closes the task
                     // dialog.
-                    if (taskItemEntity.taskId == 11)
+                    if (taskItemEntity.taskId == DailyTaskIdEnum.PLAY_LITTLE_GAME)
                     {
                         MessageManager.SendOpenEatFishGame();
                     }

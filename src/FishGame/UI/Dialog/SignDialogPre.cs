@@ -155,7 +155,7 @@ namespace FishGame.UI.Dialog
             {
                 LoadingUtils.DismissLoading();
                 CounterUtils.SendCheckInCounter(isDouble ? 1 : 0);
-                ApiRepository.Instance.SendDailyTaskAction(1);
+                ApiRepository.Instance.SendDailyTaskAction(DailyTaskIdEnum.DAILY_SIGN);
                 
                 // On double claims the local currency is raised by twice the base amount, matching
                 // the doubled flag sent to the server.
