@@ -266,7 +266,7 @@ namespace FishGame.UI.Dialog
         /// time -1 means all rewards are claimed, 0 means one can be claimed now, and a positive
         /// value is the seconds left, e.g. 90 shows "01:30 后领取".
         /// </summary>
-        public void UpdateLoveUI(long time)
+        public void UpdateOnlineUI(long time)
         {
             try
             {

@@ -2193,7 +2193,7 @@ namespace FishGame.UI.Page
                 onlineRewardCountDownText.text = _onlineCountDownTime > 0
                     ? string.Format("{0:D2}:{1:D2}", _onlineCountDownTime / 60, _onlineCountDownTime % 60)
                     : "";
-                onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateLoveUI(_onlineCountDownTime);
+                onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateOnlineUI(_onlineCountDownTime);
             }
 
             FetchOnlineTime();
@@ -2215,7 +2215,7 @@ namespace FishGame.UI.Page
                         onlineRewardCountDownText.text = "";
                         onlineRewardTipsText.gameObject.SetActive(false);
                         onlineRewardStateText.text = "领红包";
-                        onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateLoveUI(0);
+                        onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateOnlineUI(0);
                         if (shake != null)
                         {
                             shake.StartShake();
@@ -2234,7 +2234,7 @@ namespace FishGame.UI.Page
                         onlineRewardCountDownText.text = "";
                         onlineRewardTipsText.gameObject.SetActive(false);
                         onlineRewardStateText.text = "已领完";
-                        onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateLoveUI(-1);
+                        onlineDialog.GetComponent<OnlineDialogUIForm>().UpdateOnlineUI(-1);
                     }
                 }
                 else
