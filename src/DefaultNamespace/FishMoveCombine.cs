@@ -147,15 +147,12 @@ namespace DefaultNamespace
 
 			fishLevelText.text = "Lv." + mFishModel.level;
 
-			var topLevelFishType = mFishModel.topLevelFishType;
-
-
-			UpdateFishImg(topLevelFishType);
+			UpdateFishImg(mFishModel.topLevelFishType);
 
 			// The int overload of Random.Range excludes the upper bound, so the first coin tip
 			// appears after 1, 2 or 3 seconds. This staggers tiles that were created together.
-			var random = UnityEngine.Random.Range(1, 4);
-			Invoke("ShowFishProduceCoinsTips", random);
+			var firstTipDelay = UnityEngine.Random.Range(1, 4);
+			Invoke("ShowFishProduceCoinsTips", firstTipDelay);
 		}
 
 		private void UpdateFishImg(int topLevelFishType)
@@ -183,31 +180,31 @@ namespace DefaultNamespace
 			// One flip cycle. It scales X to ±1.2 while Y and Z go to 1.2, then X goes to ±1 with
 			// Y and Z at 1. The sign of X mirrors the sprite for the facing direction.
 			var seq = DOTween.Sequence();
-			var endValueX = 0f;
-			var endValueY = 0f;
+			var stretchScaleX = 0f;
+			var restScaleX = 0f;
 			if (currentFishMoveDirection == FishMoveDirection.Right)
 			{
-				endValueX = -1.2f;
-				endValueY = -1f;
+				stretchScaleX = -1.2f;
+				restScaleX = -1f;
 			}
 			else
 			{
-				endValueX = 1.2f;
-				endValueY = 1f;
+				stretchScaleX = 1.2f;
+				restScaleX = 1f;
 			}
 
 			// Y and Z use the absolute value, so only the X axis ever goes negative.
-			Tweener fis = fish.transform.DOScaleX(endValueX, 0.5f);
-			Tweener figure = fish.transform.DOScaleY(Math.Abs(endValueX), 0.5f);
-			Tweener y = fish.transform.DOScaleZ(Math.Abs(endValueX), 0.5f);
+			Tweener stretchX = fish.transform.DOScaleX(stretchScaleX, 0.5f);
+			Tweener stretchY = fish.transform.DOScaleY(Math.Abs(stretchScaleX), 0.5f);
+			Tweener stretchZ = fish.transform.DOScaleZ(Math.Abs(stretchScaleX), 0.5f);
 
-			Tweener aa1 = fish.transform.DOScaleX(endValueY, 0.5f);
-			Tweener aa2 = fish.transform.DOScaleY(Math.Abs(endValueY), 0.5f);
-			Tweener aa3 = fish.transform.DOScaleZ(Math.Abs(endValueY), 0.5f);
+			Tweener restX = fish.transform.DOScaleX(restScaleX, 0.5f);
+			Tweener restY = fish.transform.DOScaleY(Math.Abs(restScaleX), 0.5f);
+			Tweener restZ = fish.transform.DOScaleZ(Math.Abs(restScaleX), 0.5f);
 
 
-			seq.Append(fis).Join(figure).Join(y);
-			seq.Append(aa1).Join(aa2).Join(aa3);
+			seq.Append(stretchX).Join(stretchY).Join(stretchZ);
+			seq.Append(restX).Join(restY).Join(restZ);
 			seq.SetId(FishStandAnimation);
 			seq.SetAutoKill();
 			seq.OnStepComplete(() => { });
@@ -376,25 +373,25 @@ namespace DefaultNamespace
 
 			TextCoinsTapClaim.text = "+" + CoinsConvertUtils.TransUnit(produceCoins);
 
-			var imgFishProduceTransform = TextCoinsTapClaim.transform;
+			var tipTransform = TextCoinsTapClaim.transform;
 			// The text starts fully transparent and fades in while rising 5 units. It holds for 1
 			// second, then rises 10 more while fading out.
 			Color color = TextCoinsTapClaim.color;
 			color.a = 0;
 			TextCoinsTapClaim.color = color;
 			var seq = DOTween.Sequence();
-			Tweener x = imgFishProduceTransform.DOLocalMoveY(imgFishProduceTransform.localPosition.y + 5f, 0.4f, false);
-			Tweener yy = imgFishProduceTransform.DOLocalMoveY(imgFishProduceTransform.localPosition.y + 15f, 0.4f, false);
-			Tweener c = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 1), 0.4f);
-			Tweener t = ImgCoinsTapClaim.DOFade(1, 0.4f);
+			Tweener riseIn = tipTransform.DOLocalMoveY(tipTransform.localPosition.y + 5f, 0.4f, false);
+			Tweener riseOut = tipTransform.DOLocalMoveY(tipTransform.localPosition.y + 15f, 0.4f, false);
+			Tweener textFadeIn = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 1), 0.4f);
+			Tweener coinFadeIn = ImgCoinsTapClaim.DOFade(1, 0.4f);
 
-			Tweener x1 = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 0), 0.4f);
-			Tweener y1 = ImgCoinsTapClaim.DOFade(0, 0.4f);
+			Tweener textFadeOut = TextCoinsTapClaim.DOColor(new Color(color.r, color.g, color.b, 0), 0.4f);
+			Tweener coinFadeOut = ImgCoinsTapClaim.DOFade(0, 0.4f);
 
 
-			seq.Append(x).Join(c).Join(t);
+			seq.Append(riseIn).Join(textFadeIn).Join(coinFadeIn);
 			seq.AppendInterval(1f);
-			seq.Append(yy).Join(x1).Join(y1);
+			seq.Append(riseOut).Join(textFadeOut).Join(coinFadeOut);
 			seq.SetAutoKill();
 			seq.SetId(FishProduceAnimation);
 			// Both the kill and the complete callback reset the position, so an interrupted tip
@@ -414,18 +411,18 @@ namespace DefaultNamespace
 
 				produceCoinAction?.Invoke(produceCoins);
 
-				var random = 5f;
+				var produceInterval = 5f;
 
 				if (AppConst.fishProduceInterval.ContainsKey(mFishModel.level))
 				{
 					// Interval values are in milliseconds and fall back to 5 seconds when the
 					// level has no entry. Accelerate mode scales the interval by 0.7, so 5 seconds
 					// becomes 3.5.
-					random = AppConst.fishProduceInterval[mFishModel.level] / 1000f;
+					produceInterval = AppConst.fishProduceInterval[mFishModel.level] / 1000f;
 				}
 
 
-				Invoke("ShowFishProduceCoinsTips", Constant.AppConst.isAccelerateModel ? random * 0.7F : random);
+				Invoke("ShowFishProduceCoinsTips", Constant.AppConst.isAccelerateModel ? produceInterval * 0.7F : produceInterval);
 			});
 		}
 
@@ -476,11 +473,10 @@ namespace DefaultNamespace
 
 		private void DoCombine(Vector3 globalMousePos, PointerEventData eventData)
 		{
-			Vector2 v = globalMousePos;
 			// The probe radius is one tenth of the tile width after scale conversion, so only
 			// tiles close to the drop point are hit.
 			Collider2D[] allColliders =
-				Physics2D.OverlapCircleAll(v, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 10);
+				Physics2D.OverlapCircleAll(globalMousePos, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 10);
 
 
 			if (allColliders.Length != 0)
@@ -498,16 +494,13 @@ namespace DefaultNamespace
 							break;
 						}
 
-						var hashCode = gameObject.GetInstanceID();
-						var otherHashCode = otherCollider.gameObject.GetInstanceID();
-
 						FishModel fishModel = otherFish.GetFishModel();
 						if (fishModel != null && gameObject.GetInstanceID() !=
 						    otherCollider.gameObject.GetInstanceID() &&
 						    fishModel.level == mFishModel.level)
 						{
 							// Level 50 is the cap. Equal level-50 tiles never merge.
-							if (mFishModel.level >= 50)
+							if (mFishModel.level >= AppConst.maxFishLevel)
 							{
 								ToastManager.GetInstance().CreatToast("已经满级，无法合成");
 								Debug.Log("已经满级，无法合成");
@@ -529,17 +522,17 @@ namespace DefaultNamespace
 
 					foreach (Collider2D otherCollider in allColliders)
 					{
-						var hasCombineFishIndex = otherCollider.gameObject.GetComponent<CombinePanelIndex>();
-						if (hasCombineFishIndex != null)
+						var panelIndex = otherCollider.gameObject.GetComponent<CombinePanelIndex>();
+						if (panelIndex != null)
 						{
-							index = hasCombineFishIndex.GetIndex();
+							index = panelIndex.GetIndex();
 
 
-							var isBoxAward =
+							var boxAward =
 								otherCollider.gameObject.GetComponent<CombinePanelBoxAward>(); //落点在箱子区，代表宝箱奖励，不能落入
 
 							//未解锁合成位，依然不能落入
-							if (!hasCombineFishIndex.IsLock() && !(null != isBoxAward && isBoxAward.IsBoxAwardShowing()))
+							if (!panelIndex.IsLock() && !(null != boxAward && boxAward.IsBoxAwardShowing()))
 								break;
 							else
 							{
@@ -558,25 +551,25 @@ namespace DefaultNamespace
 						/// Graph --->  格子  
 						for (int z = 0; z < father.childCount; z++)
 						{
-							var isCombineIndex = father.GetChild(z).GetComponent<CombineFishIndex>();
-							var combine = father.GetChild(z).GetComponent<FishMoveCombine>();
-							if (null != combine && combine.isAutoCombining)
+							var childIndex = father.GetChild(z).GetComponent<CombineFishIndex>();
+							var childFish = father.GetChild(z).GetComponent<FishMoveCombine>();
+							if (null != childFish && childFish.isAutoCombining)
 							{
 								break;
 							}
 
 
-							if (null != isCombineIndex && isCombineIndex.GetIndex() == index)
+							if (null != childIndex && childIndex.GetIndex() == index)
 							{
-								var curIndex = gameObject.GetComponent<CombineFishIndex>();
-								if (curIndex != null)
+								var ownIndex = gameObject.GetComponent<CombineFishIndex>();
+								if (ownIndex != null)
 								{
 									// Swap: this tile takes the occupant's position and index, and
 									// the occupant takes this tile's start position and old index.
-									transform.localPosition = isCombineIndex.gameObject.transform.localPosition;
-									isCombineIndex.gameObject.transform.localPosition = beginDragPosition;
-									isCombineIndex.SetIndex(curIndex.GetIndex());
-									curIndex.SetIndex(index);
+									transform.localPosition = childIndex.gameObject.transform.localPosition;
+									childIndex.gameObject.transform.localPosition = beginDragPosition;
+									childIndex.SetIndex(ownIndex.GetIndex());
+									ownIndex.SetIndex(index);
 									return;
 								}
 							}
@@ -599,7 +592,7 @@ namespace DefaultNamespace
 			}
 		}
 
-		private void PrepareToCombine(FishMoveCombine otherFish, GameObject otherCollider)
+		private void PrepareToCombine(FishMoveCombine otherFish, GameObject otherFishObj)
 		{
 			// Both tiles are locked before any dialog or request, so neither can be dragged while
 			// the merge is pending.
@@ -619,29 +612,29 @@ namespace DefaultNamespace
 			if (model.level > PlayerPrefsUtils.GetMaxUnLockFishLevel())
 			{
 				//大于最高解锁鱼则弹出解锁框
-				if (model.level == 50)
+				if (model.level == AppConst.maxFishLevel)
 				{
 					//当到第50级特殊处理
-					Request50SpecialFishType((int tag) => { ShowUnLockNewFishAwardDialog(model.level, otherCollider, tag); });
+					Request50SpecialFishType((int tag) => { ShowUnLockNewFishAwardDialog(model.level, otherFishObj, tag); });
 				}
 				else
 				{
-					ShowUnLockNewFishAwardDialog(model.level, otherCollider, 0);
+					ShowUnLockNewFishAwardDialog(model.level, otherFishObj, 0);
 				}
 
 				return;
 			}
-			else if (model.level == 50)
+			else if (model.level == AppConst.maxFishLevel)
 			{
 				Request50SpecialFishType(tag =>
 				{
-					ShowUnlockSpecialFishDialog(otherCollider, tag);
+					ShowUnlockSpecialFishDialog(otherFishObj, tag);
 				});
 			}
 			else
 			{
 				//直接合成
-				DoCombine(otherCollider);
+				DoCombine(otherFishObj);
 			}
 		}
 
@@ -683,7 +676,7 @@ namespace DefaultNamespace
 				foreach (Collider2D otherCollider in allColliders)
 				{
 					//已经满级，则可以回收自身到最高等级
-					if (mFishModel.level >= 50)
+					if (mFishModel.level >= AppConst.maxFishLevel)
 					{
 						DoStand();
 						Debug.Log("已经满级，无法合成");
@@ -708,7 +701,7 @@ namespace DefaultNamespace
 			}
 		}
 
-		private void ShowUnlockSpecialFishDialog(GameObject collider, int tag)
+		private void ShowUnlockSpecialFishDialog(GameObject otherFishObj, int tag)
 		{
 			GameObject specialFishDialog =
 				DialogFactory.CreateDialog(DialogFactory.DialogName.UnLockNewSpecialFishDialog);
@@ -718,7 +711,7 @@ namespace DefaultNamespace
 				script.InitInfo(tag, () =>
 				{
 					DialogHelper.Dismiss(specialFishDialog);
-					DoCombine(collider, tag);
+					DoCombine(otherFishObj, tag);
 				});
 			}
 		}
@@ -740,11 +733,11 @@ namespace DefaultNamespace
 			removeFishAction?.Invoke(targetFishObj, mFishModel.level);
 
 
-			CombineFishIndex combineFishIndex = targetFishObj.GetComponent<CombineFishIndex>();
-			CombineFishIndex combineFishIndex2 = gameObject.GetComponent<CombineFishIndex>();
-			int index = combineFishIndex.GetIndex();
-			combineFishIndex.SetIndex(combineFishIndex2.GetIndex());
-			combineFishIndex2.SetIndex(index);
+			CombineFishIndex targetFishIndex = targetFishObj.GetComponent<CombineFishIndex>();
+			CombineFishIndex ownFishIndex = gameObject.GetComponent<CombineFishIndex>();
+			int index = targetFishIndex.GetIndex();
+			targetFishIndex.SetIndex(ownFishIndex.GetIndex());
+			ownFishIndex.SetIndex(index);
 
 			Debug.Log("恭喜升级");
 			// The level is raised before the per-level tables are read, so they are indexed with
@@ -864,9 +857,8 @@ namespace DefaultNamespace
 	     */
 		private void DoRecoveryFish(Vector3 globalMousePos)
 		{
-			Vector2 v = globalMousePos;
 			Collider2D[] allColliders =
-				Physics2D.OverlapCircleAll(v, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 5);
+				Physics2D.OverlapCircleAll(globalMousePos, SizeConvertUtils.Instance.ConvertScaleSize(gameObject.GetComponent<RectTransform>().rect.size.x) / 5);
 
 			if (allColliders.Length != 0)
 			{

@@ -21,7 +21,7 @@ namespace FishGame.UI.Dialog
         public GameObject btnOneClaim;
         private SignStateEntity currentSignEntity;
         private bool isClaimBtnClickable;
-        private int _closeBtnCountDownTime = 2;    //关闭按钮倒计时
+        private int _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;    //关闭按钮倒计时
 
         private void OnEnable()
         {
@@ -105,7 +105,7 @@ namespace FishGame.UI.Dialog
                 isClaimBtnClickable = true;
                 // Reset before each start, so a reopened dialog shows the single-claim button
                 // after another two seconds.
-                _closeBtnCountDownTime = 2;
+                _closeBtnCountDownTime = AppConst.closeBtnCountDownTime;
                 StartCoroutine("StartSignCloseBtnTextCountDown");
             }
         }
@@ -155,7 +155,7 @@ namespace FishGame.UI.Dialog
             {
                 LoadingUtils.DismissLoading();
                 CounterUtils.SendCheckInCounter(isDouble ? 1 : 0);
-                ApiRepository.Instance.SendDailyTaskAction(1);
+                ApiRepository.Instance.SendDailyTaskAction(DailyTaskIdEnum.DAILY_SIGN);
                 
                 // On double claims the local currency is raised by twice the base amount, matching
                 // the doubled flag sent to the server.
