@@ -78,10 +78,10 @@ public class CoinFallingOnUI : MonoBehaviour
 
         //设置淡入淡出
         gameObject.GetComponent<Image>().DOFade(0, 3f).SetId("FallingDownAnimFade" + gameObject.GetInstanceID());
-        PingPongY(1f, 0, 3.5f);
+        FadeAlpha(1f, 0, 3.5f);
     }
 
-    private void PingPongY(float fromvalue, float tovalue, float duration)
+    private void FadeAlpha(float fromvalue, float tovalue, float duration)
     {
         // Kills the previous fade so a respawn never runs two fades on the same colour.
         DOTween.Kill("FallingDownAnimFade" + gameObject.GetInstanceID());
@@ -128,7 +128,7 @@ public class CoinFallingOnUI : MonoBehaviour
             {
                 rectTransform.anchoredPosition = new Vector2(Random.Range(iconWidth / 2, screenWidth - iconWidth / 2), screenHeight + iconHeight / 2);
 
-                PingPongY(1f, 0, 3.5f);
+                FadeAlpha(1f, 0, 3.5f);
             }
             else
             {

@@ -74,10 +74,10 @@ public class PaoPaoUpOnUI : MonoBehaviour {
         //设置淡入淡出
         gameObject.GetComponent<Image>().DOFade(0, 6f);
         // Runs 4 s, longer than the coins' 3.5 s.
-        PingPongY(1f, 0, 4f);
+        FadeAlpha(1f, 0, 4f);
     }
 
-    private void PingPongY(float fromvalue, float tovalue, float duration)
+    private void FadeAlpha(float fromvalue, float tovalue, float duration)
     {
         // Kills the previous fade so a respawn never runs two fades on the same colour.
         DOTween.Kill("FallingDownAnimFade" + gameObject.GetInstanceID());
@@ -122,7 +122,7 @@ public class PaoPaoUpOnUI : MonoBehaviour {
             {
                 rectTransform.anchoredPosition = new Vector2(Random.Range(iconWidth / 2, screenWidth - iconWidth / 2), screenHeight + iconHeight / 2);
 
-                PingPongY(1f, 0, 4f);
+                FadeAlpha(1f, 0, 4f);
             }
             else
             {
