@@ -297,7 +297,7 @@ namespace FishGame.UI.Page
             ApiRepository.Instance.ClaimOfflineReward(coins,
                 (s) =>
                 {
-                    ApiRepository.Instance.SendDailyTaskAction(9);
+                    ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.RECEIVE_THREE_OFFLINE);
                     AddCoins(coins);
                     if (dialog != null)
                     {
@@ -680,7 +680,7 @@ namespace FishGame.UI.Page
                 if (p.Values is Dictionary<string, double> mapData)
                 {
                     CounterUtils.CounterUtils.SendFeatureClickCounter(CounterUtils.CounterUtils.FeatureClickSceneId.fly_box);
-                    ApiRepository.Instance.SendDailyTaskAction(5);
+                    ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.CLICK_TWO_BUBBLE);
                     double awardType = mapData["KeyAwardType"];
                     double awardAmount = mapData["KeyAwardAmount"];
                     switch (awardType)
@@ -931,12 +931,12 @@ namespace FishGame.UI.Page
             if (fishAddType == Constant.FishAddType.StoreCoinsBuy || fishAddType == Constant.FishAddType.StoreDiamondsBuy || fishAddType == Constant.FishAddType.AdAdd)
             {
                 fishStoreDialog.GetComponent<FishStore>()?.InitFishList(addFishLevel - 1);
-                ApiRepository.Instance.SendDailyTaskAction(2);
+                ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.BUY_FIVE_FISH);
                 RequestDiamondsAmount(false);
             }
             if (IsFishPanelFull())
             {
-                ApiRepository.Instance.SendDailyTaskAction(7);
+                ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.HAVE_LIMIT_FISH);
             }
 
             RefreshCoins();
@@ -1258,7 +1258,7 @@ namespace FishGame.UI.Page
             DismissRecoveryGuide();
             ToastManager.GetInstance().CreatToast("回收成功");
             RemoveTopFishWithLevel(recoveryLevel);
-            ApiRepository.Instance.SendDailyTaskAction(3);
+            ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.RECYCLE_THREE_FISH);
             UpdateCurrentFishPanelInfo();
             Debug.Log("回收鱼，添加金币，剩余size--》" + _fishList.Count);
             CheckAndAddFlyFishAwardFish();
@@ -1292,7 +1292,7 @@ namespace FishGame.UI.Page
             if (fishModel.level > _unlockFishMaxLevel)
             {
                 _unlockFishMaxLevel = fishModel.level;
-                ApiRepository.Instance.SendDailyTaskAction(6);
+                ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.UNLOCK_NEW_FISH);
                 PlayerPrefsUtils.UpdateMaxUnLockFishLevel(_unlockFishMaxLevel);
                 switch (_unlockFishMaxLevel)
                 {
@@ -1342,7 +1342,7 @@ namespace FishGame.UI.Page
                         break;
                 }
             }
-            ApiRepository.Instance.SendDailyTaskAction(4);
+            ApiRepository.Instance.SendDailyTaskAction(Constant.DailyTaskIdEnum.MERGE_SIX_FISH);
             UpdateCurrentFishPanelInfo();
             RefreshCoins();
             maxFishLevelText.text = "当前等级: Lv." + _unlockFishMaxLevel + " " + Constant.AppConst.fishName[_unlockFishMaxLevel];
