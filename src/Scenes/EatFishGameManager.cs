@@ -223,9 +223,9 @@ namespace Scenes
         void ReStartGame()
         {
             // 日常任务埋点
-            ApiRepository.Instance.SendDailyTaskAction(11);
+            ApiRepository.Instance.SendDailyTaskAction(DailyTaskIdEnum.PLAY_LITTLE_GAME);
             // 游戏重启开始埋点
-            CounterUtils.SendFeatureClickCounter(19);
+            CounterUtils.SendFeatureClickCounter(CounterUtils.FeatureClickSceneId.eat_fish_play_game);
             SetStartDialogVisible(false);
             _gameManagerData.Reset();
             txtLevel.text = "Lv." + _gameManagerData.initLevel;
@@ -686,7 +686,7 @@ namespace Scenes
             ADShowUtils.Instance.ShowAD(AppConst.GetEatFishAddEngineADSceneID(), () =>
             {
                 // 埋点-系统入口
-                CounterUtils.SendAdActionCounter(19, 1);
+                CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.eat_fish_add_engine, CounterUtils.WatchedAdFlag.watched_ad_yes);
                 // The ad alone does not start a round; the server must confirm a remaining ad
                 // allowance first.
                 ApiRepository.Instance.EatFishGameConsumeAd((count) =>
@@ -763,13 +763,13 @@ namespace Scenes
                 if (isReborn)
                 {
                     // 游戏复活弹窗点击复活埋点
-                    CounterUtils.SendAdActionCounter(20, 1);
+                    CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.eat_fish_reborn, CounterUtils.WatchedAdFlag.watched_ad_yes);
                     RebornAndContinueGame();
                 }
                 else
                 {
                     // 游戏复活弹窗点击放弃埋点
-                    CounterUtils.SendAdActionCounter(20, 0);
+                    CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.eat_fish_reborn, CounterUtils.WatchedAdFlag.watched_ad_no);
                     ShowGameEndAwardDialog();
                 }
             });

@@ -102,7 +102,7 @@ namespace FishGame.UI.Dialog
         /// </summary>
         public void OnCloseBtnClickEvent()
         {
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 0);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_no);
             DialogHelper.Dismiss(this.gameObject, true);
         }
 
@@ -120,7 +120,7 @@ namespace FishGame.UI.Dialog
             // dismisses it.
             _onDialogCloseAction?.Invoke();
             // The second argument tells the choices apart: 0 for single or close, 1 for double.
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 0);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_no);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace FishGame.UI.Dialog
                 return;
             }
             isRequesting = true;
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 1);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_yes);
             // The OK action runs only inside the ad's first callback. ResetRequestingTag is passed
             // as the other callback, so the user can tap again if the ad does not finish.
             ADShowUtils.Instance.ShowAD(adSceneId,

@@ -218,7 +218,7 @@ namespace FishGame.UI.Dialog
                     break;
                 case 1:
                     CounterUtils.SendTaskCounter(taskItemEntity.taskId.ToString());
-                    CounterUtils.SendFeatureClickCounter(4);
+                    CounterUtils.SendFeatureClickCounter(CounterUtils.FeatureClickSceneId.daily_task);
                     GameObject awardDialog =
                         DialogFactory.CreateDialog(DialogFactory.DialogName.DiamondsAwardDialog, null);
                     // Counter scene 4 is used here. The close action claims the single reward and
@@ -282,7 +282,7 @@ namespace FishGame.UI.Dialog
             // The dialog opens only when task data is loaded and the small chest is in state 1.
             if (_dailyTaskEntity == null || _dailyTaskEntity.smallBoxState != 1) return;
             CounterUtils.SendActivityBoxCounter(1);
-            CounterUtils.SendFeatureClickCounter(6);
+            CounterUtils.SendFeatureClickCounter(CounterUtils.FeatureClickSceneId.active_box);
             GameObject coinsAwardDialog =
                 DialogFactory.CreateDialog(DialogFactory.DialogName.CoinsAwardDialog, null);
 
@@ -302,7 +302,7 @@ namespace FishGame.UI.Dialog
         {
             if (_dailyTaskEntity == null || _dailyTaskEntity.bigBoxState != 1) return;
             CounterUtils.SendActivityBoxCounter(2);
-            CounterUtils.SendFeatureClickCounter(6);
+            CounterUtils.SendFeatureClickCounter(CounterUtils.FeatureClickSceneId.active_box);
             GameObject awardDialog =
                 DialogFactory.CreateDialog(DialogFactory.DialogName.DiamondsAwardDialog, null);
             awardDialog.GetComponent<DiamondsAwardDialog>()?.InitInfo(AppConst.GetActiveBoxADSceneID(), 6,

@@ -87,7 +87,7 @@ namespace FishGame.UI.Dialog
         /// </summary>
         public void OnCloseBtnClickEvent()
         {
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 0);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_no);
             DialogHelper.Dismiss(this.gameObject, true);
         }
 
@@ -104,7 +104,7 @@ namespace FishGame.UI.Dialog
             // The close action does the single claim. The caller dismisses the dialog once the
             // claim succeeds.
             _onDialogCloseAction?.Invoke();
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 0);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_no);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace FishGame.UI.Dialog
                 return;
             }
             isRequesting = true;
-            CounterUtils.SendAdActionCounter(counterActionSceneId, 1);
+            CounterUtils.SendAdActionCounter(counterActionSceneId, CounterUtils.WatchedAdFlag.watched_ad_yes);
             // The OK action runs only after the ad's first callback. ResetRequestingTag runs as
             // the other callback, so the buttons work again.
             ADShowUtils.Instance.ShowAD(adSceneId,

@@ -30,7 +30,7 @@ namespace FishGame.UI.Dialog
             {
                 // Counter scene 19 is used here, with 0 for closed. Tapping OK records 1 only
                 // after the ad finishes.
-                CounterUtils.SendAdActionCounter(19,0);
+                CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.eat_fish_add_engine, CounterUtils.WatchedAdFlag.watched_ad_no);
                 CloseDialog();
             };
             SUIFW.EventTriggerListener.Get(btnOk).onClick = (_) =>
@@ -49,7 +49,7 @@ namespace FishGame.UI.Dialog
             ADShowUtils.Instance.ShowAD(AppConst.GetEatFishAddEngineADSceneID(),
                 () =>
                 {
-                    CounterUtils.SendAdActionCounter(19,1);
+                    CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.eat_fish_add_engine, CounterUtils.WatchedAdFlag.watched_ad_yes);
                     ApiRepository.Instance.EatFishGameAddEngine(count =>
                         {
                             // A positive count means stamina was added. Otherwise the toast tells

@@ -165,7 +165,7 @@ namespace FishGame.UI.Dialog
             switch (taskItemEntity.state)
             {
                 case (int)TaskStatus.CLAIM_AWARD:
-                    CounterUtils.SendFeatureClickCounter(5);
+                    CounterUtils.SendFeatureClickCounter(CounterUtils.FeatureClickSceneId.game_task);
                     switch (rewardType)
                     {
                         case (int)RewardChannel.Coin:

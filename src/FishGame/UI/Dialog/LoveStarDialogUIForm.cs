@@ -43,7 +43,7 @@ namespace FishGame.UI.Dialog
         public void OnCloseBtnClickEvent()
         {
             CounterUtils.SendFuncClickCounter(3);
-            CounterUtils.SendAdActionCounter(13, 0);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.love_buff, CounterUtils.WatchedAdFlag.watched_ad_no);
             CloseDialog();
         }
         

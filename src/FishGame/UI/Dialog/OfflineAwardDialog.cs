@@ -74,7 +74,7 @@ namespace FishGame.UI.Dialog
         /// </summary>
         public void OnCloseBtnClickEvent()
         {
-            CounterUtils.SendAdActionCounter(8, 0);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.offline_award, CounterUtils.WatchedAdFlag.watched_ad_no);
             DialogHelper.Dismiss(gameObject, true);
         }
 
@@ -88,7 +88,7 @@ namespace FishGame.UI.Dialog
             if (isRequesting) return;
             isRequesting = true;
             _onDialogCloseAction?.Invoke();
-            CounterUtils.SendAdActionCounter(8, 0);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.offline_award, CounterUtils.WatchedAdFlag.watched_ad_no);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace FishGame.UI.Dialog
         {
             if (isRequesting) return;
             isRequesting = true;
-            CounterUtils.SendAdActionCounter(8, 1);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.offline_award, CounterUtils.WatchedAdFlag.watched_ad_yes);
             // ResetRequestingTag is the third callback; when it runs, the player can tap again.
             ADShowUtils.Instance.ShowAD(AppConst.GetOfflineADSceneID(),
                 (() =>

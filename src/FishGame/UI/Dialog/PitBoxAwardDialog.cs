@@ -61,7 +61,7 @@ namespace FishGame.UI.Dialog
         /// </summary>
         public void OnCloseBtnClickEvent()
         {
-            CounterUtils.SendAdActionCounter(17, 0);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.pit_box_award, CounterUtils.WatchedAdFlag.watched_ad_no);
             // Closing runs the caller's action, and the caller decides how the dialog goes away.
             _onDialogCloseAction?.Invoke();
         }
@@ -74,7 +74,7 @@ namespace FishGame.UI.Dialog
         {
             if (isRequesting) return;
             isRequesting = true;
-            CounterUtils.SendAdActionCounter(17, 1);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.pit_box_award, CounterUtils.WatchedAdFlag.watched_ad_yes);
             // The ad's success callback grants the reward; ResetRequestingTag re-enables the
             // button when it runs.
             ADShowUtils.Instance.ShowAD(AppConst.GetPitBoxADSceneID(),

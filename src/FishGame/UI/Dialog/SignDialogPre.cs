@@ -122,7 +122,7 @@ namespace FishGame.UI.Dialog
                 return;
             }
 
-            CounterUtils.SendAdActionCounter(7, 1);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.sign, CounterUtils.WatchedAdFlag.watched_ad_yes);
             ADShowUtils.Instance.ShowAD(AppConst.GetSignADSceneID(),
                 () =>
                 {
@@ -143,7 +143,7 @@ namespace FishGame.UI.Dialog
                 return;
             }
             
-            CounterUtils.SendAdActionCounter(7, 0);
+            CounterUtils.SendAdActionCounter(CounterUtils.ActionADSceneId.sign, CounterUtils.WatchedAdFlag.watched_ad_no);
             GetSignReward(currentSignEntity.type, currentSignEntity.amount, false);
         }
         
