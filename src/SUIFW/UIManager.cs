@@ -27,7 +27,7 @@ namespace SUIFW
         /// <summary>forms shown now in ReverseChange mode, the last opened on top</summary>
         private Stack<BaseUIForm> _StaCurrentUIForms;
 
-        private Transform _TraCanvasTransfrom = null;
+        private Transform _TraCanvasTransform = null;
 
         public static UIManager GetInstance()
         {
@@ -44,7 +44,7 @@ namespace SUIFW
             _DicALLUIForms = new Dictionary<string, BaseUIForm>();
             _DicCurrentShowUIForms = new Dictionary<string, BaseUIForm>();
             _StaCurrentUIForms = new Stack<BaseUIForm>();
-            _TraCanvasTransfrom = GameObject.Find("Canvas").transform;
+            _TraCanvasTransform = GameObject.Find("Canvas").transform;
             IConfigManager configMgr = new ConfigManagerByJson(UIFormsConfigInfo);
             _DicFormsPaths = configMgr.AppSetting;
         }
@@ -63,7 +63,7 @@ namespace SUIFW
                 return;
             }
 
-            BaseUIForm baseUIForm = LoadFormsToAllUIFormsCatch(uiFormName);
+            BaseUIForm baseUIForm = LoadFormsToAllUIFormsCache(uiFormName);
             if (baseUIForm == null)
             {
                 return;
@@ -122,7 +122,7 @@ namespace SUIFW
         /// <summary>
         /// The loaded form of this name, loading it the first time.
         /// </summary>
-        private BaseUIForm LoadFormsToAllUIFormsCatch(string uiFormName)
+        private BaseUIForm LoadFormsToAllUIFormsCache(string uiFormName)
         {
             BaseUIForm baseUIResult;
             _DicALLUIForms.TryGetValue(uiFormName, out baseUIResult);
@@ -161,7 +161,7 @@ namespace SUIFW
             }
 
             goCloneUIPrefabs.name = uiFormName;
-            goCloneUIPrefabs.transform.SetParent(_TraCanvasTransfrom, false);
+            goCloneUIPrefabs.transform.SetParent(_TraCanvasTransform, false);
             goCloneUIPrefabs.SetActive(false);
             _DicALLUIForms[uiFormName] = baseUiForm;
             return baseUiForm;
